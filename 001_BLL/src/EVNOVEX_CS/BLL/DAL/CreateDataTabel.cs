@@ -1,0 +1,82 @@
+using System;
+using System.Windows.Forms;
+using Common;
+using Models;
+using System.IO;
+using BLL.GetClass;
+using BLL.CPTS;
+
+namespace BLL.TDAL
+{
+    public class CreateDataTabel
+    {
+        public void CreateChoice(string qClass)
+        {
+            this.CreateTable(qClass.Trim(), "choice");
+        }
+
+        public void CreateOperation(string qClass)
+        {
+            this.CreateTable(qClass.Trim(), "operation");
+        }
+
+        public void CopyCom2KmTbl(string kmlower)
+        {
+            CopyTable(kmlower.Trim(), "parainfo");
+            CopyTable(kmlower.Trim(), "quesclass");
+            CopyTable(kmlower.Trim(), "examination");
+            CopyTable(kmlower.Trim(), "unitinfo");
+            CopyTable(kmlower.Trim(), "sysctrlface");
+            this.CopyTable(kmlower.Trim(), "sysfile");
+
+        }
+
+        public void CopyTable(string kmmc, string tableName)
+        {
+            string kmlower = kmmc.ToLower();
+            string orgTab = CommonData.dataPath + "mysql\\data\\zxrdtser\\" + tableName;
+
+
+            try
+            {
+                string targetTable = orgTab + "_" + kmlower;
+
+                FileSystemOperation.FileCopy(orgTab + ".frm", targetTable + ".frm", true);
+                FileSystemOperation.FileCopy(orgTab + ".MYD", targetTable + ".MYD", true);
+                FileSystemOperation.FileCopy(orgTab + ".MYI", targetTable + ".MYI", true);
+
+            }
+            catch (Exception Wexcp)
+            {
+                FileSystemOperation.WriteLog(Application.StartupPath + @"\errlog.txt", "copytabl", Wexcp.Message, CommonData.curPC.pcNumZcm, CommonData.kmdm);
+            }
+
+        }
+
+        private void CreateTable(string qClass0, string tableName)
+        {
+            string qClass = qClass0.ToLower();
+            string sourTable = CommonData.dataPath + "mysql\\data\\zxrdtser\\" + tableName + "_";
+            string targetTable = sourTable + qClass + ".frm";
+            try
+            {
+                if (!File.Exists(targetTable))
+                {
+                    string sourFile = sourTable + "r.frm";
+                    FileSystemOperation.FileCopy(sourFile, targetTable, true);
+                    sourFile = sourTable + "r.MYD";
+                    targetTable = sourTable + qClass + ".MYD";
+                    FileSystemOperation.FileCopy(sourFile, targetTable, true);
+                    sourFile = sourTable + "r.MYI";
+                    targetTable = sourTable + qClass + ".MYI";
+                    FileSystemOperation.FileCopy(sourFile, targetTable, true);
+                }
+            }
+            catch (Exception Wexcp)
+            {
+                FileSystemOperation.WriteLog(Application.StartupPath + @"\errlog.txt", "crealtbl", Wexcp.Message, CommonData.curPC.pcNumZcm, CommonData.kmdm);
+            }
+        }
+
+    }
+}
