@@ -8,7 +8,6 @@ using System.Text.RegularExpressions;
 using System.Diagnostics;
 using System.Threading;
 using System.IO;
-using IWshRuntimeLibrary;
 using System.Management;
 
 namespace Common

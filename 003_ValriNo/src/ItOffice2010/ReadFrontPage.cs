@@ -6,7 +6,6 @@ namespace ValriNo
     using System.Collections.Generic;
     using System.Windows.Forms;
     using System.Xml;
-    using gallaroPsd;
 
     public class ReadFrontPage
     {

@@ -5,7 +5,6 @@ using Common;
 using Models;
 using System.IO;
 using MySql.Data.MySqlClient;
-using BLL.CPTS;
 using System.Net;
 
 

@@ -46,7 +46,7 @@ namespace BLL.TDAL
                 List<UnitDetail> objUDList = UnitInfoService.GetUnitDetailByClass(qClass);
                 string qpath = getChoiceXmlFile(qClass);
                 string path = "Choices/Choice";
-                List<XmlNode> listNode = XMLHelper.GetXmlNodeListByXpath(qpath, path, "0", "0", "0", "0", "0", "0", "0", "0");
+                XmlNodeList listNode = XMLHelper.GetXmlNodeListByXpath(qpath, path, "0", "0", "0", "0", "0", "0", "0", "0");
                 foreach(XmlNode xn in listNode){
                     Question tmsingle = new Question();
                     tmsingle.qDescription = XMLHelper.GetSonStringByXpath(xn, "qTitle", "0", "0", "0", "0", "0", "0", "0", "0");
@@ -218,7 +218,7 @@ namespace BLL.TDAL
                 path = "Choices/Choice";
             }
             string qtype = "多项选择题";
-            List<XmlNode> listNode = XMLHelper.GetXmlNodeListByXpath(qpath, path, "0", "0", "0", "0", "0", "0", "0", "0");
+            XmlNodeList listNode = XMLHelper.GetXmlNodeListByXpath(qpath, path, "0", "0", "0", "0", "0", "0", "0", "0");
             foreach (XmlNode xn in listNode)
             {
 
@@ -383,7 +383,7 @@ namespace BLL.TDAL
             string tmt = "";
             string qpath = getChoiceXmlFile(qClass);
             string path = "Choices/Choice";
-            List<XmlNode> listNode = XMLHelper.GetXmlNodeListByXpath(qpath, path, "0", "0", "0", "0", "0", "0", "0", "0");
+            XmlNodeList listNode = XMLHelper.GetXmlNodeListByXpath(qpath, path, "0", "0", "0", "0", "0", "0", "0", "0");
             foreach (XmlNode xn in listNode)
             {
                 QChoice objQC = new QChoice()

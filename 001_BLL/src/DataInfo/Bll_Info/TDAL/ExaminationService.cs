@@ -33,7 +33,7 @@ namespace BLL.TDAL
             List<Examination> allexam = new List<Examination>();
             try
             {
-                List<XmlNode> nodelit = XMLHelper.GetXmlNodeListByXpath(xmlFile, xpath);
+                XmlNodeList nodelit = XMLHelper.GetXmlNodeListByXpath(xmlFile, xpath);
 
                 foreach (XmlNode item in nodelit)
                 {

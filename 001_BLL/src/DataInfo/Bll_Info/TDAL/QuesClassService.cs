@@ -33,7 +33,7 @@ namespace BLL.TDAL
             List<QuesClass> res = new List<QuesClass>();
             try
             {
-                List<XmlNode> nodelit = XMLHelper.GetXmlNodeListByXpath(xmlFile, xpath);
+                XmlNodeList nodelit = XMLHelper.GetXmlNodeListByXpath(xmlFile, xpath);
 
                 foreach (XmlNode item in nodelit)
                 {

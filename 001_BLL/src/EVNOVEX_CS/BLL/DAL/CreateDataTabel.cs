@@ -3,8 +3,6 @@ using System.Windows.Forms;
 using Common;
 using Models;
 using System.IO;
-using BLL.GetClass;
-using BLL.CPTS;
 
 namespace BLL.TDAL
 {

@@ -7,7 +7,6 @@ using System.Windows;
 using Common;
 using Models;
 using MySql.Data.MySqlClient;
-using BLL.GetClass;
 
 namespace BLL.TDAL
 {

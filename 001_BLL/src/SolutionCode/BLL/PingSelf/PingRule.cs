@@ -63,7 +63,7 @@ namespace BLL
                 aEnd = StringOper.ObjectToNum(textStart) + StringOper.ObjectToNum(textEnd);
             }
             double maxValue, rateValue, diffNum;
-            string[] temStr;
+            System.Collections.Generic.List<string> temStr;
             int iNum;
             string leftType;
             int k, nTimes;

@@ -1038,7 +1038,7 @@ namespace Common
             return sb.ToString();
         }
 
-         public static string GetZxrdHashFromString(string str)
+         public static string GetGallaroHashFromString(string str)
          {
              StringBuilder sb=new StringBuilder();
              string md5Str=GetMD5HashFromString(str);
@@ -1071,7 +1071,7 @@ namespace Common
             
          }
 
-         public static int IsRightZxrdCode(string source, string zxrdstr, bool isTeacher= false)
+         public static int IsRightGallaroCode(string source, string zxrdstr, bool isTeacher= false)
          {
              if (isTeacher)
              {
