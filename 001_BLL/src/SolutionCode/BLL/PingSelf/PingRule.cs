@@ -81,7 +81,7 @@ namespace BLL
                 case "R>":                                       //实词判段，右匹配
                     i = uDataValue.Length - aDataValue.Length;
                     if (i < 0) break;
-                    if (uDataValue.IndexOf(aDataValue) - i == 0) haveRight = true;
+                    if (uDataValue.LastIndexOf(aDataValue) - i == 0) haveRight = true;
                     break;
                 case "<-":                                       //虚词判段，包含检出
                     if (aDataValue.IndexOf(uDataValue) >= 0) haveRight = true;
@@ -95,7 +95,7 @@ namespace BLL
                 case "<R":                                       //虚词判段，右匹配
                     i = aDataValue.Length - uDataValue.Length;
                     if (i < 0) break;
-                    if (aDataValue.IndexOf(uDataValue) - i == 0) haveRight = true;
+                    if (aDataValue.LastIndexOf(uDataValue) - i == 0) haveRight = true;
                     break;
                 case "!=":
                     if (uDataValue != aDataValue) haveRight = true;
@@ -295,7 +295,7 @@ namespace BLL
                     i = 0;
                     for (k = 0; k<5; k++)
                     {
-                        if (ColorIsRight(uDataValue.Substring(9 * k + 2, 5), aDataValue.Substring(9 * k + 2, 5), 16))
+                        if (ColorIsRight(uDataValue.Substring(9 * k + 2, 6), aDataValue.Substring(9 * k + 2, 6), 16))
                         {
                             i++;
                         }
@@ -308,7 +308,7 @@ namespace BLL
                     i = 0;
                     for (k = 0; k<5; k++)
                     {
-                        if (ColorIsRight(uDataValue.Substring(9 * k + 2, 5), aDataValue.Substring(9 * k + 2, 5), 3))
+                        if (ColorIsRight(uDataValue.Substring(9 * k + 2, 6), aDataValue.Substring(9 * k + 2, 6), 3))
                         {
                             i++;
                         }
@@ -358,7 +358,7 @@ namespace BLL
         {
             string midStr = StringOper.GetMidStr(sheetStr, "[", "]");
             string delSheetStr;
-            if(midStr!=sheetStr){
+            if(midStr!="" && midStr!=sheetStr){
                 delSheetStr = sheetStr.Replace(midStr, "");
             }
             else

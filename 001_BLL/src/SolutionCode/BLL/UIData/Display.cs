@@ -35,8 +35,8 @@ namespace BLL
                 sb.Append(temStr + rtfReturn);
             }
             string tStr = sb.ToString();
-            if (tStr.Contains("¤")) return PICToRTF(tStr) + "\\cf0\\par}";
-            return tStr + "\\cf0\\par}";
+            if (tStr.Contains("¤")) return UniRtf(PICToRTF(tStr) + "\\cf0\\par}");
+            return UniRtf(tStr + "\\cf0\\par}");
         }
 
         public static string InitRTFTitle(CurPaper iQuestion, bool isPing, bool isDisplayAns)
@@ -91,8 +91,8 @@ namespace BLL
             }
             string tStr = sb.ToString();
 
-            if (tStr.Contains("¤")) return PICToRTF(tStr) + "\\cf0\\par}";
-            return tStr + "\\cf0\\par}";
+            if (tStr.Contains("¤")) return UniRtf(PICToRTF(tStr) + "\\cf0\\par}");
+            return UniRtf(tStr + "\\cf0\\par}");
         }
         public string txtIniToRtf(string txtIni, string fontSize = "18", string rowDis = "288")
         {
@@ -115,7 +115,7 @@ namespace BLL
             strRtf = strRtf.Replace("\\\\cf", "\\cf");
             sb.Append(strRtf);
             sb.Append("\\cf0\\par}");
-            return sb.ToString();
+            return UniRtf(sb.ToString());
         }
         private static string PicInitRTF(string picFile)
         {
@@ -196,6 +196,17 @@ namespace BLL
             oTxt = oTxt.Replace("◎", "\\par ");
             oTxt = oTxt.Replace("\\\\par ", "\\par ");
             return oTxt;
+        }
+        //非ASCII字符写成 \uN? （Mono 的 RTF 解析不认直接写入的中文字符）
+        private static string UniRtf(string rtf)
+        {
+            StringBuilder sb = new StringBuilder();
+            foreach (char c in rtf)
+            {
+                if (c > 127) sb.Append("\\u" + (short)c + "?");
+                else sb.Append(c);
+            }
+            return sb.ToString();
         }
         private static string HeadRTF(string fontSize="22",string rowDis="288")
         {
