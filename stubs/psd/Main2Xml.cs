@@ -6,15 +6,18 @@
 // <zxrd_PSD_info>
 //   <file_header VERSION CHANNELS HEIGHT WIDTH DEPTH MODE RESOLUTION(每英寸像素) />
 //   <PSD_LAYERS>
-//     <Psd_layer NAME LYID LYNO VISB ISTX>          按文件中图层记录的顺序（自下而上），LYNO 从 0 起；VISB/ISTX 为 True/False
+//     <Psd_layer NAME LYID LYNO VISB ISTX>          按文件中图层记录的顺序（自下而上），LYNO 从 0 起；VISB/ISTX 为 True/False；
+//                                                    没有 lyid 块的图层不写 LYID
 //       <Font><TEXT>文字</TEXT></Font>               文字图层：TySh 文字描述符中 'Txt ' 的值
 //       <BlendingOptions><Resources><lfx2>…</lfx2></Resources></BlendingOptions>
 //                                                    lfx2 描述符：元素名为描述符的键（去掉尾部空格），如 DrSh/Clr/Rd；
 //                                                    数值型 UntF 写为 <键><Units>#Prc</Units><Value>75</Value></键>，
 //                                                    枚举 enum 写为 <键><Type>BlnM</Type><Value>Mltp</Value></键>，bool 为 True/False，
-//                                                    列表 VlLs 中的对象以其类ID为元素名，其余为 Item
+//                                                    列表 VlLs 中的对象以其类ID为元素名，其余为 Item；
+//                                                    同类多个效果的列表（dropShadowMulti 等）中的效果直接放在 lfx2 下
 //       <Point CLST="0#RRGGBB_1#RRGGBB_…" />        图层列表文件中点到的该图层的像素颜色
-// 图层列表文件（ReadPsdx 写）：每行 "图层名|点坐标"；点坐标中的整数两两为一个点 (x,y)，按文档像素坐标，取该图层自身的像素。
+// 图层列表文件（ReadPsdx 写）：每行 "图层名|点坐标"；点坐标中的整数两两为一个点 (x,y)，按文档像素坐标，取该图层自身的像素
+// （图层范围外或无法解压时为 000000）。ReadPsdx 把同一图层的几条规则的坐标直接相连，所以每条规则的坐标应以分隔符结尾，如 "10#20_30#40_"。
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -100,11 +103,8 @@ namespace zxrdPsd{
 			len = I32();
 			end = pos + len;
 			if(len>0){
-				int liLen = I32();
-				int liEnd = pos + liLen;
-				if(liLen>0){
+				if(I32()>0){
 					ReadLayerInfo(layers,layersNode);
-					pos = liEnd;
 				}else{
 					//16/32 位文件的图层在全局蒙版之后的 Lr16/Lr32 块中
 					SkipBlock();
@@ -220,16 +220,17 @@ namespace zxrdPsd{
 
 		//为图层列表文件中列出的图层写 Point
 		private void ReadPoints(List<PsdLayer> layers,string layerListFile){
+			List<string> lines = FileSystemOperation.ReadMultiFileToList(layerListFile,"GB2312");
 			foreach(PsdLayer layer in layers){
 				string layerName = StringOper.DelSpace(layer.name).ToUpper();
 				List<int> nums = new List<int>();
-				foreach(string line in FileSystemOperation.ReadMultiFileToList(layerListFile,"GB2312")){
+				foreach(string line in lines){
 					int k = line.IndexOf('|');
 					if(k<0 || StringOper.DelSpace(line.Substring(0,k)).ToUpper()!=layerName)
 						continue;
 					string pts = line.Substring(k + 1);
 					for(int i=0;i<pts.Length;i++){
-						if(!char.IsDigit(pts[i]))
+						if(pts[i]<'0' || pts[i]>'9')
 							continue;
 						int n = 0;
 						for(;i<pts.Length && pts[i]>='0' && pts[i]<='9';i++)

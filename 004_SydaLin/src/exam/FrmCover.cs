@@ -715,6 +715,11 @@ namespace SydaLin
             this.Close();
         }
 
+        private void btnMinWindow_Click(object sender, EventArgs e)
+        {
+            this.WindowState = FormWindowState.Minimized;
+        }
+
 #endregion
 
         private void preLoadDataFromUri()

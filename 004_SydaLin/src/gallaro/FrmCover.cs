@@ -255,8 +255,8 @@ namespace SydaLin
             if (rNo < 0 || rNo >= dGridExamList.Rows.Count) { return; }
 
             dGridExamList.Rows[rNo].Cells["eLastTime"].Value = uTmpScore.eLastTime;
-            dGridExamList.Rows[rNo].Cells["eGoodScore"].Value = uTmpScore.eGoodScore.ToString("0.##");
-            dGridExamList.Rows[rNo].Cells["eLastScore"].Value = uTmpScore.eLastScore.ToString("0.##");
+            dGridExamList.Rows[rNo].Cells["eGoodScore"].Value = uTmpScore.eGoodScore;
+            dGridExamList.Rows[rNo].Cells["eLastScore"].Value = uTmpScore.eLastScore;
             dGridExamList.Rows[rNo].Cells["eDoTimes"].Value = uTmpScore.eDoTimes;
         }
 
@@ -267,8 +267,8 @@ namespace SydaLin
             if (rNo < 0 || rNo >= dGridUnitDetail.Rows.Count) { return; }
 
             dGridUnitDetail.Rows[rNo].Cells["eLastTime"].Value = uTmpScore.eLastTime;
-            dGridUnitDetail.Rows[rNo].Cells["eGoodScore"].Value = uTmpScore.eGoodScore.ToString("0.##");
-            dGridUnitDetail.Rows[rNo].Cells["eLastScore"].Value = uTmpScore.eLastScore.ToString("0.##");
+            dGridUnitDetail.Rows[rNo].Cells["eGoodScore"].Value = uTmpScore.eGoodScore;
+            dGridUnitDetail.Rows[rNo].Cells["eLastScore"].Value = uTmpScore.eLastScore;
             dGridUnitDetail.Rows[rNo].Cells["eDoTimes"].Value = uTmpScore.eDoTimes;
         }
 

@@ -175,9 +175,9 @@ namespace SydaLin
             this.Icon = CommonData.appIcon;          
             try
             {
-                this.BackgroundImage =new Bitmap(Application.StartupPath + "\\zxrddata\\img\\9l0050.jpg");
-                this.picWeiXin.Image = new Bitmap(Application.StartupPath + "\\zxrddata\\img\\weixinzxrd.jpg");
-                this.picUpdata.Image = new Bitmap(Application.StartupPath + "\\zxrddata\\img\\updata.png");
+                this.BackgroundImage =new Bitmap(Application.StartupPath + "/zxrddata/img/9l0050.jpg");
+                this.picWeiXin.Image = new Bitmap(Application.StartupPath + "/zxrddata/img/weixinzxrd.jpg");
+                this.picUpdata.Image = new Bitmap(Application.StartupPath + "/zxrddata/img/updata.png");
              }
             catch (Exception ex)
             {
@@ -204,9 +204,9 @@ namespace SydaLin
 
             try
             {
-                this.BackgroundImage = new Bitmap(Application.StartupPath + "\\zxrddata\\img\\9l0050.jpg");
-                this.picWeiXin.Image = new Bitmap(Application.StartupPath + "\\zxrddata\\img\\weixinzxrd.jpg");
-                this.picUpdata.Image = new Bitmap(Application.StartupPath + "\\zxrddata\\img\\updata.png");
+                this.BackgroundImage = new Bitmap(Application.StartupPath + "/zxrddata/img/9l0050.jpg");
+                this.picWeiXin.Image = new Bitmap(Application.StartupPath + "/zxrddata/img/weixinzxrd.jpg");
+                this.picUpdata.Image = new Bitmap(Application.StartupPath + "/zxrddata/img/updata.png");
             }
             catch (Exception ex)
             {
@@ -521,6 +521,13 @@ namespace SydaLin
             }
             return mainhome;
         } 
+
+        //显示付款二维码和淘宝链接
+        private void loadPayEwm()
+        {
+            picRegPay.Image = (new FrmUIDesign()).intQrCode(CommonData.curSubject.wxpay, 140);
+            lblRegTaobao.Tag = CommonData.curSubject.tbpay;
+        }
 
         private void tabControl1_SelectedIndexChanged(object sender, EventArgs e)
         {

@@ -1,0 +1,199 @@
+namespace SydaLin
+{
+    partial class FrmMOpertion
+    {
+        /// <summary>
+        /// 必需的设计器变量。
+        /// </summary>
+        private System.ComponentModel.IContainer components = null;
+
+        /// <summary>
+        /// 清理所有正在使用的资源。
+        /// </summary>
+        /// <param name="disposing">如果应释放托管资源，为 true；否则为 false。</param>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Windows 窗体设计器生成的代码
+
+        /// <summary>
+        /// 设计器支持所需的方法 - 不要
+        /// 使用代码编辑器修改此方法的内容。
+        /// </summary>
+        private void InitializeComponent()
+        {
+            this.components = new System.ComponentModel.Container();
+            this.flpQues = new System.Windows.Forms.FlowLayoutPanel();
+            this.rtbQues = new System.Windows.Forms.RichTextBox();
+            this.btnOpen = new System.Windows.Forms.Button();
+            this.btnDone = new System.Windows.Forms.Button();
+            this.btnVideo = new System.Windows.Forms.Button();
+            this.lblScore = new System.Windows.Forms.Label();
+            this.lblTime = new System.Windows.Forms.Label();
+            this.btnPrev = new System.Windows.Forms.Button();
+            this.btnNext = new System.Windows.Forms.Button();
+            this.btnSign = new System.Windows.Forms.Button();
+            this.btnJiaoJuan = new System.Windows.Forms.Button();
+            this.timer1 = new System.Windows.Forms.Timer(this.components);
+            this.SuspendLayout();
+            // 
+            // flpQues
+            // 
+            this.flpQues.AutoScroll = true;
+            this.flpQues.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
+            this.flpQues.Location = new System.Drawing.Point(12, 12);
+            this.flpQues.Name = "flpQues";
+            this.flpQues.Size = new System.Drawing.Size(170, 470);
+            this.flpQues.TabIndex = 0;
+            // 
+            // rtbQues
+            // 
+            this.rtbQues.BackColor = System.Drawing.Color.White;
+            this.rtbQues.Location = new System.Drawing.Point(192, 12);
+            this.rtbQues.Name = "rtbQues";
+            this.rtbQues.ReadOnly = true;
+            this.rtbQues.Size = new System.Drawing.Size(596, 400);
+            this.rtbQues.TabIndex = 1;
+            this.rtbQues.Text = "";
+            // 
+            // btnOpen
+            // 
+            this.btnOpen.Location = new System.Drawing.Point(192, 420);
+            this.btnOpen.Name = "btnOpen";
+            this.btnOpen.Size = new System.Drawing.Size(110, 30);
+            this.btnOpen.TabIndex = 2;
+            this.btnOpen.Text = "打开文件作答";
+            this.btnOpen.UseVisualStyleBackColor = true;
+            this.btnOpen.Click += new System.EventHandler(this.btnOpen_Click);
+            // 
+            // btnDone
+            // 
+            this.btnDone.Location = new System.Drawing.Point(312, 420);
+            this.btnDone.Name = "btnDone";
+            this.btnDone.Size = new System.Drawing.Size(90, 30);
+            this.btnDone.TabIndex = 3;
+            this.btnDone.Text = "完成";
+            this.btnDone.UseVisualStyleBackColor = true;
+            this.btnDone.Click += new System.EventHandler(this.btnDone_Click);
+            // 
+            // btnVideo
+            // 
+            this.btnVideo.Location = new System.Drawing.Point(412, 420);
+            this.btnVideo.Name = "btnVideo";
+            this.btnVideo.Size = new System.Drawing.Size(90, 30);
+            this.btnVideo.TabIndex = 4;
+            this.btnVideo.Text = "演示";
+            this.btnVideo.UseVisualStyleBackColor = true;
+            this.btnVideo.Click += new System.EventHandler(this.btnVideo_Click);
+            // 
+            // lblScore
+            // 
+            this.lblScore.AutoSize = true;
+            this.lblScore.Location = new System.Drawing.Point(192, 460);
+            this.lblScore.Name = "lblScore";
+            this.lblScore.Size = new System.Drawing.Size(0, 12);
+            this.lblScore.TabIndex = 5;
+            // 
+            // lblTime
+            // 
+            this.lblTime.AutoSize = true;
+            this.lblTime.Location = new System.Drawing.Point(12, 500);
+            this.lblTime.Name = "lblTime";
+            this.lblTime.Size = new System.Drawing.Size(0, 12);
+            this.lblTime.TabIndex = 6;
+            // 
+            // btnPrev
+            // 
+            this.btnPrev.Location = new System.Drawing.Point(192, 490);
+            this.btnPrev.Name = "btnPrev";
+            this.btnPrev.Size = new System.Drawing.Size(90, 30);
+            this.btnPrev.TabIndex = 7;
+            this.btnPrev.Text = "上一题";
+            this.btnPrev.UseVisualStyleBackColor = true;
+            this.btnPrev.Click += new System.EventHandler(this.btnPrev_Click);
+            // 
+            // btnNext
+            // 
+            this.btnNext.Location = new System.Drawing.Point(292, 490);
+            this.btnNext.Name = "btnNext";
+            this.btnNext.Size = new System.Drawing.Size(90, 30);
+            this.btnNext.TabIndex = 8;
+            this.btnNext.Text = "下一题";
+            this.btnNext.UseVisualStyleBackColor = true;
+            this.btnNext.Click += new System.EventHandler(this.btnNext_Click);
+            // 
+            // btnSign
+            // 
+            this.btnSign.Location = new System.Drawing.Point(392, 490);
+            this.btnSign.Name = "btnSign";
+            this.btnSign.Size = new System.Drawing.Size(90, 30);
+            this.btnSign.TabIndex = 9;
+            this.btnSign.Text = "标记";
+            this.btnSign.UseVisualStyleBackColor = true;
+            this.btnSign.Click += new System.EventHandler(this.btnSign_Click);
+            // 
+            // btnJiaoJuan
+            // 
+            this.btnJiaoJuan.Location = new System.Drawing.Point(698, 490);
+            this.btnJiaoJuan.Name = "btnJiaoJuan";
+            this.btnJiaoJuan.Size = new System.Drawing.Size(90, 30);
+            this.btnJiaoJuan.TabIndex = 10;
+            this.btnJiaoJuan.Text = "交卷";
+            this.btnJiaoJuan.UseVisualStyleBackColor = true;
+            this.btnJiaoJuan.Click += new System.EventHandler(this.btnJiaoJuan_Click);
+            // 
+            // timer1
+            // 
+            this.timer1.Interval = 1000;
+            this.timer1.Tick += new System.EventHandler(this.timer1_Tick);
+            // 
+            // FrmMOpertion
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.ClientSize = new System.Drawing.Size(800, 532);
+            this.Controls.Add(this.flpQues);
+            this.Controls.Add(this.rtbQues);
+            this.Controls.Add(this.btnOpen);
+            this.Controls.Add(this.btnDone);
+            this.Controls.Add(this.btnVideo);
+            this.Controls.Add(this.lblScore);
+            this.Controls.Add(this.lblTime);
+            this.Controls.Add(this.btnPrev);
+            this.Controls.Add(this.btnNext);
+            this.Controls.Add(this.btnSign);
+            this.Controls.Add(this.btnJiaoJuan);
+            this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
+            this.MaximizeBox = false;
+            this.Name = "FrmMOpertion";
+            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
+            this.Text = "FrmMOpertion";
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.FrmMOpertion_FormClosing);
+            this.Load += new System.EventHandler(this.FrmMOpertion_Load);
+            this.ResumeLayout(false);
+            this.PerformLayout();
+
+        }
+
+        #endregion
+
+        private System.Windows.Forms.FlowLayoutPanel flpQues;
+        private System.Windows.Forms.RichTextBox rtbQues;
+        private System.Windows.Forms.Button btnOpen;
+        private System.Windows.Forms.Button btnDone;
+        private System.Windows.Forms.Button btnVideo;
+        private System.Windows.Forms.Label lblScore;
+        private System.Windows.Forms.Label lblTime;
+        private System.Windows.Forms.Button btnPrev;
+        private System.Windows.Forms.Button btnNext;
+        private System.Windows.Forms.Button btnSign;
+        private System.Windows.Forms.Button btnJiaoJuan;
+        private System.Windows.Forms.Timer timer1;
+    }
+}

@@ -1,0 +1,163 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using Common;
+using Models;
+using BLL;
+using BLL.TDAL;
+
+namespace SydaLin
+{
+    /// <summary>
+    /// 操作题考试窗口（打开考生文件作答，交卷时评考生保存的文件）
+    /// </summary>
+    public partial class FrmMOpertion : Form, IFrmOperaExam
+    {
+        private Form cover; //封面窗体
+
+        public FrmMOpertion(Form cover, object other)
+        {
+            InitializeComponent();
+            this.cover = cover;
+        }
+
+        private void FrmMOpertion_Load(object sender, EventArgs e)
+        {
+            new ExamPub().SetPrePosition(this);
+            new ExamPub().getSysColor();
+            this.Text = CommonData.ksExamName;
+            CommonData.sysFontSize = FrmCover.getExamFontSize();
+            for (int j = 0; j < CommonData.curPaperList.Count; j++)
+            {
+                Button btn = ExamPub.initBtnSmallQues(j);
+                btn.Name = "btnQues" + j;
+                btn.Text = (j + 1).ToString();
+                btn.Size = new Size(36, 28);
+                btn.Click += new EventHandler(btnQues_Click);
+                flpQues.Controls.Add(btn);
+            }
+            lblTime.Text = "剩余时间：" + StringOper.SecToMinSec(CommonData.remainingTime, 1);
+            ShowQues(CommonData.curQuesId);
+            timer1.Enabled = true;
+        }
+
+        #region 显示与作答
+        /// <summary>
+        /// 显示第j题
+        /// </summary>
+        private void ShowQues(int j)
+        {
+            CommonData.curQuesId = j;
+            rtbQues.Rtf = Display.InitRTFTitle(CommonData.curPaperList[j], CommonData.isJiaoJuan,
+                CommonData.isJiaoJuan && CommonData.examType != examType.kaoshi);
+            //全真考试交卷后不能再作答
+            btnOpen.Enabled = !(CommonData.isJiaoJuan && CommonData.examType == examType.kaoshi);
+            btnDone.Enabled = btnOpen.Enabled;
+            btnJiaoJuan.Enabled = btnOpen.Enabled;
+            RefreshButtons();
+        }
+
+        private void RefreshButtons()
+        {
+            foreach (Control btn in flpQues.Controls)
+            { ExamPub.SetButtonStyle((Button)btn, (int)btn.Tag); }
+        }
+
+        private void btnOpen_Click(object sender, EventArgs e)
+        {
+            new ExamPub().OpenThisQuestion();
+        }
+
+        private void btnDone_Click(object sender, EventArgs e)
+        {
+            CommonData.curPaperList[CommonData.curQuesId].uState = 1;
+            RefreshButtons();
+        }
+
+        private void btnVideo_Click(object sender, EventArgs e)
+        {
+            QuesClass qc = QuesClassManager.GetQuesClassInfoByClass(CommonData.curPaperList[CommonData.curQuesId].qClass);
+            if (qc == null || new ExamPub().ShowVideoByFile("2630" + qc.qNumCode) == 0)
+            { MessageBox.Show("本题暂无演示视频！"); }
+        }
+
+        private void btnQues_Click(object sender, EventArgs e)
+        {
+            ShowQues((int)((Button)sender).Tag);
+        }
+
+        private void btnPrev_Click(object sender, EventArgs e)
+        {
+            if (CommonData.curQuesId > 0) { ShowQues(CommonData.curQuesId - 1); }
+        }
+
+        private void btnNext_Click(object sender, EventArgs e)
+        {
+            if (CommonData.curQuesId < CommonData.curPaperList.Count - 1) { ShowQues(CommonData.curQuesId + 1); }
+        }
+
+        private void btnSign_Click(object sender, EventArgs e)
+        {
+            CurPaper p = CommonData.curPaperList[CommonData.curQuesId];
+            p.uSign = !p.uSign;
+            if (p.uSign) { SignQuesService.AddSignByClass(p.qClass, p.qNo.ToString()); }
+            else { SignQuesService.DelSignByClass(p.qClass, p.qNo.ToString()); }
+            RefreshButtons();
+        }
+        #endregion
+
+        #region 计时与交卷
+        private void timer1_Tick(object sender, EventArgs e)
+        {
+            CommonData.remainingTime--;
+            lblTime.Text = "剩余时间：" + StringOper.SecToMinSec(CommonData.remainingTime, 1);
+            if (CommonData.remainingTime <= 0) { JiaoJuan(); }
+        }
+
+        private void btnJiaoJuan_Click(object sender, EventArgs e)
+        {
+            if (MessageBox.Show("共" + CommonData.curPaperList.Count + "题，已答" + ExamPub.GetAlreadyCount()
+                + "题。交卷前请保存并关闭作答的软件，确定交卷吗？",
+                "交卷", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+            { JiaoJuan(); }
+        }
+
+        /// <summary>
+        /// 交卷：评考生保存的文件、保存成绩并显示结果
+        /// </summary>
+        public void JiaoJuan()
+        {
+            timer1.Enabled = false;
+            float sumScore = 0;
+            for (int i = 0; i < CommonData.curPaperList.Count; i++)
+            {
+                try
+                { CommonData.curPaperList[i] = new PingFenMethod().PingSingleFen(CommonData.curPaperList[i]); }
+                catch (Exception ex)
+                {
+                    CommonData.curPaperList[i].uScore = 0;
+                    CommonData.curPaperList[i].uErrInfo = "× 评分出错：" + ex.Message;
+                }
+                sumScore += CommonData.curPaperList[i].uScore;
+            }
+            CommonData.isJiaoJuan = true;
+            CommonData.curExamination.eLastScore = Math.Round(sumScore, 2);
+            new ExamPub().SaveScore();
+            new ExamPub().SubmitScore();
+            FrmCover frmCover = cover as FrmCover;
+            if (frmCover != null)
+            {
+                if (CommonData.examType == examType.lianxi) { frmCover.SetUnitUserScore(CommonData.curUserScore); }
+                else { frmCover.SetExamUserScore(CommonData.curUserScore); }
+            }
+            lblScore.Text = "得分：" + sumScore.ToString("0.##");
+            ShowQues(CommonData.curQuesId);
+        }
+
+        private void FrmMOpertion_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            new ExamPub().AskClosing(this, cover, timer1, e);
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,181 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+using Common;
+using Models;
+using BLL;
+using BLL.TDAL;
+
+namespace SydaLin
+{
+    /// <summary>
+    /// 打字题考试窗口（Z）
+    /// </summary>
+    public partial class FrmMTyper : Form, IFrmOperaExam
+    {
+        private Form cover; //封面窗体
+        private bool isShowing; //正在显示题目时不记录答案
+
+        public FrmMTyper(Form cover, object other)
+        {
+            InitializeComponent();
+            this.cover = cover;
+        }
+
+        private void FrmMTyper_Load(object sender, EventArgs e)
+        {
+            new ExamPub().SetPrePosition(this);
+            new ExamPub().getSysColor();
+            this.Text = CommonData.ksExamName;
+            CommonData.sysFontSize = FrmCover.getExamFontSize();
+            txtTyping.Font = new Font(txtTyping.Font.FontFamily, CommonData.sysFontSize);
+            for (int j = 0; j < CommonData.curPaperList.Count; j++)
+            {
+                if (CommonData.curPaperList[j].uAnswer == null) { CommonData.curPaperList[j].uAnswer = ""; }
+                Button btn = ExamPub.initBtnSmallQues(j);
+                btn.Name = "btnQues" + j;
+                btn.Text = (j + 1).ToString();
+                btn.Size = new Size(36, 28);
+                btn.Click += new EventHandler(btnQues_Click);
+                flpQues.Controls.Add(btn);
+            }
+            lblTime.Text = "剩余时间：" + StringOper.SecToMinSec(CommonData.remainYpyeTime, 1);
+            ShowQues(CommonData.curQuesId);
+            timer1.Enabled = true;
+        }
+
+        #region 显示与作答
+        /// <summary>
+        /// 显示第j题原文及已录入的文字
+        /// </summary>
+        private void ShowQues(int j)
+        {
+            CommonData.curQuesId = j;
+            CurPaper p = CommonData.curPaperList[j];
+            rtbQues.Rtf = Display.InitRTFTitle(p, CommonData.isJiaoJuan, CommonData.isJiaoJuan && CommonData.examType != examType.kaoshi);
+            isShowing = true;
+            txtTyping.Text = p.uAnswer;
+            isShowing = false;
+            //全真考试交卷后不能再录入
+            txtTyping.ReadOnly = CommonData.isJiaoJuan && CommonData.examType == examType.kaoshi;
+            btnJiaoJuan.Enabled = !txtTyping.ReadOnly;
+            RefreshButtons();
+        }
+
+        private void RefreshButtons()
+        {
+            foreach (Control btn in flpQues.Controls)
+            { ExamPub.SetButtonStyle((Button)btn, (int)btn.Tag); }
+        }
+
+        private void txtTyping_TextChanged(object sender, EventArgs e)
+        {
+            if (isShowing) { return; }
+            CurPaper p = CommonData.curPaperList[CommonData.curQuesId];
+            int oldState = p.uState;
+            p.uAnswer = txtTyping.Text;
+            p.uState = p.uAnswer != "" ? 1 : 0;
+            if (oldState != p.uState) { RefreshButtons(); }
+        }
+
+        private void btnQues_Click(object sender, EventArgs e)
+        {
+            ShowQues((int)((Button)sender).Tag);
+        }
+
+        private void btnPrev_Click(object sender, EventArgs e)
+        {
+            if (CommonData.curQuesId > 0) { ShowQues(CommonData.curQuesId - 1); }
+        }
+
+        private void btnNext_Click(object sender, EventArgs e)
+        {
+            if (CommonData.curQuesId < CommonData.curPaperList.Count - 1) { ShowQues(CommonData.curQuesId + 1); }
+        }
+
+        private void btnSign_Click(object sender, EventArgs e)
+        {
+            CurPaper p = CommonData.curPaperList[CommonData.curQuesId];
+            p.uSign = !p.uSign;
+            if (p.uSign) { SignQuesService.AddSignByClass(p.qClass, p.qNo.ToString()); }
+            else { SignQuesService.DelSignByClass(p.qClass, p.qNo.ToString()); }
+            RefreshButtons();
+        }
+        #endregion
+
+        #region 计时、评分与交卷
+        private void timer1_Tick(object sender, EventArgs e)
+        {
+            CommonData.remainYpyeTime--;
+            lblTime.Text = "剩余时间：" + StringOper.SecToMinSec(CommonData.remainYpyeTime, 1);
+            if (CommonData.remainYpyeTime <= 0) { JiaoJuan(); }
+        }
+
+        private void btnJiaoJuan_Click(object sender, EventArgs e)
+        {
+            if (MessageBox.Show("共" + CommonData.curPaperList.Count + "题，已答" + ExamPub.GetAlreadyCount() + "题，确定交卷吗？",
+                "交卷", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+            { JiaoJuan(); }
+        }
+
+        /// <summary>
+        /// 打字题评分：逐字与原文（不计换行）比较，得分=正确字数/原文字数×满分
+        /// </summary>
+        private static void PingTyping(CurPaper p)
+        {
+            string souStr = p.qTitle.Replace("◎", "").Replace("\r", "").Replace("\n", "");
+            string userStr = p.uAnswer.Replace("\r", "").Replace("\n", "");
+            int rightNum = 0;
+            for (int i = 0; i < souStr.Length && i < userStr.Length; i++)
+            {
+                if (souStr[i] == userStr[i]) { rightNum++; }
+            }
+            double rate = souStr.Length > 0 ? (double)rightNum / souStr.Length : 0;
+            p.uScore = (float)(p.qScore * rate);
+            p.uErrInfo = "本题满分：" + p.qScore + "分 ◎" + (rightNum == souStr.Length ? "√ " : "× ")
+                + "原文" + souStr.Length + "字，录入" + userStr.Length + "字，正确" + rightNum + "字，正确率" + (rate * 100).ToString("0.##") + "%";
+        }
+
+        /// <summary>
+        /// 交卷：评分、保存成绩并显示结果
+        /// </summary>
+        public void JiaoJuan()
+        {
+            timer1.Enabled = false;
+            float sumScore = 0;
+            for (int i = 0; i < CommonData.curPaperList.Count; i++)
+            {
+                try
+                {
+                    if (QuesClassManager.IsTypingQues(CommonData.curPaperList[i].qClass))
+                    { PingTyping(CommonData.curPaperList[i]); }
+                    CommonData.curPaperList[i] = new PingFenMethod().PingSingleFen(CommonData.curPaperList[i]);
+                }
+                catch (Exception ex)
+                {
+                    CommonData.curPaperList[i].uScore = 0;
+                    CommonData.curPaperList[i].uErrInfo = "× 评分出错：" + ex.Message;
+                }
+                sumScore += CommonData.curPaperList[i].uScore;
+            }
+            CommonData.isJiaoJuan = true;
+            CommonData.curExamination.eLastScore = Math.Round(sumScore, 2);
+            new ExamPub().SaveScore();
+            new ExamPub().SubmitScore();
+            FrmCover frmCover = cover as FrmCover;
+            if (frmCover != null)
+            {
+                if (CommonData.examType == examType.lianxi) { frmCover.SetUnitUserScore(CommonData.curUserScore); }
+                else { frmCover.SetExamUserScore(CommonData.curUserScore); }
+            }
+            lblScore.Text = "得分：" + sumScore.ToString("0.##");
+            ShowQues(CommonData.curQuesId);
+        }
+
+        private void FrmMTyper_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            new ExamPub().AskClosing(this, cover, timer1, e);
+        }
+        #endregion
+    }
+}
