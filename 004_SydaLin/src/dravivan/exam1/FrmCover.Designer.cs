@@ -453,9 +453,9 @@ namespace SydaLin
             // 
             // picWeiXin
             // 
-            this.picWeiXin.Location = new System.Drawing.Point(37, 5);
+            this.picWeiXin.Location = new System.Drawing.Point(32, 5);
             this.picWeiXin.Name = "picWeiXin";
-            this.picWeiXin.Size = new System.Drawing.Size(150, 150);
+            this.picWeiXin.Size = new System.Drawing.Size(160, 160);
             this.picWeiXin.TabIndex = 0;
             this.picWeiXin.SizeMode = System.Windows.Forms.PictureBoxSizeMode.CenterImage;
             this.picWeiXin.TabStop = false;
@@ -463,7 +463,7 @@ namespace SydaLin
             // lblWeixSaoInf
             // 
             this.lblWeixSaoInf.AutoSize = true;
-            this.lblWeixSaoInf.Location = new System.Drawing.Point(40, 165);
+            this.lblWeixSaoInf.Location = new System.Drawing.Point(40, 172);
             this.lblWeixSaoInf.Name = "lblWeixSaoInf";
             this.lblWeixSaoInf.Size = new System.Drawing.Size(124, 12);
             this.lblWeixSaoInf.TabIndex = 1;
@@ -1696,9 +1696,9 @@ namespace SydaLin
             // 
             // picRegPay
             // 
-            this.picRegPay.Location = new System.Drawing.Point(10, 5);
+            this.picRegPay.Location = new System.Drawing.Point(10, 3);
             this.picRegPay.Name = "picRegPay";
-            this.picRegPay.Size = new System.Drawing.Size(140, 140);
+            this.picRegPay.Size = new System.Drawing.Size(145, 145);
             this.picRegPay.TabIndex = 0;
             this.picRegPay.SizeMode = System.Windows.Forms.PictureBoxSizeMode.CenterImage;
             this.picRegPay.TabStop = false;
@@ -1823,7 +1823,6 @@ namespace SydaLin
             // 
             // btnOffline
             // 
-            this.btnOffline.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
             this.btnOffline.Location = new System.Drawing.Point(271, 98);
             this.btnOffline.Name = "btnOffline";
             this.btnOffline.Size = new System.Drawing.Size(80, 26);
