@@ -10,7 +10,7 @@ namespace BLL
     public class SysCurPCManager
     {
         /// <summary>
-        /// 获取本机信息及已保存的注册状态（只读取，不写入）
+        /// 获取本机信息及已保存的注册状态（注册状态只读取）；连教师机时把本机登记到 syspc
         /// </summary>
         /// <returns></returns>
         public SysPC GetPCInfo()
@@ -32,6 +32,10 @@ namespace BLL
                 && regInfo.isRightNumberZcm(curPC.pcNumZcm, CommonData.curSubject.reg1, CommonData.curSubject.reg6, CommonData.curSubject.reg13))
             {
                 curPC.pcIsReg = 1;
+            }
+            if (CommonData.isSerTeacher)
+            {
+                SysCurPCService.SaveSysPC(curPC);
             }
             return curPC;
         }
