@@ -78,16 +78,17 @@ namespace SydaLin.Tests
             CommonData.userPath = Path.Combine(Path.GetTempPath(), "bll_ks") + "\\";
 
             CommonData.AllExamList = new ExaminationManager().GetExamList();
-            Assert.Equal(5, new PaperManager().GetCurPaperDataList(new ExaminationManager().GetExamByNo(0)));
+            Assert.Equal(7, new PaperManager().GetCurPaperDataList(new ExaminationManager().GetExamByNo(0)));
             Assert.Equal(600, CommonData.remainingTime);
             Assert.Equal(30, CommonData.remainYpyeTime);
             Assert.True(File.Exists(Path.Combine(TestEnv.SP, "examstart.ini")));
-            CheckPaper(CommonData.curPaperList, new[] { 2, 4, 6, 8, 10 }, 0, bank);
+            Assert.Equal(new[] { "B1", "B1", "X1" }, CommonData.curPaperList.Skip(4).Select(p => p.qClass).ToArray());
+            CheckPaper(CommonData.curPaperList.Take(4).ToList(), new[] { 2, 4, 6, 8 }, 0, bank, 10f);
 
-            CheckPaper(UnitPaper(), new[] { 1, 2, 3, 4, 5 }, 1000, bank);
+            CheckPaper(UnitPaper(), new[] { 1, 2, 3, 4, 5 }, 1000, bank, 20f);
         }
 
-        static void CheckPaper(List<CurPaper> paper, int[] qNos, int eNo, Dictionary<int, Tuple<string[], string>> bank)
+        static void CheckPaper(List<CurPaper> paper, int[] qNos, int eNo, Dictionary<int, Tuple<string[], string>> bank, float score)
         {
             Assert.Equal(qNos, paper.Select(p => p.qNo).ToArray());
             for (int i = 0; i < paper.Count; i++)
@@ -97,7 +98,7 @@ namespace SydaLin.Tests
                 Assert.Equal(i + 1, p.qHerNo);
                 Assert.Equal("A1", p.qClass);
                 Assert.Equal("单项选择题", p.qBigClassName);
-                Assert.Equal(20f, p.qScore);
+                Assert.Equal(score, p.qScore);
                 Assert.Equal(eNo, p.eNo);
                 Assert.Equal(CommonData.userPath, p.oFilePath);
                 string[] choices = { p.choiceA, p.choiceB, p.choiceC, p.choiceD };
@@ -116,7 +117,7 @@ namespace SydaLin.Tests
                 Directory.Delete(ks, true);
             }
             File.WriteAllText(Path.Combine(ZD, "289035.rar"), File.ReadAllText(Path.Combine(ZD, "289035.rar")).Replace("</QuesClasss>",
-                "<QuesClass><qId>2</qId><qClass>X1</qClass><qCName>Windows操作题</qCName><qAnsExe>0</qAnsExe><qExeName>W</qExeName>"
+                "<QuesClass><qId>2</qId><qClass>X9</qClass><qCName>Windows操作题</qCName><qAnsExe>0</qAnsExe><qExeName>W</qExeName>"
                 + "<qExeShortName>NULL</qExeShortName><qRegKeyPath>0</qRegKeyPath><qExtension>0</qExtension><qPingMethod>0</qPingMethod>"
                 + "<qScore>60</qScore><qNumber>1</qNumber><qTime>600</qTime><qSubPath>0</qSubPath><qPrefix>0</qPrefix><qPostfix>0</qPostfix>"
                 + "<qNumCode>02</qNumCode><qDemo>0</qDemo></QuesClass></QuesClasss>"), Encoding.UTF8);
@@ -128,8 +129,8 @@ namespace SydaLin.Tests
             Directory.CreateDirectory(ks);
             File.WriteAllText(Path.Combine(ks, "旧.txt"), "x");
 
-            new PaperManager().GetCurPaperDataList(new Examination { eNo = 2000, eQNoList = "1", eClassList = "X1", eValueList = "60",
-                eTime = 600, eTypeList = "X1", eTypeNum = "1" });
+            new PaperManager().GetCurPaperDataList(new Examination { eNo = 2000, eQNoList = "1", eClassList = "X9", eValueList = "60",
+                eTime = 600, eTypeList = "X9", eTypeNum = "1" });
             new PaperManager().initDataFile();
 
             Assert.Equal("整理考生文件夹。", CommonData.curPaperList[0].qTitle);

@@ -19,9 +19,12 @@ namespace SydaLin.Tests
         public static void Reset(bool init = true)
         {
             string data = Path.Combine(SP, "zxrddata");
-            if (Directory.Exists(data))
+            foreach (string dir in new[] { data, Path.Combine(SP, "tmp") })
             {
-                Directory.Delete(data, true);
+                if (Directory.Exists(dir))
+                {
+                    Directory.Delete(dir, true);
+                }
             }
             Copy(Path.Combine(OutDir, "zxrddata"), data);
             foreach (string f in new[] { "itmul.ico", "province.txt" })

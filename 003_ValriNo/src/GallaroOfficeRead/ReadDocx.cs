@@ -464,6 +464,7 @@ namespace ValriNo {
                 {
                     pgphs[j] = pgphs[j + 1];
                 }
+                Array.Resize(ref pgphs, pgphs.Length - 1);
 
             }
 

@@ -245,7 +245,10 @@ namespace ValriNo
 
         private List<string> GetUserDataList(List<PingFenItem> paraPingItemList, string path)
         {
-            this.FileOpen(path);
+            if (!this.FileOpen(path))
+            {
+                return StringOper.InitListByStr(paraPingItemList.Count, "NoExistsFile");
+            }
             List<string> list = new List<string>();
             foreach (PingFenItem item in paraPingItemList)
             {

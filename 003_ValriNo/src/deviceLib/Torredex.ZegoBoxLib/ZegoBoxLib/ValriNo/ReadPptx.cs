@@ -921,7 +921,7 @@ namespace ValriNo
                     tmpNode = XMLHelper.GetXmlNodeByXpath(
                         tmpFileName, strXPath, "p", xmlNsDef);
                     string xmlNSA = "http://schemas.microsoft.com/office/powerpoint/2010/main";
-                    curResult = XMLHelper.GetSonStringByXpath(tmpNode, "p14:laserClr/a:srgbClr@val", "p14", xmlNSA, "a", xmlNsA);
+                    curResult = XMLHelper.GetSonStringByXpath(tmpNode, "p14:laserClr/a:srgbClr/@val", "p14", xmlNSA, "a", xmlNsA);
                     break;
                 case "FYMD":
                     strXPath = "p:presentationPr/p:showPr/@useTimings";
