@@ -18,7 +18,9 @@
 #   Itexam/DownAPP、DownSoft、DownJiao、resource/else、resource/VideoData 和首页：site/page.html（浏览器打开的网页）
 # 注册服务器总是拒绝（sydalinresult[ERROR]…，原因取自 site/reg/refuse.txt）；商户单号查询总是“未支付”
 # （不含 gallaro_zcm:，文字取自 site/wx/unpaid.txt）；错误日志服务把收到的参数记入日志目录的 errlog.log。
-# 文字按 GBK 编码发送（程序用 GB2312 解码）。用法见 README：python3 stubs/portal/portal.py --port 8080
+# 文字按 --charset 编码发送：程序用 "GB2312" 解码，FileSystemOperation.Str2Encoding 把它换成 Encoding.Default，
+# Mono/Linux 上是 UTF-8（默认），中文 Windows 上是 GBK（--charset gbk）。地区名的十六进制总是 GBK（StringOper.GBK2Chn）。
+# 用法见 README：python3 stubs/portal/portal.py --port 8080
 import argparse
 import datetime
 import hashlib
@@ -31,6 +33,7 @@ from http.server import BaseHTTPRequestHandler, ThreadingHTTPServer
 REG_HOSTS = ("reg.vendor-one.example", "reg.vendor-two.example", "reg.regserver.example", "reg2.regserver.example")
 SITE = ""
 LOGDIR = ""
+CHARSET = "utf-8"
 
 
 def read_lines(path):
@@ -49,8 +52,6 @@ def write_log(name, record):
 
 
 class Handler(BaseHTTPRequestHandler):
-    protocol_version = "HTTP/1.1"  # 保持连接：程序不关闭响应，HTTP/1.0 下 Mono 用完两个连接就一直等
-
     def do_GET(self):
         url = urllib.parse.urlsplit(self.path)
         host = (url.hostname or self.headers.get("Host", "").rsplit(":", 1)[0]).lower()
@@ -122,7 +123,7 @@ class Handler(BaseHTTPRequestHandler):
         self.send(html.encode("utf-8"), "text/html; charset=utf-8")
 
     def text(self, body):
-        self.send(body.encode("gbk"), "text/plain; charset=gb2312")
+        self.send(body.encode(CHARSET), "text/plain; charset=" + CHARSET)
 
     def send(self, data, ctype):
         self.send_response(200)
@@ -133,14 +134,15 @@ class Handler(BaseHTTPRequestHandler):
 
 
 def main():
-    global SITE, LOGDIR
+    global SITE, LOGDIR, CHARSET
     here = os.path.dirname(os.path.abspath(__file__))
     ap = argparse.ArgumentParser(description="考试门户及厂商服务器的本地替身")
     ap.add_argument("--port", type=int, default=80, help="端口（厂商服务器的地址用 80）")
     ap.add_argument("--site", default=os.path.join(here, "site"), help="回答所用的文件目录")
     ap.add_argument("--log-dir", default=here, help="errlog.log、submitscore.log 所在目录")
+    ap.add_argument("--charset", default="utf-8", help="文字的编码：程序所在系统的 Encoding.Default（Mono 为 utf-8，中文 Windows 为 gbk）")
     args = ap.parse_args()
-    SITE, LOGDIR = args.site, args.log_dir
+    SITE, LOGDIR, CHARSET = args.site, args.log_dir, args.charset
     os.makedirs(LOGDIR, exist_ok=True)
     server = ThreadingHTTPServer(("127.0.0.1", args.port), Handler)
     print("portal stand-in on http://127.0.0.1:%d/ (site %s)" % (server.server_address[1], SITE), flush=True)

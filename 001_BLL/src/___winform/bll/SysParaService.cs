@@ -85,7 +85,7 @@ namespace BLL.TDAL
                     }
                     else
                     {
-                        allList[i] = allList[i].Replace(onev, value);
+                        allList[i] = clpara + ":" + value;
                     }
                 }
                 sbAll.Append(allList[i]);
