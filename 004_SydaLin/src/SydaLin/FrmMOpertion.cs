@@ -128,28 +128,7 @@ namespace SydaLin
         public void JiaoJuan()
         {
             timer1.Enabled = false;
-            float sumScore = 0;
-            for (int i = 0; i < CommonData.curPaperList.Count; i++)
-            {
-                try
-                { CommonData.curPaperList[i] = new PingFenMethod().PingSingleFen(CommonData.curPaperList[i]); }
-                catch (Exception ex)
-                {
-                    CommonData.curPaperList[i].uScore = 0;
-                    CommonData.curPaperList[i].uErrInfo = "× 评分出错：" + ex.Message;
-                }
-                sumScore += CommonData.curPaperList[i].uScore;
-            }
-            CommonData.isJiaoJuan = true;
-            CommonData.curExamination.eLastScore = Math.Round(sumScore, 2);
-            new ExamPub().SaveScore();
-            new ExamPub().SubmitScore();
-            FrmCover frmCover = cover as FrmCover;
-            if (frmCover != null)
-            {
-                if (CommonData.examType == examType.lianxi) { frmCover.SetUnitUserScore(CommonData.curUserScore); }
-                else { frmCover.SetExamUserScore(CommonData.curUserScore); }
-            }
+            float sumScore = ExamHandIn.GradeAndSave(cover);
             lblScore.Text = "得分：" + sumScore.ToString("0.##");
             ShowQues(CommonData.curQuesId);
         }
