@@ -316,7 +316,7 @@ namespace SydaLin
             btnReg.Size = new Size(115, 34);
             checkAgreement.Location = new Point(30, 137);
             lblAgreement.Location = new Point(48, 135);
-            btnOffline.Left = split6Reg.Panel2.Width - btnOffline.Width - 20;
+            btnOffline.Left = split6Reg.Panel2.Bounds.Width - btnOffline.Width - 20; //Mono 中未显示页签的 Panel2.Width 为 0
             
             lblgrade.Font = new Font(this.Font.FontFamily, 14f, FontStyle.Bold);
             lblarea.Font = lblgrade.Font;

@@ -743,7 +743,7 @@ namespace SydaLin
                             //获取播视频的路径
                             string playerAddFile = FileSystemOperation.ReadSingleFile((new StartData()).getPlayerFile(), "GB2312");
                             if (File.Exists(playerAddFile))
-                            { System.Diagnostics.Process.Start(playerAddFile, mp4Add); }
+                            { System.Diagnostics.Process.Start(playerAddFile, mp4Add.Replace("\\", "/")); } //Mono 把参数中的 \ 当作转义符
                             else
                             { System.Diagnostics.Process.Start(mp4Add); }
                             return 1;
