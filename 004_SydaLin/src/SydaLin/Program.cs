@@ -13,6 +13,7 @@ namespace SydaLin
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
+            Application.ThreadException += (s, e) => { if (new ThreadExceptionDialog(e.Exception).ShowDialog() == DialogResult.Abort) Application.Exit(); }; //Windows 上 .NET 的默认处理；Mono 没有它，处理函数中未捕获的异常会结束程序
             Application.Run(new FrmCover());
         }
     }
