@@ -27,15 +27,7 @@ namespace SydaLin
             new ExamPub().getSysColor();
             this.Text = CommonData.ksExamName;
             CommonData.sysFontSize = FrmCover.getExamFontSize();
-            for (int j = 0; j < CommonData.curPaperList.Count; j++)
-            {
-                Button btn = ExamPub.initBtnSmallQues(j);
-                btn.Name = "btnQues" + j;
-                btn.Text = (j + 1).ToString();
-                btn.Size = new Size(36, 28);
-                btn.Click += new EventHandler(btnQues_Click);
-                flpQues.Controls.Add(btn);
-            }
+            ExamHandIn.AddQuesButtons(flpQues, btnQues_Click);
             lblTime.Text = "剩余时间：" + StringOper.SecToMinSec(CommonData.remainingTime, 1);
             ShowQues(CommonData.curQuesId);
             timer1.Enabled = true;
@@ -59,8 +51,7 @@ namespace SydaLin
 
         private void RefreshButtons()
         {
-            foreach (Control btn in flpQues.Controls)
-            { ExamPub.SetButtonStyle((Button)btn, (int)btn.Tag); }
+            ExamHandIn.RefreshButtons(flpQues);
         }
 
         private void btnOpen_Click(object sender, EventArgs e)
@@ -98,10 +89,7 @@ namespace SydaLin
 
         private void btnSign_Click(object sender, EventArgs e)
         {
-            CurPaper p = CommonData.curPaperList[CommonData.curQuesId];
-            p.uSign = !p.uSign;
-            if (p.uSign) { SignQuesService.AddSignByClass(p.qClass, p.qNo.ToString()); }
-            else { SignQuesService.DelSignByClass(p.qClass, p.qNo.ToString()); }
+            ExamHandIn.ToggleSign();
             RefreshButtons();
         }
         #endregion

@@ -29,16 +29,11 @@ namespace SydaLin
             this.Text = CommonData.ksExamName;
             CommonData.sysFontSize = FrmCover.getExamFontSize();
             txtTyping.Font = new Font(txtTyping.Font.FontFamily, CommonData.sysFontSize);
-            for (int j = 0; j < CommonData.curPaperList.Count; j++)
+            foreach (CurPaper p in CommonData.curPaperList)
             {
-                if (CommonData.curPaperList[j].uAnswer == null) { CommonData.curPaperList[j].uAnswer = ""; }
-                Button btn = ExamPub.initBtnSmallQues(j);
-                btn.Name = "btnQues" + j;
-                btn.Text = (j + 1).ToString();
-                btn.Size = new Size(36, 28);
-                btn.Click += new EventHandler(btnQues_Click);
-                flpQues.Controls.Add(btn);
+                if (p.uAnswer == null) { p.uAnswer = ""; }
             }
+            ExamHandIn.AddQuesButtons(flpQues, btnQues_Click);
             lblTime.Text = "剩余时间：" + StringOper.SecToMinSec(CommonData.remainYpyeTime, 1);
             ShowQues(CommonData.curQuesId);
             timer1.Enabled = true;
@@ -64,8 +59,7 @@ namespace SydaLin
 
         private void RefreshButtons()
         {
-            foreach (Control btn in flpQues.Controls)
-            { ExamPub.SetButtonStyle((Button)btn, (int)btn.Tag); }
+            ExamHandIn.RefreshButtons(flpQues);
         }
 
         private void txtTyping_TextChanged(object sender, EventArgs e)
@@ -95,10 +89,7 @@ namespace SydaLin
 
         private void btnSign_Click(object sender, EventArgs e)
         {
-            CurPaper p = CommonData.curPaperList[CommonData.curQuesId];
-            p.uSign = !p.uSign;
-            if (p.uSign) { SignQuesService.AddSignByClass(p.qClass, p.qNo.ToString()); }
-            else { SignQuesService.DelSignByClass(p.qClass, p.qNo.ToString()); }
+            ExamHandIn.ToggleSign();
             RefreshButtons();
         }
         #endregion

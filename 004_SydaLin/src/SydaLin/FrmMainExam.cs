@@ -30,16 +30,11 @@ namespace SydaLin
             new ExamPub().getSysColor();
             this.Text = CommonData.ksExamName;
             CommonData.sysFontSize = FrmCover.getExamFontSize();
-            for (int j = 0; j < CommonData.curPaperList.Count; j++)
+            foreach (CurPaper p in CommonData.curPaperList)
             {
-                if (CommonData.curPaperList[j].uAnswer == null) { CommonData.curPaperList[j].uAnswer = ""; }
-                Button btn = ExamPub.initBtnSmallQues(j);
-                btn.Name = "btnQues" + j;
-                btn.Text = (j + 1).ToString();
-                btn.Size = new Size(36, 28);
-                btn.Click += new EventHandler(btnQues_Click);
-                flpQues.Controls.Add(btn);
+                if (p.uAnswer == null) { p.uAnswer = ""; }
             }
+            ExamHandIn.AddQuesButtons(flpQues, btnQues_Click);
             lblTime.Text = "剩余时间：" + StringOper.SecToMinSec(CommonData.remainingTime, 1);
             ShowQues(CommonData.curQuesId);
             timer1.Enabled = true;
@@ -104,8 +99,7 @@ namespace SydaLin
         /// </summary>
         private void RefreshButtons()
         {
-            foreach (Control btn in flpQues.Controls)
-            { ExamPub.SetButtonStyle((Button)btn, (int)btn.Tag); }
+            ExamHandIn.RefreshButtons(flpQues);
         }
         #endregion
 
@@ -171,10 +165,7 @@ namespace SydaLin
 
         private void btnSign_Click(object sender, EventArgs e)
         {
-            CurPaper p = CommonData.curPaperList[CommonData.curQuesId];
-            p.uSign = !p.uSign;
-            if (p.uSign) { SignQuesService.AddSignByClass(p.qClass, p.qNo.ToString()); }
-            else { SignQuesService.DelSignByClass(p.qClass, p.qNo.ToString()); }
+            ExamHandIn.ToggleSign();
             RefreshButtons();
         }
         #endregion

@@ -1,7 +1,9 @@
 using System;
+using System.Drawing;
 using System.Windows.Forms;
 using Models;
 using BLL;
+using BLL.TDAL;
 
 namespace SydaLin
 {
@@ -17,10 +19,46 @@ namespace SydaLin
     }
 
     /// <summary>
-    /// 三个考试窗口交卷的共同部分：逐题评分，保存、上传成绩，刷新封面表格中的成绩，返回总分
+    /// 三个考试窗口的共同部分：题号按钮、标记题和交卷
     /// </summary>
     static class ExamHandIn
     {
+        /// <summary>
+        /// 每题一个题号按钮
+        /// </summary>
+        public static void AddQuesButtons(FlowLayoutPanel flp, EventHandler click)
+        {
+            for (int j = 0; j < CommonData.curPaperList.Count; j++)
+            {
+                Button btn = ExamPub.initBtnSmallQues(j);
+                btn.Name = "btnQues" + j;
+                btn.Text = (j + 1).ToString();
+                btn.Size = new Size(36, 28);
+                btn.Click += click;
+                flp.Controls.Add(btn);
+            }
+        }
+
+        public static void RefreshButtons(FlowLayoutPanel flp)
+        {
+            foreach (Control btn in flp.Controls)
+            { ExamPub.SetButtonStyle((Button)btn, (int)btn.Tag); }
+        }
+
+        /// <summary>
+        /// 标记或取消标记当前题
+        /// </summary>
+        public static void ToggleSign()
+        {
+            CurPaper p = CommonData.curPaperList[CommonData.curQuesId];
+            p.uSign = !p.uSign;
+            if (p.uSign) { SignQuesService.AddSignByClass(p.qClass, p.qNo.ToString()); }
+            else { SignQuesService.DelSignByClass(p.qClass, p.qNo.ToString()); }
+        }
+
+        /// <summary>
+        /// 交卷：逐题评分，保存、上传成绩，刷新封面表格中的成绩，返回总分
+        /// </summary>
         public static float GradeAndSave(Form cover)
         {
             float sumScore = 0;
