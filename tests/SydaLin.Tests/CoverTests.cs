@@ -46,6 +46,10 @@ namespace SydaLin.Tests
                 DataGridView units = Field<DataGridView>(cover, "dGridUnitList");
                 DataGridView detail = Field<DataGridView>(cover, "dGridUnitDetail");
                 Assert.Equal(CountShipped("289036.rar", "UnitInfos/UnitInfo"), units.Rows.Count);
+                foreach (UnitInfo u in CommonData.AllUnitList) // 单元名称整个显示（Mono 中隐藏列仍占填充宽度）
+                {
+                    Assert.True(TextRenderer.MeasureText(u.uName, units.Font).Width < units.Columns["uName"].Width, u.uName);
+                }
                 Assert.Equal(1000, detail.Rows[0].Cells["uDno"].Value);
                 Assert.Equal(1001, detail.Rows[1].Cells["uDno"].Value);
                 Call(cover, "dGridUnitList_CellClick", units, new DataGridViewCellEventArgs(0, 3));

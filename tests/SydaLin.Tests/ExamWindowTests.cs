@@ -198,6 +198,7 @@ namespace SydaLin.Tests
             foreach (examType mode in new[] { examType.kaoshi, examType.moni })
             {
                 Ctl<CheckBox>(cover, "chckExamStyle").Checked = mode == examType.kaoshi;
+                Ctl<CheckBox>(cover, "checkPing").Checked = mode == examType.moni; // 显示评分详情：全真考试时未勾选
                 ClickCell("dGridExamList", grid.Columns.Count - 1, 0);
                 Form login = OpenForm("FrmLogin");
                 Assert.Equal("考试名称：模拟考试一", Ctl<Label>(login, "lblExam").Text);
@@ -229,10 +230,11 @@ namespace SydaLin.Tests
                 Assert.Equal("得分：65", Ctl<Label>(exam, "lblScore").Text);
                 Assert.Equal(new[] { "65", "65", times.ToString() }, FileSystemOperation.ReadSingleFile(ScoreFile(0)).Split(',').Skip(1));
                 Assert.Equal(times, grid.Rows[0].Cells["eDoTimes"].Value);
-                // 全真考试交卷后锁定作答、不显示解析；模拟考试可看解析
+                // 全真考试交卷后锁定作答、不显示解析；模拟考试可看解析；勾选了显示评分详情才有评分详情
                 bool full = mode == examType.kaoshi;
                 Assert.Equal(!full, Ctl<Panel>(exam, "panOper").Enabled);
                 Assert.Equal(!full, Ctl<RichTextBox>(exam, "rtbQues").Text.Contains("试题解析"));
+                Assert.Equal(!full, Ctl<RichTextBox>(exam, "rtbQues").Text.Contains("【评分详情】"));
                 exam.Close();
                 Assert.True(cover.Visible);
             }

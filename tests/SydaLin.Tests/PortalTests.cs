@@ -150,19 +150,17 @@ namespace SydaLin.Tests
         public void Applications_HelpTabFetchesEachInstallerAddressAndTheAddressDownloads()
         {
             TestEnv.Reset(false);
-            // 随附题库没有应用软件类（qExeShortName 都是 NULL）：让 Word 题（W1）用 winword.exe
-            string qc = Path.Combine(SP, "zxrddata", "zxrditdata", "289035.rar");
-            File.WriteAllText(qc, Regex.Replace(File.ReadAllText(qc), @"(<qClass>W1</qClass>[\s\S]*?<qExeShortName>)NULL", "${1}winword.exe"));
             using (Portal portal = new Portal())
             using (FrmCover cover = new FrmCover())
             {
                 cover.Show();
                 CoverTests.SelectTab(cover, "tabPageHelp");
-                // “自动下载并安装”按钮（softDownButton_Click）：tmp\{类}.txt 里的地址 → DownloadFile → tmp\s{软件名}.exe
-                Button down = CoverTests.Field<SplitContainer>(cover, "split7Help").Panel2.Controls.OfType<Button>().First(b => b.Text == "自动下载并安装");
-                string tag = down.Tag.ToString();
-                string url = File.ReadAllText(Path.Combine(SP, "tmp", StringOper.GetMidStr(tag, "[", "]") + ".txt"));
-                Assert.StartsWith("http://www.exam-portal.example", url);
+                // 随附题库的应用软件各一行（Office 只列 Word）；“自动下载并安装”按钮（softDownButton_Click）：tmp\{类}.txt 里的地址 → DownloadFile → tmp\s{软件名}.exe
+                Button[] downs = CoverTests.Field<SplitContainer>(cover, "split7Help").Panel2.Controls.OfType<Button>().Where(b => b.Text == "自动下载并安装").ToArray();
+                string[] urls = downs.Select(b => File.ReadAllText(Path.Combine(SP, "tmp", StringOper.GetMidStr(b.Tag.ToString(), "[", "]") + ".txt"))).ToArray();
+                Assert.Equal(6, urls.Length);
+                Assert.All(urls, u => Assert.StartsWith("http://www.exam-portal.example", u));
+                string tag = downs[0].Tag.ToString(), url = urls[0];
                 string path = Path.Combine(SP, "tmp", "s" + StringOper.GetRightStr(tag, "]").ToLower());
                 ProgressBar bar = CoverTests.Field<ProgressBar>(cover, "progressBar1");
                 Assert.Equal(1, new FileSystemOperation().DownloadFile(url, path, bar));

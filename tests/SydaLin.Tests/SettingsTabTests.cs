@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
@@ -7,7 +8,6 @@ using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
-using System.Xml;
 using BLL;
 using Common;
 using Microsoft.Win32;
@@ -41,7 +41,7 @@ namespace SydaLin.Tests
             {
                 f.Close();
             }
-            Registry.CurrentUser.DeleteSubKeyTree(@"Software\SydaLinTest", false);
+            Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\Microsoft\Office\14.0\Word", false);
         }
 
         static FrmCover Start()
@@ -91,22 +91,11 @@ namespace SydaLin.Tests
             return File.ReadAllText(path);
         }
 
-        // 题库中带应用程序的两类：W1 由注册表 HKCU\Software\SydaLinTest\W1,Path 找到 app.sh；S1 只有题库中保存的位置
-        void UseAppClasses()
+        // 随附题库中 Word 题（W1）的注册表位置 Office\14.0\Word\InstallRoot,Path 指向 appDir，其中的 WINWORD.EXE 是脚本
+        void InstallWord()
         {
-            string xmlFile = CommonData.dataPath + "zxrditdata/289035.rar";
-            XmlDocument doc = new XmlDocument();
-            doc.Load(xmlFile);
-            XmlNode w1 = doc.SelectSingleNode("QuesClasss/QuesClass[qClass='W1']");
-            w1["qExeShortName"].InnerText = "app.sh";
-            w1["qRegKeyPath"].InnerText = @"HKEY_CURRENT_USER\Software\SydaLinTest\W1,Path";
-            XmlNode s1 = doc.SelectSingleNode("QuesClasss/QuesClass[qClass='S1']");
-            s1["qExeShortName"].InnerText = "photoshop.exe";
-            s1["qExeName"].InnerText = @"C:\Photoshop\photoshop.exe";
-            doc.Save(xmlFile);
-            Registry.CurrentUser.CreateSubKey(@"Software\SydaLinTest\W1").SetValue("Path", appDir);
-            Script("app.sh", Path.Combine(appDir, "app.ran"));
-            CommonData.AllQClassList = new QuesClassManager().GetQClassList();
+            Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Microsoft\Office\14.0\Word\InstallRoot").SetValue("Path", appDir);
+            Script("WINWORD.EXE", Path.Combine(appDir, "app.ran"));
         }
 
         [Fact]
@@ -170,28 +159,21 @@ namespace SydaLin.Tests
         [Fact]
         public void ApplicationPaths_ButtonsDetectTheProgramTestStartsItAndAChangedPathIsListed()
         {
-            UseAppClasses();
+            InstallWord();
+            // “修改”所调用的保存：题库中位置为 W 的类只记 {类}exepath.txt
             string ps = Script("ps.sh", Path.Combine(appDir, "ps.ran"));
-            // “修改”所调用的保存：S1 写入题库，W1（题库中为 W）只记 W1exepath.txt
-            QuesClassManager qcm = new QuesClassManager();
-            Assert.Equal(1, qcm.SetAppPathFromXml("S1", ps));
-            Assert.Equal(1, qcm.SetAppPathFromXml("W1", ps));
+            Assert.Equal(1, new QuesClassManager().SetAppPathFromXml("S1", ps));
             Assert.Equal(ps, FileSystemOperation.ReadSingleFile(StartupFile("S1exepath.txt")));
-            CommonData.AllQClassList = qcm.GetQClassList();
-            Assert.Equal(new[] { ps, "W" }, new[] { "S1", "W1" }.Select(c => QuesClassManager.GetQuesClassInfoByClass(c).qExeName));
 
+            // 随附题库的八个操作题类各有一个按钮；左击 Word 题按注册表检测到 WINWORD.EXE，“测试”启动它
             SelectTab(cover, "tabPageSet");
             Button[] buttons = Ctl<Panel>(cover, "panSetApp").Controls.OfType<Button>().Where(b => Convert.ToString(b.Tag).Contains("|")).ToArray();
-            Assert.Equal(new[] { "Word文档操作题", "Photoshop操作题" }, buttons.Select(b => b.Text));
-            TextBox txtApp = Ctl<TextBox>(cover, "txtSetAppPath");
+            Assert.Equal(CommonData.AllQClassList.Where(q => "WEPLFGSH".Contains(q.qClass[0])).Select(q => q.qCName), buttons.Select(b => b.Text));
             Call(cover, "appButton_Click", buttons[0], new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
-            Assert.Equal(appDir + "\\app.sh", txtApp.Text); // 左击：注册表检测
-            Call(cover, "appButton_Click", buttons[1], new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
-            Assert.Equal(ps, txtApp.Text);                   // 检测不到时为保存的位置
-            Assert.Equal("S1|Photoshop操作题", Ctl<Button>(cover, "btnSetAppPath").Tag);
-
+            Assert.Equal(appDir + "\\WINWORD.EXE", Ctl<TextBox>(cover, "txtSetAppPath").Text);
+            Assert.Equal("W1|Word文档操作题", Ctl<Button>(cover, "btnSetAppPath").Tag);
             Call(cover, "btnSetAppTest_Click", null);
-            Assert.Equal("", WaitFile(Path.Combine(appDir, "ps.ran")));
+            Assert.Equal("", WaitFile(Path.Combine(appDir, "app.ran")));
         }
 
         [Fact]
@@ -244,11 +226,7 @@ namespace SydaLin.Tests
         [Fact]
         public void HelpTab_ColoursTheNeededApplicationsAndPlaysTheDemoVideoWithTheChosenPlayer()
         {
-            UseAppClasses();
-            File.WriteAllText(new StartData().getExamDaGangNameFile(), "考试大纲.txt");
-            File.WriteAllText(new StartData().getExamDaGangContFile(), "大纲");
-            byte[] mp4 = new byte[] { 0, 0, 0, 0x18 }.Concat(System.Text.Encoding.ASCII.GetBytes("ftypmp42isommp42")).ToArray(); // 至少 16 字节才按 mp4 识别
-            File.WriteAllBytes(CommonData.dataPath + "zxrditdata/2630VW.rar", mp4);
+            InstallWord();
             string played = Path.Combine(appDir, "played.txt");
             FileSystemOperation.WriteFile(new StartData().getPlayerFile(), Script("player.sh", played), "GB2312");
 
@@ -256,15 +234,25 @@ namespace SydaLin.Tests
             Assert.True(Ctl<Button>(cover, "btnDaGang").Visible);
             Control.ControlCollection list = Ctl<SplitContainer>(cover, "split7Help").Panel2.Controls;
             Label[] names = list.OfType<Label>().Where(l => l.Tag != null).ToArray();
-            Assert.Equal(new[] { "W1|app.sh", "S1|photoshop" }, names.Select(l => l.Tag));
-            Assert.Equal(new[] { Color.Green, names[1].Parent.ForeColor }, names.Select(l => l.ForeColor));
+            Assert.Equal(new[] { "W1|MS Office 2010", "L5|flash", "F1|frontpg", "G1|python", "S1|photoshop", "H1|msaccess" }, names.Select(l => l.Tag));
+            Assert.Equal(new[] { Color.Green }.Concat(Enumerable.Repeat(names[1].Parent.ForeColor, 5)), names.Select(l => l.ForeColor));
 
-            Button demo = list.OfType<Button>().Single(b => "help[W1]".Equals(b.Tag));
-            typeof(FrmCover).GetMethod("softHelpButton_Click", BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(cover, new object[] { demo, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
-            string video = StartupFile("videos/2630VW.mp4");
-            Assert.Equal(mp4, File.ReadAllBytes(video));
-            Assert.Equal(video, WaitFile(played)); // 播放器收到的是 / 分隔的真实路径
+            // “安装方法演示”放 2630VW，“打开文件方法”放 2630{qNumCode}：随附的占位视频复制到 videos，交给播放器
+            foreach (string[] v in new[] { new[] { "help", "softHelpButton_Click", "2630VW" }, new[] { "useopen", "softUseVButton_Click", "263007" } })
+            {
+                Button demo = list.OfType<Button>().Single(b => (v[0] + "[W1]").Equals(b.Tag));
+                typeof(FrmCover).GetMethod(v[1], BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(cover, new object[] { demo, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
+                string video = StartupFile("videos/" + v[2] + ".mp4");
+                Assert.Equal(File.ReadAllBytes(CommonData.dataPath + "zxrditdata/" + v[2] + ".rar"), File.ReadAllBytes(video));
+                Assert.Equal(video, WaitFile(played)); // 播放器收到的是 / 分隔的真实路径
+                File.Delete(played);
+            }
+
+            // 随程序发布的考试大纲与许可协议：点击后复制出大纲，走到打开文件（Mono 不能打开文本文件，报 Win32Exception）
+            Assert.IsType<Win32Exception>(Record.Exception(() => Call(cover, "btnDaGang_Click", null)).InnerException);
+            Assert.Equal(File.ReadAllBytes(new StartData().getExamDaGangContFile()), File.ReadAllBytes(StartupFile("考试大纲.txt")));
+            Assert.IsType<Win32Exception>(Record.Exception(() => Call(cover, "lblAgreement_Click", null)).InnerException);
         }
 
         [Fact]

@@ -26,14 +26,14 @@ namespace SydaLin.Tests
                     Directory.Delete(dir, true);
                 }
             }
-            Copy(Path.Combine(OutDir, "zxrddata"), data);
-            foreach (string f in new[] { "itmul.ico", "province.txt" })
-            {
-                File.Copy(Path.Combine(OutDir, f), Path.Combine(SP, f), true);
-            }
             foreach (string f in Directory.GetFiles(SP, "*.ini"))
             {
                 File.Delete(f);
+            }
+            Copy(Path.Combine(OutDir, "zxrddata"), data);
+            foreach (string f in new[] { "itmul.ico", "province.txt", "许可协议.txt", "dagangname.ini", "dagangcont.rar" })
+            {
+                File.Copy(Path.Combine(OutDir, f), Path.Combine(SP, f), true);
             }
             File.Delete(Path.Combine(SP, "ksname.txt"));
             CommonData.curPC = null;

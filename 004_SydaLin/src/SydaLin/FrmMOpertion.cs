@@ -40,7 +40,7 @@ namespace SydaLin
         private void ShowQues(int j)
         {
             CommonData.curQuesId = j;
-            rtbQues.Rtf = Display.InitRTFTitle(CommonData.curPaperList[j], CommonData.isJiaoJuan,
+            rtbQues.Rtf = Display.InitRTFTitle(CommonData.curPaperList[j], ExamHandIn.ShowPing(),
                 CommonData.isJiaoJuan && CommonData.examType != examType.kaoshi);
             //全真考试交卷后不能再作答
             btnOpen.Enabled = !(CommonData.isJiaoJuan && CommonData.examType == examType.kaoshi);

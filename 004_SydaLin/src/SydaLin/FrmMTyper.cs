@@ -47,7 +47,7 @@ namespace SydaLin
         {
             CommonData.curQuesId = j;
             CurPaper p = CommonData.curPaperList[j];
-            rtbQues.Rtf = Display.InitRTFTitle(p, CommonData.isJiaoJuan, CommonData.isJiaoJuan && CommonData.examType != examType.kaoshi);
+            rtbQues.Rtf = Display.InitRTFTitle(p, ExamHandIn.ShowPing(), CommonData.isJiaoJuan && CommonData.examType != examType.kaoshi);
             isShowing = true;
             txtTyping.Text = p.uAnswer;
             isShowing = false;

@@ -48,7 +48,7 @@ namespace SydaLin
         {
             CommonData.curQuesId = j;
             CurPaper p = CommonData.curPaperList[j];
-            rtbQues.Rtf = Display.InitRTFTitle(p, CommonData.isJiaoJuan, CommonData.isJiaoJuan && CommonData.examType != examType.kaoshi);
+            rtbQues.Rtf = Display.InitRTFTitle(p, ExamHandIn.ShowPing(), CommonData.isJiaoJuan && CommonData.examType != examType.kaoshi);
             string qType = p.qClass.Substring(0, 1);
             isShowing = true;
             isChoice = "ABC".IndexOf(qType) >= 0;

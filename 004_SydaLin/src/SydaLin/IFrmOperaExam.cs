@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using Models;
 using BLL;
 using BLL.TDAL;
+using Common;
 
 namespace SydaLin
 {
@@ -54,6 +55,14 @@ namespace SydaLin
             p.uSign = !p.uSign;
             if (p.uSign) { SignQuesService.AddSignByClass(p.qClass, p.qNo.ToString()); }
             else { SignQuesService.DelSignByClass(p.qClass, p.qNo.ToString()); }
+        }
+
+        /// <summary>
+        /// 交卷后是否显示评分详情（软件设置“显示评分详情”，showping.ini 为 "1"）
+        /// </summary>
+        public static bool ShowPing()
+        {
+            return CommonData.isJiaoJuan && FileSystemOperation.ReadSingleFile(new StartData().getShowPingFile(), "GB2312") == "1";
         }
 
         /// <summary>

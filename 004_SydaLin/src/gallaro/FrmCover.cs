@@ -199,6 +199,7 @@ namespace SydaLin
                 }
 
                 dGridUnitList.Columns["uName"].Visible = true;
+                dGridUnitList.Columns["uName"].AutoSizeMode = DataGridViewAutoSizeColumnMode.Fill; //Mono 隐藏列后不重新分配填充宽度
                 dGridUnitList.Columns["uName"].HeaderText = "单元列表";
 
                 if (dGridUnitDetail.DataSource == null) { SetUnitDetail(0); }
