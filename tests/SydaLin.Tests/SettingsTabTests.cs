@@ -157,7 +157,7 @@ namespace SydaLin.Tests
         }
 
         [Fact]
-        public void ApplicationPaths_ButtonsDetectTheProgramTestStartsItAndAChangedPathIsListed()
+        public void ApplicationPaths_ButtonsDetectTheProgramTestStartsItAndAChangedPathIsSaved()
         {
             InstallWord();
             // “修改”所调用的保存：题库中位置为 W 的类只记 {类}exepath.txt
