@@ -241,8 +241,7 @@ namespace SydaLin.Tests
             foreach (string[] v in new[] { new[] { "help", "softHelpButton_Click", "2630VW" }, new[] { "useopen", "softUseVButton_Click", "263007" } })
             {
                 Button demo = list.OfType<Button>().Single(b => (v[0] + "[W1]").Equals(b.Tag));
-                typeof(FrmCover).GetMethod(v[1], BindingFlags.NonPublic | BindingFlags.Instance)
-                    .Invoke(cover, new object[] { demo, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
+                CoverTests.Call(cover, v[1], demo, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
                 string video = StartupFile("videos/" + v[2] + ".mp4");
                 Assert.Equal(File.ReadAllBytes(CommonData.dataPath + "zxrditdata/" + v[2] + ".rar"), File.ReadAllBytes(video));
                 Assert.Equal(video, WaitFile(played)); // 播放器收到的是 / 分隔的真实路径
