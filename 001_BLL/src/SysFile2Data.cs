@@ -160,6 +160,7 @@ namespace BLL.TDAL
 
         public void Data2Xml()
         {
+            MySqlDataReader objReader = null;
             try
             {
                 //超过一定时间后才能对文件操作
@@ -176,7 +177,7 @@ namespace BLL.TDAL
                 {
                     return;
                 }
-                MySqlDataReader objReader = MySql_Helper.GetReader(connString, sql);
+                objReader = MySql_Helper.GetReader(connString, sql);
                 if (objReader == null)
                 {
                     return;
@@ -222,6 +223,10 @@ namespace BLL.TDAL
                     "sysfile2dxml", ex.Message, CommonData.curPC.pcNumZcm, CommonData.kmdm);
 
             }
+            finally
+            {
+                if (objReader != null) { objReader.Close(); }
+            }
         }
 
         private void downSysFile(byte[] fileBytes, string o2Path, int fileShort, string shortName, string fileName)
@@ -238,10 +243,10 @@ namespace BLL.TDAL
                 //定义临时文件名称
                 string temFile = Application.StartupPath + @"\tmp\" +fileName+  "_d.zip";
                 FileSystemOperation.DeleteFile(temFile);
-                FileStream curFile = new FileStream(temFile, FileMode.OpenOrCreate, FileAccess.Write);
-
-                curFile.Write(fileBytes, 0, fileBytes.Length);
-                curFile.Close();
+                using (FileStream curFile = new FileStream(temFile, FileMode.OpenOrCreate, FileAccess.Write))
+                {
+                    curFile.Write(fileBytes, 0, fileBytes.Length);
+                }
                 //检查文件是否已经释放
                 if (File.Exists(temFile))
                 {

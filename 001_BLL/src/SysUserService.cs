@@ -19,14 +19,40 @@ namespace BLL.TDAL
 
         public int DelUserByNoList(string noJson)
         {
-            string sql = "DELETE FROM sysuser WHERE userNo in(" + noJson + ")";
-            return MySql_Helper.Update(CommonData.conStringJiaoData, sql);
+            List<MySqlParameter> objParaList = new List<MySqlParameter>();
+            foreach (string no in SplitValues(noJson))
+            {
+                if (no.Length > 0) { objParaList.Add(new MySqlParameter("@no" + objParaList.Count, no)); }
+            }
+            if (objParaList.Count == 0) { return 0; }
+            string sql = "DELETE FROM sysuser WHERE userNo in(" + string.Join(",", objParaList.ConvertAll(p => p.ParameterName)) + ")";
+            return MySql_Helper.Update(CommonData.conStringJiaoData, sql, objParaList.ToArray());
         }
 
+        //userdata为一行考生数据：学号,姓名,班级,性别,备注
         public int AddUserFromExcel(string userdata)
         {
-            string sql = "INSERT INTO sysuser (userNo,userName,userClass,userSex,userMemo) VALUES (" + userdata + ")";
-            return MySql_Helper.Update(CommonData.conStringJiaoData, sql);
+            List<string> v = SplitValues(userdata + ",,,,");
+            string sql = "INSERT INTO sysuser (userNo,userName,userClass,userSex,userMemo) VALUES (@userNo,@userName,@userClass,@userSex,@userMemo)";
+            MySqlParameter[] parms = { new MySqlParameter("@userNo", v[0]), new MySqlParameter("@userName", v[1]),
+                new MySqlParameter("@userClass", v[2]), new MySqlParameter("@userSex", v[3]), new MySqlParameter("@userMemo", v[4]) };
+            return MySql_Helper.Update(CommonData.conStringJiaoData, sql, parms);
+        }
+
+        //按逗号分开各值，去掉两边的空白和成对的引号
+        private static List<string> SplitValues(string data)
+        {
+            List<string> res = new List<string>();
+            foreach (string item in (data ?? "").Split(','))
+            {
+                string s = item.Trim();
+                if (s.Length >= 2 && (s[0] == '\'' || s[0] == '"') && s[s.Length - 1] == s[0])
+                {
+                    s = s.Substring(1, s.Length - 2);
+                }
+                res.Add(s);
+            }
+            return res;
         }
 
 

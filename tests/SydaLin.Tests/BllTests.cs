@@ -86,6 +86,13 @@ namespace SydaLin.Tests
             CheckPaper(CommonData.curPaperList.Take(4).ToList(), new[] { 2, 4, 6, 8 }, 0, bank, 10f);
 
             CheckPaper(UnitPaper(), new[] { 1, 2, 3, 4, 5 }, 1000, bank, 20f);
+
+            // 题型表里没有的题型：该题是占位题，仍在自己的位置、大题里，分值不变
+            new PaperManager().GetCurPaperDataList(new Examination { eNo = 3000, eQNoList = "1,2", eClassList = "A1,K1", eValueList = "40,60",
+                eTime = 600, eTypeList = "A1,K1", eTypeNum = "1,1" });
+            CurPaper k = CommonData.curPaperList[1];
+            Assert.Equal(new object[] { 1, 1, 1, "操作题", 60f, 3000, "没有这个题目" },
+                new object[] { k.cNo, k.qBigNo, k.qHerNo, k.qBigClassName, k.qScore, k.eNo, k.qStAnswer });
         }
 
         static void CheckPaper(List<CurPaper> paper, int[] qNos, int eNo, Dictionary<int, Tuple<string[], string>> bank, float score)
@@ -141,6 +148,10 @@ namespace SydaLin.Tests
             Assert.Equal(File.ReadAllBytes(Path.Combine(ZD, "289101.rar")), File.ReadAllBytes(Path.Combine(ks, "题库.xml")));
             Assert.False(File.Exists(Path.Combine(ks, "旧.txt")));
             Assert.Equal("[finishdatafile]", CommonData.tmpString);
+
+            // 选择题可以没有考生文件夹
+            Assert.Equal(1, new InitOperationManager().InitOperFile(new CurPaper { qClass = "A1", oFilePath = "" }));
+            Assert.Equal(1, new InitOperationManager().InitOperFile(new CurPaper { qClass = "A1" }));
         }
 
         [Fact]
@@ -222,6 +233,19 @@ namespace SydaLin.Tests
             p.uAnswer = right;
             Assert.Equal("无此题！", new PingFenMethod().PingSingleFen(p).uErrInfo);
             Assert.Equal(0f, p.uScore);
+
+            // 多选题答案存为位掩码：10 = BD
+            CurPaper m = new CurPaper { qClass = "B1", qScore = 10, qStAnswer = "10", uAnswer = "DB" };
+            Assert.Equal(10f, new PingFenMethod().PingSingleFen(m).uScore);
+            m.uAnswer = "D";
+            Assert.Contains("参考答案为：BD 考生答案为：D", new PingFenMethod().PingSingleFen(m).uErrInfo);
+        }
+
+        [Fact]
+        public void PingSingleFen_OperationQuestionWithoutAnswerRules_ScoresZero()
+        {
+            CurPaper x = new CurPaper { qClass = "X1", qScore = 10, qStAnswer = null };
+            Assert.Equal(0f, new PingFenMethod().PingSingleFen(x).uScore);
         }
     }
 
@@ -315,6 +339,10 @@ namespace SydaLin.Tests
         [InlineData(">=", "10", "10", true)]
         [InlineData("<=", "11", "10", false)]
         [InlineData("D=", "abc", "100", false)]
+        [InlineData("D=", "-100.5", "-100", true)]
+        [InlineData("D=", "-105", "-100", false)]
+        [InlineData("M=", "-140", "-100", false)]
+        [InlineData("M=", "-5", "0", false)]
         public void NumbersWithTolerance(string type, string user, string answer, bool expected)
         {
             Assert.Equal(expected, PingRule.ComPare(type, user, answer));

@@ -187,6 +187,72 @@ namespace SydaLin.Tests
             Assert.Equal(new[] { "已交卷", "70", "A1 40,B1 30,X1 0", started.starttime },
                 new[] { handedIn.state, handedIn.score, handedIn.scorelist, handedIn.starttime });
             Assert.True(DateTime.Now - DateTime.Parse(handedIn.overtime) < TimeSpan.FromMinutes(5));
+
+            // 存考试记录的结果：存进教师机为 1，连不上为 0；教师把考试记录转存到历史表
+            string conn = CommonData.conStringJiaoData;
+            Assert.Equal(1, KaoshiService.SaveKaoshi(handedIn));
+            CommonData.conStringJiaoData = conn.Replace("127.0.0.1", "127.0.0.1;Port=1");
+            Assert.Equal(0, KaoshiService.SaveKaoshi(handedIn));
+            CommonData.conStringJiaoData = conn;
+            Assert.Equal(KaoshiService.GetKaoshiList().Count, new KaoshiService().KaoshiToHis());
+            Assert.Null(KaoshiService.GetKaoshiList());
+            Assert.Contains(new KaoshiService().GetLsKaoshiList(), k => k.memo == CommonData.curMemoId && k.score == "70");
+        }
+
+        // 从表格的一行导入考生：姓名带引号也照样存进教师机；按学号删除
+        [Fact]
+        public void UserFromASpreadsheetRow_IsSavedAsWrittenAndDeletedByNumber()
+        {
+            Client();
+            Assert.Equal(1, new SysUserManager().AddUserFromExcel("900, O'Neil ,初一(1)班,男,"));
+            SysUser u = new SysUserManager().GetUserByNo("900");
+            Assert.Equal(new[] { "900", "O'Neil", "初一(1)班", "男", "" }, new[] { u.userNo, u.userName, u.userClass, u.userSex, u.userMemo });
+            Assert.Equal(1, new SysUserManager().DelUserByNoList("'900'"));
+            Assert.Equal("863170666", new SysUserManager().GetUserByNo("900").userNo);
+        }
+
+        // 教师端导入：成功后标记完成、数据齐全，不再重复导入；每个单元的题型都导入（B11 之后的 B1 也导入）；
+        // 单元文件缺失时报错：不标记完成，可以重新导入；题型、单元文件缺失时不清空教师机的表
+        [Fact]
+        public void Import_MarksCompletionOnlyWhenItSucceedsAndKeepsTheTablesWhenAFileIsMissing()
+        {
+            Client();
+            string units = Path.Combine(ZD, "289036.rar"), log = Path.Combine(TestEnv.SP, "tinit_data.ini");
+            try
+            {
+                TestEnv.Copy(Shipped, ZD);
+                File.WriteAllText(units, File.ReadAllText(units).Replace("<uClass>A1</uClass>", "<uClass>B11</uClass>"), Encoding.UTF8);
+                File.Delete(log);
+                CommonData.tmpString = "";
+                new XmlToData().Xml2AllData();
+                new XmlToData().Xml2AllData();
+                Assert.Equal("quesstartInitDataCompleted[datafull]", CommonData.tmpString);
+                Assert.Contains("添加选择类:_B1_", File.ReadAllText(log));
+
+                File.Delete(units);
+                File.Delete(Path.Combine(ZD, "289035.rar"));
+                CommonData.tmpString = "";
+                new XmlToData().Xml2AllData();
+                Assert.Equal("", CommonData.tmpString);
+                Assert.Equal(ShippedNames("289035", "qClass"), new QuesClassService().getAllQuesClassDataList().Select(q => q.qClass));
+                Assert.Equal(ShippedNames("289036", "uClass").Select(c => c == "A1" ? "B11" : c), new UnitInfoService().GetUnitDataList().Select(u => u.uClass));
+            }
+            finally
+            {
+                imported = false; // 下一个测试重新导入随程序发布的题库
+            }
+        }
+
+        // 查询数据文件数后连接都还回连接池：池里只有 3 个连接也能连查 5 次
+        [Fact]
+        public void IsInitDataBase_GivesBackItsConnections()
+        {
+            Client();
+            CommonData.conStringJiaoData += "Max Pool Size=3;Connection Timeout=2;";
+            for (int i = 0; i < 5; i++)
+            {
+                Assert.Equal(1, new XmlToData().isInitDataBase());
+            }
         }
 
         [Fact]

@@ -44,10 +44,10 @@ namespace BLL
 
                 //重点提取那些单元中有的文件
                 List<UnitInfo> aUnitList = new UnitInfoService().GetUnitXmlList();
-                string unitcl = "";
+                string unitcl = ",";
                 foreach (UnitInfo t in aUnitList)
                 {
-                    if (unitcl.IndexOf(t.uClass) < 0)
+                    if (unitcl.IndexOf("," + t.uClass + ",") < 0)
                     {
                         if (QuesClassService.IsChoiceQues(t.uClass))
                         {
@@ -60,7 +60,7 @@ namespace BLL
                             FileSystemOperation.WriteLog(logurl, "添加操作题:", t.uClass + "_" + n2 + "条", "", "");
                         }
                     }
-                    unitcl = unitcl + t.uClass;
+                    unitcl = unitcl + t.uClass + ",";
                 }
                 new SysParaManager().SetJiaoSysValue("connstate", "success_serData");
                 CommonData.tmpString = CommonData.tmpString + "InitDataCompleted";
@@ -73,7 +73,7 @@ namespace BLL
             {
                 FileSystemOperation.WriteLog(Application.StartupPath + "\\errlog.txt", "xml2Alldata", ex.Message, CommonData.curPC.pcNumZcm, CommonData.kmdm);
             }
-            CommonData.tmpString = "InitDataCompleted";
+            if (CommonData.tmpString.IndexOf("InitDataCompleted") < 0) { CommonData.tmpString = CommonData.tmpString.Replace("quesstart", ""); }//导入出错：不标记完成，可以重新导入
         }
 
         //把数据库数据写成XML文件

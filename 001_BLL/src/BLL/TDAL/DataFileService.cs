@@ -201,7 +201,7 @@ namespace BLL.TDAL
         public int isInitDataBase()
         {
             string sql = "SELECT count(fileName) FROM datafile";
-            MySql_Helper.GetReader(CommonData.conStringJiaoData, sql);
+            MySql_Helper.GetReader(CommonData.conStringJiaoData, sql)?.Close();//关闭读取器，交还连接
             int nums = StringOper.ObjectToInt(MySql_Helper.GetSingleResult(CommonData.conStringJiaoData, sql));
             if (nums > 30) { return 1; }
             return 0;

@@ -37,8 +37,8 @@ namespace BLL
                 }
             }
 
-            //创建文件夹
-            if (!Directory.Exists(oPath))
+            //创建文件夹（选择题可以没有文件夹）
+            if ((oPath ?? "").Trim() != "" && !Directory.Exists(oPath))
             {
                 Directory.CreateDirectory(oPath);
             }

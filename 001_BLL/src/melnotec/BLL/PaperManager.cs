@@ -59,7 +59,7 @@ namespace BLL
                new InitOperationManager().InitOperFile(CommonData.curPaperList[i]);
                if (pBar != null)
                {
-                   pBar.Value = i;
+                   pBar.Value = i + 1;
                } 
            }
            CommonData.tmpString = "[finishdatafile]";

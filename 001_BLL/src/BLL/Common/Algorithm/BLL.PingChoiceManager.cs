@@ -20,8 +20,8 @@ namespace BLL
             if (objPaper.qClass.Substring(0, 1) == "B")
             {    //多选题
                 
-                objPaper.qStAnswer = MulChoiceAnsSort(objPaper.qStAnswer);
-                objPaper.uAnswer = MulChoiceAnsSort(objPaper.uAnswer);
+                objPaper.qStAnswer = MulChoiceAnsSort(getABCDFromNum(objPaper.qStAnswer));
+                objPaper.uAnswer = MulChoiceAnsSort(getABCDFromNum(objPaper.uAnswer));
             }
             string uErrInfo; float uScore;
             if (getABCDFromNum(objPaper.qStAnswer) == getABCDFromNum(objPaper.uAnswer))

@@ -57,7 +57,7 @@ namespace BLL
         {    
             List<CurPaper> objPaperList = new List<CurPaper>();
             List<string> tmpInfoList = Common.StringOper.StrToList(objPaper.qStAnswer, 0, '◎');
-            if ((tmpInfoList == null) || (tmpInfoList.Count < 1)) { return null; }
+            if ((tmpInfoList == null) || (tmpInfoList.Count < 1)) { objPaper.uScore = 0; return objPaper; }
             string itemFirst = tmpInfoList[0];
             if (itemFirst.IndexOf("@@@@@@@@=") >= 0)//存在多文件操作
             {

@@ -14,6 +14,10 @@ namespace BLL.TDAL
         public static string getChoiceXmlFile(string qClass)
         {
             QuesClass qc = QuesClassService.GetQuesClassInfoByClass(qClass);
+            if (qc == null)
+            {
+                return "";//没有这个题型
+            }
             string qpath = CommonData.dataPath + "\\zxrditdata\\2891" + qc.qNumCode + ".rar";
             if ((!System.IO.File.Exists(qpath)) && CommonData.isSerTeacher)
             {
@@ -143,6 +147,10 @@ namespace BLL.TDAL
         public static QOperation GetOprationFromXml(string qClass, int qNo)
         {
             QuesClass objQClass = QuesClassService.GetQuesClassInfoByClass(qClass);
+            if (objQClass == null)
+            {
+                return null;//没有这个题型
+            }
             string qId = objQClass.qNumCode + StringOper.GetRightFixLength(qNo, 2);
             List<string> fDetail = FileSystemOperation.ReadMultiFileToList(getOperaXmlFile(qClass, qNo),"GB2312");
             string readstage = "oMainFileName";
@@ -219,6 +227,10 @@ namespace BLL.TDAL
             }
             string qtype = "多项选择题";
             XmlNodeList listNode = XMLHelper.GetXmlNodeListByXpath(qpath, path, "0", "0", "0", "0", "0", "0", "0", "0");
+            if (listNode == null)
+            {
+                return objList;//没有题库文件
+            }
             foreach (XmlNode xn in listNode)
             {
 
@@ -441,7 +453,7 @@ namespace BLL.TDAL
         {
             try
             {
-                List<string> tmp=getPicName(qTitle);
+                List<string> tmp=getPicName(qTitle) ?? new List<string>();
                 List<string> tList = StringOper.StrToList(qInit, 0, '◎');
                 int n1, n2;
                 string fupdate;

@@ -38,6 +38,10 @@ namespace BLL.TDAL
                             {
                                 temQ = QuestionService.GetOprationInfoNoFile(q.qClass, qno);
                             }
+                            if (temQ == null)
+                            {
+                                continue;//题库中已没有这道题
+                            }
                             qSim.qDescription = temQ.qDescription;
                             qSim.qTitle = temQ.qTitle.Replace("◎", "\r\n");
                             signQs.Add(qSim);

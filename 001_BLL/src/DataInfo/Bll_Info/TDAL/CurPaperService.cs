@@ -102,7 +102,7 @@ namespace BLL.TDAL
             QuesClass quesclass = QuesClassService.GetQuesClassInfoByClass(qClass);
             int res = sourceNo;
             //真实编号如EXCEL中为501对应501之后因为数量为100道，所xml中为101,
-            int itemcount = Common.StringOper.ObjectToInt(quesclass.qNumber);
+            int itemcount = quesclass == null ? 0 : Common.StringOper.ObjectToInt(quesclass.qNumber);
             if (itemcount == 0) { itemcount = 1000; }
             if (sourceNo > itemcount)
             {
@@ -116,19 +116,21 @@ namespace BLL.TDAL
         }
 
         /// <summary>
-        /// 获取默认的考试题目对象
+        /// 获取默认的考试题目对象，保留该题在试卷中的位置、分值、考生答案和标记
         /// </summary>
         /// <returns></returns>
-        private CurPaper getDefaultCurPaper()
+        private CurPaper getDefaultCurPaper(CurPaper iPaper)
         {
             return new CurPaper
             {
+                cNo = iPaper.cNo, eNo = iPaper.eNo, qBigNo = iPaper.qBigNo, qBigClassName = iPaper.qBigClassName, qHerNo = iPaper.qHerNo,
+                uAnswer = iPaper.uAnswer, uErrInfo = iPaper.uErrInfo, uSign = iPaper.uSign,
                 choiceA = "没有这个题目",
                 choiceB = "没有这个题目",
                 choiceC = "没有这个题目",
                 choiceD = "没有这个题目",
                 qTitle = "空白题目,请继续做下一题。这个题号是个占位符",
-                qScore = 1,
+                qScore = iPaper.qScore,
                 qCaption = "没有这个题目，请做下一题",
                 qId = "0001",
                 qStAnswer = "没有这个题目",
@@ -150,7 +152,7 @@ namespace BLL.TDAL
             if (iPaper.qNo == 0)
             {
                 //对于编号为0的试题 认为是空白题目
-                return getDefaultCurPaper();
+                return getDefaultCurPaper(iPaper);
             }
             #region 选择题题目信息的补全
 
@@ -181,12 +183,12 @@ namespace BLL.TDAL
                 QOperation question = QuestionService.GetOprationInfoNoFile(iPaper.qClass, iPaper.qNo);
                 if (question == null)
                 {
-                    return getDefaultCurPaper();
+                    return getDefaultCurPaper(iPaper);
                 }
                 QuesClass quesclass = QuesClassService.GetQuesClassInfoByClass(iPaper.qClass);
                 if (quesclass == null)
                 {
-                    return getDefaultCurPaper();
+                    return getDefaultCurPaper(iPaper);
                 }
                 iPaper.qCaption = question.qCaption;
                 iPaper.qId = question.qId;
@@ -200,7 +202,7 @@ namespace BLL.TDAL
                 string mainFileName = question.oMainFileName;
                 iPaper.oMainFileName = mainFileName;
                 #region 获取特殊编程题方法
-                if (mainFileName.Length >= 3 && mainFileName.Substring(0, 3) == "EX@")
+                if (mainFileName.Length >= 9 && mainFileName.Substring(0, 3) == "EX@")
                 {
                     //获取扩展名
                     string extension = FileSystemOperation.ReadSingleFile(CommonData.dataPath + "zxappex.zip", "GB2312");

@@ -53,7 +53,7 @@ namespace BLL.TDAL
                     allexam.Add(sub);
                 }
             }
-            catch { };
+            catch { return null; };//文件缺失或格式错误
             return allexam;
         }
 

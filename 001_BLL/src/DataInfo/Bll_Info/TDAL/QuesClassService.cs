@@ -62,7 +62,7 @@ namespace BLL.TDAL
                     res.Add(sub);
                 }
             }
-            catch { }
+            catch { return null; }//文件缺失或格式错误
             return res;
         }
 
@@ -290,6 +290,10 @@ namespace BLL.TDAL
         public int Xml2Data()
         {
             List<QuesClass> alllist = new QuesClassService().getAllQuesClassXmlList();
+            if (alllist == null)
+            {
+                return 0;//读不到题型文件时不清空数据库中的题型
+            }
             int reslutNum = 0;
             string sql = "DELETE FROM quesclass";
             MySql_Helper.Update(CommonData.conStringJiaoData, sql, null);

@@ -58,7 +58,8 @@ namespace BLL.TDAL
             string targetTable = sourTable + qClass + ".frm";
             try
             {
-                if (!File.Exists(targetTable))
+                //三个表文件有一个没复制成功就重新复制
+                if (!File.Exists(targetTable) || !File.Exists(sourTable + qClass + ".MYD") || !File.Exists(sourTable + qClass + ".MYI"))
                 {
                     string sourFile = sourTable + "r.frm";
                     FileSystemOperation.FileCopy(sourFile, targetTable, true);

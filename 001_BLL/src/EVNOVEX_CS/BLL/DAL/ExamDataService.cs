@@ -172,6 +172,10 @@ namespace BLL.TDAL
         {
             ExaminationService ies = new ExaminationService();
             List<Examination> ces = ies.GetExamListFromXml();
+            if (ces == null)
+            {
+                return 0;//读不到考场文件时不清空数据库中的模拟考场
+            }
             int res = 0;
             //清空模拟题
             string sql = "DELETE FROM examination WHERE eFixed=1";

@@ -45,10 +45,9 @@ namespace BLL.TDAL
             List<Kaoshi> objList = GetKaoshiList();
             if (objList == null) { return 0; }
             if (objList.Count < 1) { return 0; }
-            string sql = "INSERT INTO historykaoshi SELECT * FROM kaoshi";
-            int res=MySql_Helper.Update(CommonData.conStringJiaoData, sql);
-            sql = "DELETE FROM kaoshi WHERE 1=1";
-            MySql_Helper.Update(CommonData.conStringJiaoData, sql);
+            //转存和删除在同一连接里锁表进行（MyISAM表没有事务），其间学生机存的记录等解锁后再写入，不会未转存就被删掉
+            string sql = "LOCK TABLES kaoshi WRITE,historykaoshi WRITE;INSERT INTO historykaoshi SELECT * FROM kaoshi;DELETE FROM kaoshi WHERE 1=1;UNLOCK TABLES";
+            int res=MySql_Helper.Update(CommonData.conStringJiaoData, sql) / 2;//转存和删除的行数相同，合计为两倍
             return res;
         }
 
@@ -97,9 +96,7 @@ namespace BLL.TDAL
                 new MySqlParameter("@k_userMemo",paraKaoshi.userMemo)
                
             };
-            MySql_Helper.UpdateByProcedure(CommonData.conStringJiaoData, "saveKaoshi", objParaList);
-
-           return 1;
+           return MySql_Helper.UpdateByProcedure(CommonData.conStringJiaoData, "saveKaoshi", objParaList);
         }
 
     

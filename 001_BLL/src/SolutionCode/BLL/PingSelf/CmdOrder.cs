@@ -8,16 +8,19 @@ namespace BLL
     {
         public string GetPing(string host)
         {
-            Ping pingSender = new Ping();
-            PingReply reply = pingSender.Send(host);
+            PingReply reply;
+            using (Ping pingSender = new Ping()) { reply = pingSender.Send(host); }
 
             StringBuilder sb = new StringBuilder();
             if (reply.Status == IPStatus.Success)
             {
                 sb.AppendLine(string.Format("Address: {0} ", reply.Address.ToString()));
                 sb.AppendLine(string.Format("RoundTrip time: {0} ", reply.RoundtripTime));
-                sb.AppendLine(string.Format("Time to live: {0} ", reply.Options.Ttl));
-                sb.AppendLine(string.Format("Don't fragment: {0} ", reply.Options.DontFragment));
+                if (reply.Options != null)   //IPv6 应答没有 Options
+                {
+                    sb.AppendLine(string.Format("Time to live: {0} ", reply.Options.Ttl));
+                    sb.AppendLine(string.Format("Don't fragment: {0} ", reply.Options.DontFragment));
+                }
                 sb.AppendLine(string.Format("Buffer size: {0} ", reply.Buffer.Length));
                 sb.AppendLine("");
                 sb.AppendLine(string.Format("可以ping通，上面是详情。", reply.Buffer.Length));

@@ -134,7 +134,7 @@ namespace BLL
                     {
                         ofcPath = Application.StartupPath + "\\ppt2x.exe";
                     }
-                    Process p2x = Process.Start(ofcPath, inpath);
+                    Process p2x = Process.Start(ofcPath, "\"" + inpath + "\"");
                     p2x.WaitForExit();
                 }
             }
@@ -156,7 +156,7 @@ namespace BLL
                     if (File.Exists(inpath2)) continue;                     //MOC已转换，跳过;
                     if (File.Exists(opath)) continue;                       //若已转换，跳过
                     if (File.Exists(opath2)) continue;                      //若已转换，跳过
-                    Process p2x = Process.Start(aspPath, inpath);
+                    Process p2x = Process.Start(aspPath, "\"" + inpath + "\"");
                     p2x.WaitForExit();
                 }
             }

@@ -133,12 +133,12 @@ namespace BLL
                     if (maxValue == 0) maxValue = uNum;
                     if (maxValue == 0) maxValue = 100;
                     diffNum = Math.Abs(uNum - aStart);
-                    if (diffNum < 10  && diffNum / maxValue < 0.01) haveRight = true;
+                    if (diffNum < 10  && diffNum / Math.Abs(maxValue) < 0.01) haveRight = true;
                     maxValue = aEnd;
                     if (maxValue == 0) maxValue = uNum;
                     if (maxValue == 0) maxValue = 100;
                     diffNum = Math.Abs(uNum - aEnd);
-                    if (diffNum < 10 && diffNum / maxValue < 0.01) haveRight = true;
+                    if (diffNum < 10 && diffNum / Math.Abs(maxValue) < 0.01) haveRight = true;
                     break;
                 case "M=":                                       //数值大于允许误差范围内可忽略
                 case "M2":
@@ -147,12 +147,12 @@ namespace BLL
                     if (maxValue == 0) maxValue = uNum;
                     if (maxValue == 0) maxValue = 100;
                     rateValue = Math.Abs(uNum - aStart);
-                    if (rateValue < 50 && rateValue / maxValue < 0.05) haveRight = true;
+                    if (rateValue < 50 && rateValue / Math.Abs(maxValue) < 0.05) haveRight = true;
                     maxValue = aEnd;
                     if (maxValue == 0) maxValue = uNum;
                     if (maxValue == 0) maxValue = 100;
                     rateValue = Math.Abs(uNum - aEnd);
-                    if (rateValue < 50 && rateValue / maxValue < 0.05) haveRight = true;
+                    if (rateValue < 50 && rateValue / Math.Abs(maxValue) < 0.05) haveRight = true;
                     break;
                 case "<>":                                      //相等数值判段
                     if (!isNum) return false;

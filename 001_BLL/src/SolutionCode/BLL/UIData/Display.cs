@@ -75,7 +75,7 @@ namespace BLL
             if (isPing)
             {
                 string uScore = iQuestion.uScore.ToString();
-                string uInfo=txtToRtf(iQuestion.uErrInfo);
+                string uInfo=iQuestion.uErrInfo ?? "";
                 uInfo = uInfo.Replace("\\", "\\\\");
                 uInfo = uInfo.Replace("×", "\\cf1 ");
                 uInfo = uInfo.Replace("√", "\\cf2 ");
@@ -99,7 +99,7 @@ namespace BLL
             if (txtIni == null) return "";
             StringBuilder sb = new StringBuilder();
             sb.Append(HeadRTF(fontSize, rowDis));
-            string strRtf = txtToRtf(txtIni);
+            string strRtf = txtIni;
             strRtf=strRtf.Replace("[red]", "\\cf1 ");
             strRtf = strRtf.Replace("[green]", "\\cf2 ");
             strRtf = strRtf.Replace("[dred]", "\\cf3 ");

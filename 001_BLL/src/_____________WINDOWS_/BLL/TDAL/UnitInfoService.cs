@@ -65,7 +65,7 @@ namespace BLL.TDAL
             }
             catch
             {
-
+                return null;//文件缺失或格式错误
             }
             return uList;
         }
@@ -189,6 +189,10 @@ namespace BLL.TDAL
         {
 
             List<UnitInfo> uList = new UnitInfoService().GetUnitXmlList();
+            if (uList == null)
+            {
+                return 0;//读不到单元文件时不清空数据库中的单元
+            }
             int count = 0;
             string sql = "DELETE FROM unitinfo";
             MySql_Helper.Update(CommonData.conStringJiaoData, sql);
