@@ -23,6 +23,9 @@ namespace SydaLin.Tests
             Assert.Equal("1001", StringOper.GetRightStr("ITKS1001", 4));
             Assert.Equal(new[] { "a", "b", "0", "0" }, StringOper.StrToList("a,b", 4).ToArray());
             Assert.Equal(new[] { "x", "y" }, StringOper.StrToList("x|y", 0, '|').ToArray());
+            Assert.Equal("x", StringOper.GetMidStr("[a]x]", "[a]", "]"));
+            Assert.Equal("", StringOper.ListToStr(new string[0].ToList()));
+            Assert.Equal("a b", StringOper.ListToStr(new[] { "a", "b" }.ToList(), ' '));
         }
 
         [Fact]
@@ -35,6 +38,20 @@ namespace SydaLin.Tests
             Assert.Equal(2, units.Count);
             Assert.Equal("单元二", XMLHelper.GetSonStringByXpath(units[1], "uName"));
             Assert.Equal("NULL_N", XMLHelper.GetSonStringByXpath(units[0], "uClass"));
+            // 取子节点不能改掉调用方的文档
+            XmlDocument doc = units[0].OwnerDocument;
+            Assert.Equal(2, doc.SelectNodes("Units/Unit").Count);
+            Assert.Equal(1, XMLHelper.GetSonNodeListByXpath(units[1], "uName").Count);
+            Assert.Equal(2, doc.SelectNodes("Units/Unit").Count);
+            Assert.Equal("单元一", XMLHelper.GetSonNodeByXpath0(units[0], "Unit/uName").InnerText);
+            Assert.Equal(2, doc.SelectNodes("Units/Unit").Count);
+            XmlDocument rels = new XmlDocument();
+            rels.LoadXml("<Relationships><!-- c --><Relationship Id=\"rId1\" Target=\"x.xml\"/></Relationships>");
+            Assert.Equal("x.xml", XMLHelper.GetElementById(rels, "rId1").GetAttribute("Target"));
+            Assert.True(XMLHelper.CreateXmlNodeByXPath(file, "Units", "note", "a & b<c"));
+            Assert.Equal("a & b<c", XMLHelper.GetXmlNodeTextByXPath(file, "Units/note"));
+            Assert.True(XMLHelper.CreateOrUpdateXmlNodeByXPath(file, "Units", "note", "x<y"));
+            Assert.Equal("x<y", XMLHelper.GetXmlNodeTextByXPath(file, "Units/note"));
         }
 
         [Fact]
@@ -50,6 +67,58 @@ namespace SydaLin.Tests
             Assert.Equal(new byte[] { 0xFF, 0xFE, 0x41, 0 }, File.ReadAllBytes(uni).Take(4));
             Assert.Equal("Abc", FileSystemOperation.ReadSingleFile(uni));
             Assert.Equal("", FileSystemOperation.ReadSingleFile(Path.Combine(dir, "missing.txt")));
+        }
+
+        [Fact]
+        public void SystemHelpers_OverwriteUnzipDownloadAndListRegistry()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "fso_test2");
+            FileSystemOperation.DeleteFile(dir);
+            Directory.CreateDirectory(dir);
+            FileSystemOperation fso = new FileSystemOperation();
+            string bin = Path.Combine(dir, "b.bin");
+            fso.Bytes2File(bin, new byte[] { 1, 2, 3, 4 });
+            fso.Bytes2File(bin, new byte[] { 9 });
+            Assert.Equal(new byte[] { 9 }, File.ReadAllBytes(bin));
+            // 解压到已有文件上（走备用的复制），子文件夹中的文件也要更新
+            string src = Path.Combine(dir, "src"), to = Path.Combine(dir, "to"), zip = Path.Combine(dir, "t.zip");
+            foreach (string d in new[] { src, to })
+            {
+                Directory.CreateDirectory(Path.Combine(d, "sub"));
+                File.WriteAllText(Path.Combine(d, "top.txt"), d == src ? "new" : "old");
+                File.WriteAllText(Path.Combine(d, "sub", "a.txt"), d == src ? "new" : "old");
+            }
+            FileSystemOperation.ZipPath(src, zip);
+            fso.UnZipFile(zip, to);
+            Assert.Equal("new", File.ReadAllText(Path.Combine(to, "top.txt")));
+            Assert.Equal("new", File.ReadAllText(Path.Combine(to, "sub", "a.txt")));
+            Assert.Empty(Directory.GetDirectories(dir, "to_bak*"));
+            // 服务器不给长度头（分块传送）时也能带进度条下载
+            System.Net.Sockets.TcpListener tl = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            tl.Start();
+            int port = ((System.Net.IPEndPoint)tl.LocalEndpoint).Port;
+            tl.Stop();
+            System.Net.HttpListener hl = new System.Net.HttpListener();
+            hl.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            hl.Start();
+            hl.BeginGetContext(ar =>
+            {
+                try
+                {
+                    System.Net.HttpListenerContext c = hl.EndGetContext(ar);
+                    c.Response.SendChunked = true;
+                    byte[] body = Encoding.ASCII.GetBytes("chunked body");
+                    c.Response.OutputStream.Write(body, 0, body.Length);
+                    c.Response.Close();
+                }
+                catch (System.Exception) { } // 监听已关闭
+            }, null);
+            string got = Path.Combine(dir, "dl.txt");
+            int rc = fso.DownloadFile("http://127.0.0.1:" + port + "/dl.txt", got, new System.Windows.Forms.ProgressBar());
+            hl.Close();
+            Assert.Equal(1, rc);
+            Assert.Equal("chunked body", File.ReadAllText(got));
+            Assert.Empty(new OpertionRegedit().GetRegList("HKEY_CURRENT_USER", "Software\\SydaLinNoSuchKey"));
         }
 
         [Fact]

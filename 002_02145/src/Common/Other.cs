@@ -22,6 +22,10 @@ namespace Common
            myProcess.Start();
            myProcess.StandardInput.WriteLine(cmdStr);
            myProcess.StandardInput.WriteLine("exit");
+           myProcess.BeginErrorReadLine(); //读走输出，等命令结束
+           myProcess.StandardOutput.ReadToEnd();
+           myProcess.WaitForExit();
+           myProcess.Close();
        }
       
     }

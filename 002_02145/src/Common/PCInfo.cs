@@ -70,8 +70,8 @@ namespace Common
                     {
                         continue;
                     }
-                    byte[] ipbs = IPAddress.Parse(ips[0]).GetAddressBytes();
-                    byte[] maks = IPAddress.Parse(subMasks[0]).GetAddressBytes();
+                    byte[] ipbs = IPAddress.Parse(myip).GetAddressBytes();
+                    byte[] maks = IPAddress.Parse(subMasks[Array.IndexOf(ips, myip)]).GetAddressBytes(); //与该IP对应的子网掩码
                     for (int i = 0; i < ipbs.Length; i++)
                     {
                         ipbs[i] = (byte)((~maks[i]) | ipbs[i]);

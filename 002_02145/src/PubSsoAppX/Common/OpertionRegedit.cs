@@ -58,6 +58,10 @@ namespace Common
           List<string> regList = new List<string>();
           RegistryKey tmpRegKey = GetMainKey(mainKey);
           RegistryKey openSubKey = tmpRegKey.OpenSubKey(subKey);
+          if (openSubKey == null)
+          {
+              return regList;
+          }
           string[] mySubRegList = openSubKey.GetValueNames();
           foreach (string mySubReg in mySubRegList)
           {

@@ -244,7 +244,7 @@ namespace Common
 
 
 
-            XmlDocument xmlDoc = fatherNode.OwnerDocument;
+            XmlDocument xmlDoc = new XmlDocument(); //另建文档，不改动父节点所在的文档
             xmlDoc.InnerXml = fatherNode.OuterXml;
 
             return GetNodeListByXpath(xmlDoc, xpNew, na, nSt, na2, nSt2, na3, nSt3, na4, nSt4);
@@ -310,7 +310,7 @@ namespace Common
                 return fatherNode;
             }
 
-            XmlDocument xmlDoc = fatherNode.OwnerDocument;
+            XmlDocument xmlDoc = new XmlDocument(); //另建文档，不改动父节点所在的文档
             xmlDoc.InnerXml = fatherNode.OuterXml;
 
             return GetNodeByXpath(xmlDoc, xPath, na, nSt, na2, nSt2, na3, nSt3, na4, nSt4);
@@ -354,7 +354,7 @@ namespace Common
 
 
 
-            XmlDocument xmlDoc = fatherNode.OwnerDocument;
+            XmlDocument xmlDoc = new XmlDocument(); //另建文档，不改动父节点所在的文档
             xmlDoc.InnerXml = fatherNode.OuterXml;
 
             return GetNodeByXpath(xmlDoc, xpNew, na, nSt, na2, nSt2, na3, nSt3, na4, nSt4);
@@ -835,7 +835,7 @@ namespace Common
         /// <returns></returns>
         public static XmlElement GetElementById(XmlDocument xmlDocument,string id)
         {
-            foreach (XmlElement node in xmlDocument.DocumentElement.ChildNodes)
+            foreach (XmlElement node in xmlDocument.DocumentElement.SelectNodes("*"))
             {
                 XmlAttribute xa = node.Attributes["Id"];
                 if (xa != null && xa.Value == id)
@@ -951,7 +951,7 @@ namespace Common
                 if (node != null)
                 {
                     XmlElement xmlElem = xmlDoc.CreateElement(xmlNodeName);
-                    xmlElem.InnerXml = innerText;
+                    xmlElem.InnerText = innerText;
                     if (!String.IsNullOrEmpty(xmlAttributeName) && !String.IsNullOrEmpty(value))
                     {
                         XmlAttribute xmlAttr = xmlDoc.CreateAttribute(xmlAttributeName);
@@ -1036,7 +1036,7 @@ namespace Common
                     {
                         if (xa.Name.ToLower() == xmlNodeName.ToLower())
                         {
-                            xa.InnerXml = innerText;
+                            xa.InnerText = innerText;
                             myResturnExist = true;
                             break;
                         }
@@ -1045,7 +1045,7 @@ namespace Common
                     if (!myResturnExist)
                     {
                         XmlElement xmlElem = xmlDoc.CreateElement(xmlNodeName);
-                        xmlElem.InnerXml = innerText;
+                        xmlElem.InnerText = innerText;
                         node.AppendChild(xmlElem);
                     }
                 }

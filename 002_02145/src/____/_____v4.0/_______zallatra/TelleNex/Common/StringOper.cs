@@ -156,7 +156,7 @@ namespace Common
             }
             string s;
             int idx = txt.IndexOf(lsplit);
-            int idx1 = txt.IndexOf(rsplit, idx+1);
+            int idx1 = idx < 0 ? -1 : txt.IndexOf(rsplit, idx + lsplit.Length); //右标记从左标记之后找起
             if (idx >= 0&&idx1>idx)
             {
                 s = txt.Substring(idx + lsplit.Length, idx1 - idx - lsplit.Length);
@@ -419,13 +419,13 @@ namespace Common
         }
         public static string ListToStr(List<string> strList, char splitChar)
         {
-            string splitString =  ObjectToString(splitChar);
+            string splitString =  splitChar.ToString(); //空格等分隔符不能去掉
             return ListToStr(strList, splitString);
         }
         public static string ListToStr(List<string> strList, string splitString )
         {
             
-            if (strList==null)
+            if (strList==null||strList.Count==0)
             {
                 return "";
             }
