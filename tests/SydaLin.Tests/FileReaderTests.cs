@@ -53,9 +53,9 @@ namespace SydaLin.Tests
             {
                 dom = r.ReadToEnd();
             }
-            // 改了图层名，没有延长帧，还多加了一个图层
-            dom = dom.Replace("name=\"图层 1\"", "name=\"背景\"").Replace("</layers>",
-                "<DOMLayer name=\"图层 2\"><frames><DOMFrame index=\"0\" duration=\"20\"/></frames></DOMLayer></layers>");
+            // 改了图层名，没有延长帧，还多加了一个有两个关键帧的图层，第11帧放元件“Ball”的实例
+            dom = dom.Replace("name=\"图层 1\"", "name=\"背景\"").Replace("</layers>", "<DOMLayer name=\"图层 2\"><frames><DOMFrame index=\"0\" duration=\"10\"/>"
+                + "<DOMFrame index=\"10\" duration=\"10\"><elements><DOMSymbolInstance libraryItemName=\"Ball\"/></elements></DOMFrame></frames></DOMLayer></layers>");
             using (ZipFile zip = ZipFile.Read(fla))
             {
                 zip.UpdateEntry("DOMDocument.xml", dom, Encoding.UTF8);
@@ -64,6 +64,10 @@ namespace SydaLin.Tests
 
             Assert.Equal(new[] { "√第1小题图层名称设置正确。", "×第2小题图层帧数设置有误。", "×第3小题图层个数（扣分项）设置有误。" }, HandIn(p));
             Assert.Equal(4f, p.uScore);
+
+            // 各图层的关键帧数；按库中名称找实例，名称区分大小写
+            Assert.Equal(new[] { "1", "2", "Ball" }, new ValriNo.ReadFlax().GetUserDataListByItemString(fla,
+                "1,1,N=,LAYR00,KCNT,1,关键帧◎2,1,N=,LAYR01,KCNT,2,关键帧◎3,1,#=,INST0111|ABall,NAME,Ball,实例"));
         }
 
         [Fact]
@@ -136,6 +140,9 @@ namespace SydaLin.Tests
             {
                 Environment.CurrentDirectory = cd;
             }
+
+            // 库文件不在时单独查一项也不出错
+            Assert.Equal("NoExistsFile", new ValriNo.ReadAcc().GetMemo(Path.Combine(KS, "无此库.mdb"), "BASE", "TCUT"));
         }
     }
 }

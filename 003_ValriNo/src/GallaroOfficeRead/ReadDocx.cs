@@ -75,6 +75,7 @@ namespace ValriNo {
         private int regState;
         private bool FileOpen(string docFileName) {
            regState = (new CheckFile()).getWinFileString();
+            docDrawings = null;
             zipFilePath = Path.GetDirectoryName(docFileName);
             zipFilePath = zipFilePath.Replace("\\", "/") + "/DOCX" + DateTime.Now.ToString("mmss") 
                 + StringOper.InitRandNum(15) + "/";
@@ -689,6 +690,7 @@ namespace ValriNo {
                                 tmpsb.Append(paragraphs[i].paraText);
                             }
                             i = tmpsb.ToString().IndexOf(strDoc);
+                            if (i < 0) { return "NOFind_Words"; }
                             j = tmpsb.ToString().Length - i;
                             if (j > 100) j = 100;
                             val = tmpsb.ToString().Substring(i, j);
@@ -980,7 +982,7 @@ namespace ValriNo {
                     {
                         return GetXmlOuterValue(catalogues[doc1 - 1].paraNode, pYuan);
                     }
-                    val = GetParaValue(catalogues[doc1 - 1].paraNode, propertyname);
+                    val = GetParaValue(XMLHelper.GetChildNodeByName(catalogues[doc1 - 1].paraNode, "pPr"), propertyname);
                     break;
                 case "FILE":
                     val = (new CheckFile()).TestFile(parYuanRange, propertyname);
@@ -1053,14 +1055,16 @@ namespace ValriNo {
                 return "NOFind_Words";
             }
             tmpStr = strParaList[No0];
+            //文字含单引号时用 concat 拼成 XPath 字符串
+            tmpStr = tmpStr.IndexOf('\'') < 0 ? "'" + tmpStr + "'" : "concat('" + tmpStr.Replace("'", "',\"'\",'") + "')";
             string xpath;
             XmlNode paraWRProNode;
-            xpath = "//w:r[position()>=" + No0 + "]/w:t[contains(text(),'" + tmpStr + "')]";
+            xpath = "//w:r[position()>=" + No0 + "]/w:t[contains(text()," + tmpStr + ")]";
             paraWRProNode = XMLHelper.GetSonNodeByXpath(paraProNode, xpath, "w", xmlNsDef, "0", "0", "0", "0", "0", "0");
 
             if (paraWRProNode == null)
             {
-                xpath = "//w:r/w:t[contains(text(),'" + tmpStr + "')]";
+                xpath = "//w:r/w:t[contains(text()," + tmpStr + ")]";
                 paraWRProNode = XMLHelper.GetSonNodeByXpath(paraProNode, xpath, "w", xmlNsDef, "0", "0", "0", "0", "0", "0");
             }
             if (paraWRProNode != null)
@@ -2066,7 +2070,7 @@ namespace ValriNo {
             if (val == "zxrdelseconditon" && propertyname.Substring(0, 2) == "FT")
             {
                 XmlNode nodeWP;
-                XmlNode fonNode = XMLHelper.GetSonNodeByXpath(curDrawing.drawNode, "w:r/w:t[normalize-space(text())<>'']",  "w", xmlNsDef, "0", "0", "0", "0", "0", "0");
+                XmlNode fonNode = XMLHelper.GetSonNodeByXpath(curDrawing.drawNode, "w:r/w:t[normalize-space(text())!='']",  "w", xmlNsDef, "0", "0", "0", "0", "0", "0");
                 if (fonNode == null)
                 {
                     nodeWP = XMLHelper.GetSonNodeByXpath(curDrawing.drawNode, "w:pPr/w:rPr", "w", xmlNsDef, "0", "0", "0", "0", "0", "0");

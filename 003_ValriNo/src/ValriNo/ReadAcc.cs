@@ -225,7 +225,7 @@ namespace ValriNo
                                 }
                                 if (str.IndexOf("|") == 0)
                                 {
-                                    str = (str + " ").Substring(1);
+                                    str = str.Substring(1);
                                 }
                             }
                             break;
@@ -237,7 +237,10 @@ namespace ValriNo
 
         public string GetMemo(string path, string pRange, string pProperty)
         {
-            this.FileOpen(path);
+            if (!this.FileOpen(path))
+            {
+                return "NoExistsFile";
+            }
             string userValue = this.GetUserValue(pRange, pProperty);
             this.FileClose();
             return userValue;

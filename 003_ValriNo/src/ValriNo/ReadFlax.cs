@@ -490,7 +490,7 @@ namespace ValriNo
 
                         case "KCNT":
                             {
-                                int keyframeCount = XMLHelper.GetSonNodeListByXpath(layer.layNode, "f:Keyframe", "f", "http://ns.adobe.com/xfl/2008/", "0", "0", "0", "0", "0", "0").Count;
+                                int keyframeCount = XMLHelper.GetSonNodeListByXpath(layer.layNode, "f:frames/f:DOMFrame", "f", "http://ns.adobe.com/xfl/2008/", "0", "0", "0", "0", "0", "0").Count;
                                 result = keyframeCount.ToString();
                                 break;
                             }
@@ -846,7 +846,7 @@ namespace ValriNo
                         }
                         else if (instanceKey.Substring(0, 1) == "A")
                         {
-                            xpath = "f:elements/f:DOMSymbolInstance[@libraryItemName='" + instanceKey.Substring(1) + "']|f:elements/f:DOMBitmapInstance[@libraryItemName='" + instanceKey.Substring(1) + "']";
+                            xpath = "f:elements/f:DOMSymbolInstance[@libraryItemName='" + rangeTail.Substring(1) + "']|f:elements/f:DOMBitmapInstance[@libraryItemName='" + rangeTail.Substring(1) + "']";
                         }
                         else
                         {

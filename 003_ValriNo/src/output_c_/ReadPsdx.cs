@@ -469,7 +469,9 @@ namespace ValriNo{
 			};
 			paraPingItemList.Add(tmp_item);
 			if(FileOpen(path,paraPingItemList) == "OK"){
-				return GetUserValue(pRange,pProperty);
+				string res = GetUserValue(pRange,pProperty);
+				FileClose();
+				return res;
 			}else{
 				return "noxmlfile";
 			}

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using System.Xml;
 using System.IO;
@@ -32,6 +33,9 @@ namespace ValriNo
             zipFilePath = zipFilePath.Replace("\\", "/") + "/" + "XLSX" + DateTime.Now.ToString("mmss") + StringOper.InitRandNum(15) + "/";
             new FileSystemOperation().UnZipFile(xlsFileName, zipFilePath);
 
+            //换了工作簿，不沿用上一个工作簿的工作表和单元格格式
+            sheets = null;
+            cellXfsArr = null;
             sheets = this.GetSheets();
             if (sheets == null)
             {
@@ -192,7 +196,12 @@ namespace ValriNo
             string sourceCellChar = sourceCell.Substring(0, 1);
             string sourceCellNum = sourceCell.Substring(1);
 
-            return sFunc0.Replace(sourceCellChar, cellNameChar).Replace(sourceCellNum, cellNameNum);
+            //按源单元格到本单元格的行列偏移，移动公式中没有加$的单元格引用
+            int colOffset = cellNameChar[0] - sourceCellChar[0];
+            int rowOffset = StringOper.ObjectToInt(cellNameNum) - StringOper.ObjectToInt(sourceCellNum);
+            return Regex.Replace(sFunc0, @"(?<![A-Za-z_\d.])(\$?)([A-Z])(\$?)(\d+)(?![A-Za-z_\d(])", m =>
+                m.Groups[1].Value + (m.Groups[1].Value == "" ? ((char)(m.Groups[2].Value[0] + colOffset)).ToString() : m.Groups[2].Value)
+                + m.Groups[3].Value + (m.Groups[3].Value == "" ? (StringOper.ObjectToInt(m.Groups[4].Value) + rowOffset).ToString() : m.Groups[4].Value));
         }
 
         /// <summary>
@@ -377,7 +386,7 @@ namespace ValriNo
                 else { cellXfsArr[i].applyNumFmt = "-1"; }
 
                 XmlNode alignment=XMLHelper.GetChildNodeByName(xcellXfs[i], "alignment");
-                cellXfsArr[i].horizontal = XMLHelper.GetTextAttrByNameAndNode(xcellXfs[i], "horizontal");
+                cellXfsArr[i].horizontal = XMLHelper.GetTextAttrByNameAndNode(alignment, "horizontal");
             }
 
             return cellXfsArr;
@@ -524,7 +533,13 @@ namespace ValriNo
             }
             if (propertyname == "COMM")
             {
-                cellFile = zipFilePath + @"xl/comments" + curSheetNo+".xml";
+                //批注部件由工作表的关系指向，不按工作表序号命名
+                chartRelFile0 = FileSystemOperation.GetRelsFile(cellFile);
+                ru = @"http://schemas.openxmlformats.org/package/2006/relationships";
+                xpath0 = @"r:Relationships/r:Relationship[@Type='http://schemas.openxmlformats.org/officeDocument/2006/relationships/comments']/@Target";
+                targetFile0 = XMLHelper.GetXmlNodeTextByXPath(chartRelFile0, xpath0, "r", ru,
+                    "0", "0", "0", "0", "0", "0");
+                cellFile = FileSystemOperation.GetTargetFile(chartRelFile0, targetFile0);
                 ru = @xmlNsDef;
                 xpath0 = @"c:comments/c:commentList/c:comment[@ref='" +cellName+"']";
                 xCell = XMLHelper.GetXmlNodeByXpath(cellFile, xpath0,

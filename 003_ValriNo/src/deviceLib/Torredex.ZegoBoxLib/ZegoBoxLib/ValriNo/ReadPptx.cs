@@ -168,6 +168,10 @@ namespace ValriNo
         //DLL 根据Id获取对应的sld
         private Slide GetSlideById(string sldId, Slide[] pSlides)
         {
+            if (pSlides == null)
+            {
+                return null;
+            }
             foreach (Slide sld in pSlides)
             {
                 if (sld.sldId == sldId)
@@ -439,7 +443,7 @@ namespace ValriNo
             else if (curMOC == "L")
             {
                 layoutSlides = GetLOSlides();
-                if (layoutSlides.Length<1)
+                if (layoutSlides == null || layoutSlides.Length<1)
                 {
                     return "NULL_Layout";
                 }
@@ -450,7 +454,7 @@ namespace ValriNo
                 }
                 if (sldNo > layoutSlides.Length)
                 {
-                    sldNo = layoutSlides.Length-1;
+                    sldNo = layoutSlides.Length;
                 }
                 curSlide = GetSlideByNo(sldNo, layoutSlides);
             }
@@ -470,7 +474,7 @@ namespace ValriNo
             }
             else
             {
-                if (sldNo > pptSlides.Length)
+                if (pptSlides == null || sldNo > pptSlides.Length)
                 {
                     return "NOSlide*" + sldNo;
                 }
@@ -590,7 +594,7 @@ namespace ValriNo
                     shapes = GetShapes(curSlide.sldFile);
                     if (propertyname == "SQCT")
                     {
-                        return timings.Length.ToString();
+                        return timings == null ? "NoMSQC" : timings.Length.ToString();
                     }
                     if (shapes == null)
                     {
@@ -643,6 +647,10 @@ namespace ValriNo
                     {
                         string spid = currentTim.spid;
                         Shape shap1 = GetShapeById(spid, shapes);
+                        if (shap1 == null)
+                        {
+                            return "NOSHAPETIM";
+                        }
                         curResult = "id" + shap1.spId + "-name" + shap1.spName + "-size" +
                                                shap1.spSize + "-text" + shap1.spText + "-type" + shap1.spType;
                         return curResult;
