@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Common;
@@ -54,6 +55,8 @@ namespace SydaLin.Tests
                 Assert.Equal(1001, detail.Rows[1].Cells["uDno"].Value);
                 Call(cover, "dGridUnitList_CellClick", units, new DataGridViewCellEventArgs(0, 3));
                 Assert.Equal(4000, detail.Rows[0].Cells["uDno"].Value);
+                Call(cover, "dGridUnitList_CellClick", units, new DataGridViewCellEventArgs(0, 1));
+                Assert.Single(detail.Columns.Cast<DataGridViewColumn>(), c => c is DataGridViewButtonColumn); // 换单元不重复添加“开始练习”列
 
                 SelectTab(cover, "tabPageExam");
                 DataGridView exams = Field<DataGridView>(cover, "dGridExamList");

@@ -318,6 +318,7 @@ namespace SydaLin.Tests
                 };
                 Assert.Equal(new[] { "海淀区A1（初中）", "朝阳区（高中）" }, click(0));
                 Assert.Equal(new[] { "全国" }, click(1));
+                Assert.Single(area.Columns.Cast<DataGridViewColumn>(), c => c is DataGridViewButtonColumn); // 换省份不重复添加下载列
                 Assert.Equal(url, area.Rows[0].Cells["areaInfo"].Value);
             }
         }

@@ -64,6 +64,7 @@ namespace SydaLin
             }
             //填空题：空数取评分项中最大的序号
             flpBlanks.Visible = isBlank;
+            for (int k = flpBlanks.Controls.Count - 1; k >= 0; k--) { flpBlanks.Controls[k].Dispose(); } //释放上一题的填空框
             flpBlanks.Controls.Clear();
             if (isBlank)
             {

@@ -264,7 +264,7 @@ namespace SydaLin
         private void btnSetPathDoc_Click(object sender, EventArgs e)
         {
             string tmp_user_defpath = Common.StringOper.DelRightChar(CommonData.userDefaultPath, '/');
-            tmp_user_defpath = Common.StringOper.DelRightChar(CommonData.userDefaultPath, '\\');
+            tmp_user_defpath = Common.StringOper.DelRightChar(tmp_user_defpath, '\\');
             tmp_user_defpath = Path.GetFileName(tmp_user_defpath);
             this.txtSetNewUserPath.Text = Environment.GetFolderPath(System.Environment.SpecialFolder.Personal) + "\\" + tmp_user_defpath;
         }
@@ -276,7 +276,7 @@ namespace SydaLin
             if (dialog.ShowDialog() == DialogResult.OK)//注意，此处一定要手动引入System.Window.Forms空间，否则你如果使用默认的DialogResult会发现没有OK属性
             {
                 string tmp_user_defpath = Common.StringOper.DelRightChar(CommonData.userDefaultPath, '/');
-                tmp_user_defpath = Common.StringOper.DelRightChar(CommonData.userDefaultPath, '\\');
+                tmp_user_defpath = Common.StringOper.DelRightChar(tmp_user_defpath, '\\');
                 tmp_user_defpath = Path.GetFileName(tmp_user_defpath);
                 txtSetNewUserPath.Text = dialog.SelectedPath + "\\" + tmp_user_defpath;
             }

@@ -241,7 +241,9 @@ namespace SydaLin
             dGridUnitDetail.Columns["eDoTimes"].FillWeight = 12;
             dGridUnitDetail.Columns["eDoTimes"].HeaderText = "次数";
 
+            if (dGridUnitDetail.Columns.Contains("btnStartLx")) { dGridUnitDetail.Columns.Remove("btnStartLx"); } //换单元时不重复添加按钮列
             DataGridViewButtonColumn lastCol = new DataGridViewButtonColumn();
+            lastCol.Name = "btnStartLx";
             lastCol.FillWeight = 16;
             lastCol.HeaderText = "开始练习";
             lastCol.UseColumnTextForButtonValue = true;
@@ -565,7 +567,9 @@ namespace SydaLin
             dGridAreaSoft.Columns["areaName"].HeaderText = "请选择地区及级别";
             dGridAreaSoft.Columns["areaInfo"].FillWeight = 1;
 
+            if (dGridAreaSoft.Columns.Contains("btnDownSetup")) { dGridAreaSoft.Columns.Remove("btnDownSetup"); } //换省份时不重复添加按钮列
             DataGridViewButtonColumn firstCol = new DataGridViewButtonColumn();
+            firstCol.Name = "btnDownSetup";
             firstCol.FillWeight = 15;
             firstCol.HeaderText = "点击下载安装";
             firstCol.UseColumnTextForButtonValue = true;

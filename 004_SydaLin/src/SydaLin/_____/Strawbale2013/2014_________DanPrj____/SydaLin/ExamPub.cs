@@ -103,7 +103,7 @@ namespace SydaLin
                 paraCtrl.Tag = cFace.cTag;
                 if (paraCtrl.Tag == null)
                 { paraCtrl.Tag = "nono"; }
-                if ((cFace.cTag != null) && (cFace.cTag.IndexOf("noautosize") > 0) && (paraCtrl is Label))
+                if ((cFace.cTag != null) && (cFace.cTag.IndexOf("noautosize") >= 0) && (paraCtrl is Label))
                 { ((Label)paraCtrl).AutoSize = false; }
 
                 if (cFace.cCaption != "-1")
@@ -281,6 +281,7 @@ namespace SydaLin
             {
                 btnQues.ForeColor = CommonData.emSysColor.noHandColor;
             }
+            if (btnQues.Image != null) { btnQues.Image.Dispose(); } //释放上次设置的状态图片
             if (CommonData.curPaperList[curId].uState > 0)
             {
                 string blueImg = Application.StartupPath + "\\zxrddata\\img\\670020.jpg";
