@@ -10,7 +10,7 @@
 #   Itexam/DirectAPP/{键}      安装程序地址 http://{Host}/files/{文件}，site/Itexam/DirectAPP.txt 每行“键,文件”，
 #                              先找整个键，再找键的首字母（softDownButton_Click、loadSoftSetPath、getNewVerInfo）
 #   Itexam/DownCityTxt/{省码}  sydalin_start${GBK十六进制地区名}~{C|G}~{安装程序地址}$…，
-#                              site/Itexam/DownCityTxt.txt 每行“省码,地区名,级别,文件”（gallaro/FrmCover 正式题库页）
+#                              site/Itexam/DownCityTxt.txt 每行“省码,地区名,级别,文件”（FrmCover.Lists 正式题库页）
 #   Itexam/weixinqun/{kmdm}、Itexam/qqqun/{kmdm}、source.vendor.example 的 itdata.txt、289021.txt：
 #                              联系文件 site/Itexam/…/{kmdm}.txt、site/source/…，各行用“◎”连成一行（preLoadDataFromUri）
 #   files/{文件}               site/files/ 下的文件本身（FileSystemOperation.DownloadFile 按 Content-Length 走进度条）
