@@ -35,10 +35,10 @@ namespace BLL
             uDataValue = uDataValue.ToLower();
             bool isNum = DataValidate.IsNumber(uDataValue);
             aDataValue = aDataValue.ToLower();
-            string uStrWithBlank;
-            string aStrWithBlank;
-            uStrWithBlank = StringOper.DelSpace(uDataOriginal);
-            aStrWithBlank = StringOper.DelSpace(aDataOriginal);
+            string uStrNoBlank;
+            string aStrNoBlank;
+            uStrNoBlank = StringOper.DelSpace(uDataOriginal);
+            aStrNoBlank = StringOper.DelSpace(aDataOriginal);
             int i;
 
             double uNum = StringOper.ObjectToNum(uDataValue);
@@ -181,11 +181,11 @@ namespace BLL
                         {
                             if (compType == "IE" || compType == "IF") return true;
                         }
-                        if (uStrWithBlank == StringOper.DelSpace(tStr))
+                        if (uStrNoBlank == StringOper.DelSpace(tStr))
                         {
                             if (compType == "IG" || compType == "IF") return true;
                         }
-                        if (uStrWithBlank.ToLower() == StringOper.DelSpace(tStr).ToLower())
+                        if (uStrNoBlank.ToLower() == StringOper.DelSpace(tStr).ToLower())
                         {
                             if (compType == "IF") return true;
                         }
@@ -230,11 +230,11 @@ namespace BLL
                         }
                         else if (leftType == "F")
                         {
-                            if (uStrWithBlank.ToLower().IndexOf(StringOper.DelSpace(tStr.ToLower())) >= 0) k++;
+                            if (uStrNoBlank.ToLower().IndexOf(StringOper.DelSpace(tStr.ToLower())) >= 0) k++;
                         }
                         else
                         {
-                            if (uStrWithBlank.IndexOf(StringOper.DelSpace(tStr)) >= 0) k++;
+                            if (uStrNoBlank.IndexOf(StringOper.DelSpace(tStr)) >= 0) k++;
                         }
                     }
                     if (k >= iNum) haveRight = true;
