@@ -181,26 +181,26 @@ namespace BLL
             {
                 //2014.10.16数据文件分离出程序目录 下一级目录
                 string tmpswappath = StringOper.DelRightChar(oPath0, '\\');
-                string tmppfff = System.IO.Directory.GetParent(tmpswappath).FullName;
+                string parentPath = System.IO.Directory.GetParent(tmpswappath).FullName;
                 //2015.1.18
                 if (oPath.Length > 1)
                 {
-                    oPath = tmppfff + "\\" + oPath.Substring(1) + "\\";
+                    oPath = parentPath + "\\" + oPath.Substring(1) + "\\";
                 }
                 else
                 {
-                    oPath = tmppfff + "\\";
+                    oPath = parentPath + "\\";
                 }                
             }
             else
             {
                 oPath = workDir + oPath + "\\";
             }
-            int indexmmm = strInit.IndexOf("#", oIndex + 1);
-            if (indexmmm > 0)
+            int sharpIndex = strInit.IndexOf("#", oIndex + 1);
+            if (sharpIndex > 0)
             {
-                oMain = strInit.Substring(oIndex + 1, indexmmm - oIndex - 1);
-                cInit = strInit.Substring(indexmmm + 1);
+                oMain = strInit.Substring(oIndex + 1, sharpIndex - oIndex - 1);
+                cInit = strInit.Substring(sharpIndex + 1);
             }
             else 
             {
