@@ -225,7 +225,7 @@ namespace BLL
             }
             else
             {
-                objPaper.uScore = (float)pValueSum * objPaper.qScore / pNoSum;
+                objPaper.uScore = pValueSum * objPaper.qScore / pNoSum;
             }
             objPaper.uScore = (float)(Math.Round(objPaper.uScore, 2));
             objPaper.uErrInfo = pInfoValue.ToString();
@@ -308,7 +308,7 @@ namespace BLL
 
                 case "Y":   //评答案
                    
-                    string[] s = (objPaper.uAnswer + "|||||||||||").ToString().Split('|');
+                    string[] s = (objPaper.uAnswer + "|||||||||||").Split('|');
                    
                     foreach (PingFenItem pItem in pingItemList)
                     {
