@@ -21,26 +21,26 @@ namespace BLL
                 return;
             }
             CommonData.tmpString = CommonData.tmpString + "quesstart";
-            int n2 = 0;
-            string logurl = Application.StartupPath + "\\tinit_data.ini";
+            int addNum = 0;
+            string logfile = Application.StartupPath + "\\tinit_data.ini";
             try
             {
-                n2 = new SysParaDataService().Xml2Data();
-                FileSystemOperation.WriteLog(logurl, "添加配置参数:", n2 + "条", "", "");
+                addNum = new SysParaDataService().Xml2Data();
+                FileSystemOperation.WriteLog(logfile, "添加配置参数:", addNum + "条", "", "");
 
 
-                n2 = new QuesClassService().Xml2Data();
-                FileSystemOperation.WriteLog(logurl, "添加题目类型:", n2 + "条", "", "");
+                addNum = new QuesClassService().Xml2Data();
+                FileSystemOperation.WriteLog(logfile, "添加题目类型:", addNum + "条", "", "");
 
-                n2 = new ExamDataService().Xml2Data();
-                FileSystemOperation.WriteLog(logurl, "添加模拟考场:", n2 + "条", "", "");
+                addNum = new ExamDataService().Xml2Data();
+                FileSystemOperation.WriteLog(logfile, "添加模拟考场:", addNum + "条", "", "");
 
-                n2 = new UnitInfoService().Xml2Data();
-                FileSystemOperation.WriteLog(logurl, "添加单元练习:", n2 + "条", "", "");
+                addNum = new UnitInfoService().Xml2Data();
+                FileSystemOperation.WriteLog(logfile, "添加单元练习:", addNum + "条", "", "");
 
 
-                n2 = new SysFile2Data().Xml2Data(0);
-                FileSystemOperation.WriteLog(logurl, "添加系统所用文件:", n2 + "条", "", "");
+                addNum = new SysFile2Data().Xml2Data(0);
+                FileSystemOperation.WriteLog(logfile, "添加系统所用文件:", addNum + "条", "", "");
 
                 //重点提取那些单元中有的文件
                 List<UnitInfo> aUnitList = new UnitInfoService().GetUnitXmlList();
@@ -51,13 +51,13 @@ namespace BLL
                     {
                         if (QuesClassService.IsChoiceQues(t.uClass))
                         {
-                            n2 = new QuestionService().addDataChoiceFile(t.uClass);
-                            FileSystemOperation.WriteLog(logurl, "添加选择类:", t.uClass + "_" + n2 + "条", "", "");
+                            addNum = new QuestionService().addDataChoiceFile(t.uClass);
+                            FileSystemOperation.WriteLog(logfile, "添加选择类:", t.uClass + "_" + addNum + "条", "", "");
                         }
                         else
                         {
-                            n2 = new QuestionService().addUpdataXml2Data(t.uClass);
-                            FileSystemOperation.WriteLog(logurl, "添加操作题:", t.uClass + "_" + n2 + "条", "", "");
+                            addNum = new QuestionService().addUpdataXml2Data(t.uClass);
+                            FileSystemOperation.WriteLog(logfile, "添加操作题:", t.uClass + "_" + addNum + "条", "", "");
                         }
                     }
                     unitcl = unitcl + t.uClass + ",";
