@@ -249,11 +249,11 @@ namespace BLL
                     if (nTimes == 0) haveRight = true;
                     break;
                 case "EU":                                      //实词判段
-                    string _ee = StringOper.GetLeftStr(aDataOriginal, "##");
-                    haveRight  = ComPare("E1", uDataOriginal, _ee);
+                    string ePart = StringOper.GetLeftStr(aDataOriginal, "##");
+                    haveRight  = ComPare("E1", uDataOriginal, ePart);
                     if (!haveRight) break;
-                    string _uu = StringOper.GetRightStr(aDataOriginal, "##");
-                    haveRight = ComPare("U>", uDataOriginal, _uu);
+                    string uPart = StringOper.GetRightStr(aDataOriginal, "##");
+                    haveRight = ComPare("U>", uDataOriginal, uPart);
                     break;
                 case "A1":
                 case "A2":
