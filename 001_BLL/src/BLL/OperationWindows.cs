@@ -164,8 +164,8 @@ namespace BLL
                             {
                                 string rute = "HKEY_LOCAL_MACHINE";
                                 string ruteChild = @"SYSTEM\ControlSet001\Services\lanmanserver\Shares";
-                                List<string> UserNames = new OpertionRegedit().GetRegList(rute, ruteChild);
-                                userValue = StringOper.ListToStr(UserNames);
+                                List<string> shareList = new OpertionRegedit().GetRegList(rute, ruteChild);
+                                userValue = StringOper.ListToStr(shareList);
                             }
                             else
                             {
