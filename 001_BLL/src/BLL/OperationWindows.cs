@@ -72,17 +72,17 @@ namespace BLL
                             {
                                 pathNew = pathWin + pathFix + newFile;
                             }
-                            string value21 = "0";
-                            string value22 = "0";
+                            string newExist = "0";
+                            string oldExist = "0";
                             if (File.Exists(pathNew))
                             {
-                                value21 = "1";
+                                newExist = "1";
                             }
                             if (File.Exists(path))
                             {
-                                value22 = "1";
+                                oldExist = "1";
                             }
-                            userValue = value21 + value22;
+                            userValue = newExist + oldExist;
                             break;
                         case "DEL":  //文件或文件夹是否已经删除
                             if (!File.Exists(path))
@@ -130,17 +130,17 @@ namespace BLL
                             {
                                 pathNew = pathWin + pathFix + newFile;
                             }
-                            string value21 = "0";
-                            string value22 = "0";
+                            string newExist = "0";
+                            string oldExist = "0";
                             if (Directory.Exists(pathNew))
                             {
-                                value21 = "1";
+                                newExist = "1";
                             }
                             if (Directory.Exists(path))
                             {
-                                value22 = "1";
+                                oldExist = "1";
                             }
-                            userValue = value21 + value22;
+                            userValue = newExist + oldExist;
                             break;
                         case "DEL":  //文件或文件夹是否已经删除
                             if (!Directory.Exists(path))
