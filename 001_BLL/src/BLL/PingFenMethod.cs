@@ -113,7 +113,7 @@ namespace BLL
         {
             int pValue0, pValue, pFlag;
             int pNoSum = 0, pValueSum = 0;
-            string num0, num, pInfoNums = "-1";
+            string lastAnswer, num, pInfoNums = "-1";
             string userValue, PingRules;
             System.Text.StringBuilder pInfoValue = new System.Text.StringBuilder();
             List<string> userValueList = GetUserDataList(objPaper);
@@ -129,7 +129,7 @@ namespace BLL
                 userValueList.Add("多余的答案！！！");
             }
            
-            num0 = "noLastAnswerSydaLin"; PingRules = "NO";
+            lastAnswer = "noLastAnswerSydaLin"; PingRules = "NO";
             pFlag = 1;string tmpInfo="";
              
             for (int ii = 0; ii < pingItemList.Count; ii++)
@@ -172,11 +172,11 @@ namespace BLL
                 userValue = userValueList[ii];
                 if (pingItemList[ii].pCompareType == "CP")//特殊命令行处理
                 {
-                    num0 = userValue;
+                    lastAnswer = userValue;
 
                     if (StringOper.GetLeftStr(pingItemList[ii].pAnswer, 1) == "$")
                     {
-                        num0 = userValue + pingItemList[ii].pAnswer.Substring(1);
+                        lastAnswer = userValue + pingItemList[ii].pAnswer.Substring(1);
                     }
                    
                 }
@@ -184,10 +184,10 @@ namespace BLL
                 {
                     
                     string pAnswer = pingItemList[ii].pAnswer;
-                    if (num0 != "noLastAnswerSydaLin")
+                    if (lastAnswer != "noLastAnswerSydaLin")
                     {
-                        pAnswer = num0;
-                        num0 = "noLastAnswerSydaLin";
+                        pAnswer = lastAnswer;
+                        lastAnswer = "noLastAnswerSydaLin";
                     }
                     bool comPare = PingRule.ComPare(pingItemList[ii].pCompareType,userValue,pAnswer);
                     string pDesin = PingRule.MyDesin("U" + userValue + " _A" + pAnswer);
