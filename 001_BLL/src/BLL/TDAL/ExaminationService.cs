@@ -18,8 +18,8 @@ namespace BLL.TDAL
         /// <returns></returns>
         private string getExamXmlFile()
         {
-            string ip = "289037";
-            return CommonData.dataPath + @"\zxrditdata\" + ip + ".rar";
+            string fileCode = "289037";
+            return CommonData.dataPath + @"\zxrditdata\" + fileCode + ".rar";
         }
 
         /// <summary>

@@ -19,8 +19,8 @@ namespace BLL.TDAL
         /// <returns></returns>
         private string getQuesClassXmlFile(int force = 0)
         {
-            string innoip = "289035";
-            return CommonData.dataPath + @"\zxrditdata\" + innoip + ".rar";
+            string fileCode = "289035";
+            return CommonData.dataPath + @"\zxrditdata\" + fileCode + ".rar";
         }
         /// <summary>
         /// 根据XML文件获取题目类型列表QuesClass的列表

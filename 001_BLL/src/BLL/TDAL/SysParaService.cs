@@ -16,14 +16,14 @@ namespace BLL.TDAL
 
         public static string getParaXmlFile(int force = 0)
         {
-            string k1 = "289023";
-            string xmlFile = CommonData.dataPath + @"\zxrditdata\" + k1 + ".rar";
+            string fileCode = "289023";
+            string xmlFile = CommonData.dataPath + @"\zxrditdata\" + fileCode + ".rar";
 
             if (!File.Exists(xmlFile))
             {
                 if (CommonData.isSerTeacher)
                 {
-                    DataFileService.initFileFromDataOrWeb(k1, force);
+                    DataFileService.initFileFromDataOrWeb(fileCode, force);
                 }
             }
             return xmlFile;

@@ -12,8 +12,8 @@ namespace BLL.TDAL
     {
 
         public string getUnitInfoXmlFile() {
-            string k1 = "289036";
-            string xmlFile = CommonData.dataPath + @"\zxrditdata\" + k1 + ".rar";
+            string fileCode = "289036";
+            string xmlFile = CommonData.dataPath + @"\zxrditdata\" + fileCode + ".rar";
             return xmlFile;
         }
 
