@@ -12,14 +12,14 @@ namespace BLL.TDAL
          
          public void downSoft(string title, int soft = 0)
         {
-            string fx = getDownSoftUrl(soft);
+            string url = getDownSoftUrl(soft);
 
-            string sx = "请点击“确定”按钮到中星睿典信息技术考试网站\r\n下载【" + title + "】。\r\n\r\n点确定后，将进入下载页面。";
-            string mt = "下载" + title;
+            string message = "请点击“确定”按钮到中星睿典信息技术考试网站\r\n下载【" + title + "】。\r\n\r\n点确定后，将进入下载页面。";
+            string caption = "下载" + title;
 
-            MessageBox.Show(sx, mt, MessageBoxButtons.OK);
+            MessageBox.Show(message, caption, MessageBoxButtons.OK);
 
-            Process.Start(fx);
+            Process.Start(url);
         }
 
 
@@ -35,8 +35,7 @@ namespace BLL.TDAL
             {
                 borurl = CommonData.itexamUrl + "resource/VideoData/" + CommonData.kmdm;
                 string cp = System.Environment.CurrentDirectory;
-                string     Keys = "HKEY_CURRENT_USER", KeyValue = @"Software\Microsoft", Names = "gallaroInstallPath",   Values = cp;
-              new OpertionRegedit().SetRegistry(Keys, KeyValue, Names, Values);
+              new OpertionRegedit().SetRegistry("HKEY_CURRENT_USER", @"Software\Microsoft", "gallaroInstallPath", cp);
               FileSystemOperation.WriteFile(cp+@"\path.txt",cp);
 
 
