@@ -70,7 +70,7 @@ namespace BLL.TDAL
                 int allnum = QuesClassService.GetQuesClassInfoByClass(qClass).qNumber;
                 for (int i = 1; i <= allnum; i++)
                 {
-                    objList.Add((Question)GetOprationInfoNoFile(qClass, i));
+                    objList.Add(GetOprationInfoNoFile(qClass, i));
                 }
             }
             return objList;

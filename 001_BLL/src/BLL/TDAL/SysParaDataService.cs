@@ -95,7 +95,7 @@ namespace BLL.TDAL
                 {
                     sql = "UPDATE parainfo SET paraValue=@paraValue WHERE paraName=@paraName";
                 }
-                MySqlParameter[] parms = { new MySqlParameter("@paraName", clpara), new MySqlParameter("@paraValue", ((string)value).Trim()) };
+                MySqlParameter[] parms = { new MySqlParameter("@paraName", clpara), new MySqlParameter("@paraValue", value.Trim()) };
                 objReader.Close();
                rslt = MySql_Helper.Update(connString, sql, parms);
             }
