@@ -170,9 +170,9 @@ namespace BLL.TDAL
 
         public int Xml2Data()
         {
-            ExaminationService ies = new ExaminationService();
-            List<Examination> ces = ies.GetExamListFromXml();
-            if (ces == null)
+            ExaminationService examService = new ExaminationService();
+            List<Examination> examList = examService.GetExamListFromXml();
+            if (examList == null)
             {
                 return 0;//读不到考场文件时不清空数据库中的模拟考场
             }
@@ -180,7 +180,7 @@ namespace BLL.TDAL
             //清空模拟题
             string sql = "DELETE FROM examination WHERE eFixed=1";
             MySql_Helper.Update(CommonData.conStringJiaoData, sql);
-            foreach (Examination eobj in ces)
+            foreach (Examination eobj in examList)
             {
                 sql = "INSERT INTO examination(eNo,eName,eNum,eQNoList,eClassList,eValueList,eTime,eTypeList,eTypeNum,eFixed) VALUES(@eNo,@eName,@eNum,@eQNoList,@eClassList,@eValueList,@eTime,@eTypeList,@eTypeNum,@eFixed)";
                 MySqlParameter[] objParaList = {new MySqlParameter("@eNo",eobj.eNo),

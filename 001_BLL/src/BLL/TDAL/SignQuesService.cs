@@ -82,12 +82,12 @@ namespace BLL.TDAL
 
         public static bool IsSignByClassNo(string qclass, string qNo)
         {
-            List<string> t = GetSignNoListByClass(qclass);
-            if (t == null)
+            List<string> signList = GetSignNoListByClass(qclass);
+            if (signList == null)
             {
                 return false;
             }
-            if (t.Exists(delegate(string o) { return o == qNo; }))
+            if (signList.Exists(delegate(string o) { return o == qNo; }))
             {
                 return true;
             }

@@ -95,11 +95,11 @@ namespace BLL.TDAL
                 cUNode.uClass = curUList.uClass;
                 cUNode.uName = GetUNameByUnits(curUList, i);
 
-                var asv = UserScoreService.GetUserScoreByeNo(cUNode.uDNo);
-                cUNode.eLastTime = asv.eLastTime;
-                cUNode.eGoodScore = asv.eGoodScore;
-                cUNode.eLastScore = asv.eLastScore;
-                cUNode.eDoTimes = asv.eDoTimes;
+                var uScore = UserScoreService.GetUserScoreByeNo(cUNode.uDNo);
+                cUNode.eLastTime = uScore.eLastTime;
+                cUNode.eGoodScore = uScore.eGoodScore;
+                cUNode.eLastScore = uScore.eLastScore;
+                cUNode.eDoTimes = uScore.eDoTimes;
 
                 if (curUList.uListStyle == "A")
                 {

@@ -39,18 +39,18 @@ namespace BLL.TDAL
         /// <returns></returns>
         public static UserScore GetUserScoreByeNo(int eNo)
         {
-            UserScore asb = GetDefaultUserScore(eNo);
+            UserScore uScore = GetDefaultUserScore(eNo);
 
             int euno = eNo + 300000;
             string strSore = CommonData.ksdataPath + euno + ".rar";
             string strCont = FileSystemOperation.ReadSingleFile(strSore);
             if (strCont == null || strCont.Length < 2)
             {
-                return asb;
+                return uScore;
             }
             var aList = StringOper.StrToList(strCont, 5);
 
-            asb = new UserScore()
+            uScore = new UserScore()
             {
                 eNo = eNo,
                 eLastTime = aList[0],
@@ -58,7 +58,7 @@ namespace BLL.TDAL
                 eLastScore = StringOper.ObjectToNum(aList[2]),
                 eDoTimes = StringOper.ObjectToInt(aList[3])
             };
-            return asb;
+            return uScore;
         }
 
         public static UserScore GetDefaultUserScore(int eNo)
