@@ -103,7 +103,6 @@ namespace BLL.TDAL
 
         private static List<Kaoshi> GetKaoshiBySql(string sql)
         {
-            List<Kaoshi> objList = new List<Kaoshi>();
             MySql.Data.MySqlClient.MySqlDataReader objDr = MySql_Helper.GetReader(CommonData.conStringJiaoData, sql);
             return GetKaolistByRead(objDr);
         }

@@ -297,7 +297,6 @@ namespace BLL.TDAL
         public int addUpdataXml2Data(string qClass, int qNo = -1)
         {
             QuesClass objQC = QuesClassService.GetQuesClassInfoByClass(qClass);
-            string qCode = objQC.qNumCode;
             CreateDataTabel ctl = new CreateDataTabel();
             ctl.CreateOperation(qClass);
             int min, max;
