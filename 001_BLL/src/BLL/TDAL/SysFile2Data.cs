@@ -148,8 +148,7 @@ namespace BLL.TDAL
 
                      string fileN = Application.StartupPath + @"\" + sfInfo[1] + @"\" + sfInfo[0];
                      fileN = fileN.Replace(@"\\", @"\");//多个路径合并的时候防止双斜杠
-                         byte[] fileBytes = new FileSystemOperation().File2Bytes(fileN);
-                         objSF.fileBin = fileBytes;
+                         objSF.fileBin = new FileSystemOperation().File2Bytes(fileN);
                          objSF.md5 = new FileSystemOperation().GetMD5HashFromFile(fileN);
                          sfList.Add(objSF);
                  }

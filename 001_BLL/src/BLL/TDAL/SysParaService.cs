@@ -57,9 +57,7 @@ namespace BLL.TDAL
             {
                 txtFile = SysParaService.getParaXmlFile();
             }
-            var value = GetNormalValue(txtFile, clpara);
-
-            return value;
+            return GetNormalValue(txtFile, clpara);
         }
         public int SetSysValue(string clpara, string value)
         {
@@ -101,8 +99,7 @@ namespace BLL.TDAL
                 sbAll.Append("\r\n");
             }
 
-            BackupFilesService ab = new BackupFilesService();
-            ab.BackExamData(file);
+            new BackupFilesService().BackExamData(file);
             FileSystemOperation.WriteFile(file, sbAll.ToString());
             return 1;
 
