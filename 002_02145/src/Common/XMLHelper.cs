@@ -700,7 +700,7 @@ namespace Common
         {
             StringBuilder sb = new StringBuilder();
 
-            int insertErrorMaxLength = id.Length;
+            int idLength = id.Length;
 
             int start = sourceText.IndexOf(id);
 
@@ -710,7 +710,7 @@ namespace Common
 
             while (start >= 0)
             {
-                sourceTextCopy = sourceTextCopy.Substring(start + insertErrorMaxLength);
+                sourceTextCopy = sourceTextCopy.Substring(start + idLength);
                 sV = StringOper.GetLeftStr(sourceTextCopy, endStr);
                 sb.Append(sV);
                 sb.Append("-");
