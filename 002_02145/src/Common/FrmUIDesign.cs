@@ -93,7 +93,7 @@ namespace Common
         //generate qr image with code str and color str
         public Image intQrCode(string strCode0, int size, String foreColor)
         {
-            Color rrr = System.Drawing.ColorTranslator.FromHtml(foreColor);
+            Color qrForeColor = System.Drawing.ColorTranslator.FromHtml(foreColor);
             String strCode = (strCode0 ?? "").Trim();
             if (strCode == "")
             {
@@ -102,7 +102,7 @@ namespace Common
             BarcodeWriter barCodeWriter = new BarcodeWriter();
             barCodeWriter.Renderer = new BitmapRenderer
             {
-                Foreground = rrr,
+                Foreground = qrForeColor,
                 Background = Color.White,
             };
 
