@@ -377,7 +377,7 @@ namespace Common
                 return null;
             }
             List<string> slist = new List<string>();
-            string[] tem = oStr.ToString().Split(splitChar);
+            string[] tem = oStr.Split(splitChar);
             if (listCount == 0)
             {
                 listCount = tem.Length;
@@ -909,8 +909,7 @@ namespace Common
 
         public string Day2Str()
         {
-            DateTime now = DateTime.Now;
-            return this.Day2Str(now);
+            return this.Day2Str(DateTime.Now);
         }
         public string Day2Str(DateTime date)
         {
@@ -918,8 +917,7 @@ namespace Common
         }
         public string Time2Str()
         {
-            DateTime now = DateTime.Now;
-            return this.Time2Str(now);
+            return this.Time2Str(DateTime.Now);
         }
         public string Time2Str(DateTime date)
         {
@@ -927,8 +925,7 @@ namespace Common
         }
         public string Time2SimStr()
         {
-            DateTime now = DateTime.Now;
-            return this.Time2SimStr(now);
+            return this.Time2SimStr(DateTime.Now);
         }
         public string Time2SimStr(DateTime date)
         {
