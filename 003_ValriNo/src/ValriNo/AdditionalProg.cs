@@ -25,10 +25,10 @@ namespace ValriNo
                 builder.Append("wscript.sleep 400");
                 builder.Append("\r\n");
                 builder.Append("wshell.sendkeys ");
-                foreach (string str in inputList)
+                foreach (string input in inputList)
                 {
                     builder.Append("\"");
-                    builder.Append(VbsEscape(str));
+                    builder.Append(VbsEscape(input));
                     builder.Append("\"");
                     builder.Append("&chr(13)&chr(10)&");
                 }
@@ -54,18 +54,18 @@ namespace ValriNo
                 builder.Append(pyOutFile.Replace(@"\", "/"));
                 builder.Append("\",\"a\")");
                 builder.Append("\r\n");
-                foreach (string str in ksProgList)
+                foreach (string progLine in ksProgList)
                 {
-                    builder.Append(str);
+                    builder.Append(progLine);
                     builder.Append("\r\n");
-                    if (str.IndexOf("print") >= 0)
+                    if (progLine.IndexOf("print") >= 0)
                     {
-                        string str2 = StringOper.GetLeftStr(str, "#");
-                        str2 = str2.Replace("end=", "");
-                        str2 = str2.Replace("end =", "");
-                        str2 = str2.Replace("end  =", "");
-                        str2 = str2.Replace("end   =", "");
-                        builder.Append(str2.Replace("print", "fzxrd.write(str("));
+                        string printCode = StringOper.GetLeftStr(progLine, "#");
+                        printCode = printCode.Replace("end=", "");
+                        printCode = printCode.Replace("end =", "");
+                        printCode = printCode.Replace("end  =", "");
+                        printCode = printCode.Replace("end   =", "");
+                        builder.Append(printCode.Replace("print", "fzxrd.write(str("));
                         builder.Append("))\r\n");
                     }
                 }
@@ -98,22 +98,21 @@ namespace ValriNo
 
         private string getExeFile(string preClass)
         {
-            string text;
-            DirectoryInfo info = new DirectoryInfo(Application.StartupPath);
-            foreach (FileInfo info2 in info.GetFiles())
+            string exePath;
+            DirectoryInfo startupDir = new DirectoryInfo(Application.StartupPath);
+            foreach (FileInfo file in startupDir.GetFiles())
             {
-                text = FileSystemOperation.ReadSingleFile(info2.FullName, "GB2312");
-                if (((info2.Name.IndexOf(preClass) == 0) && (info2.Name.IndexOf("exepath.txt") > 0)) && File.Exists(text))
+                exePath = FileSystemOperation.ReadSingleFile(file.FullName, "GB2312");
+                if (((file.Name.IndexOf(preClass) == 0) && (file.Name.IndexOf("exepath.txt") > 0)) && File.Exists(exePath))
                 {
-                    return text;
+                    return exePath;
                 }
-                if (((info2.Name.IndexOf("exe" + preClass) == 0) && (info2.Name.IndexOf(".txt") > 0)) && File.Exists(text))
+                if (((file.Name.IndexOf("exe" + preClass) == 0) && (file.Name.IndexOf(".txt") > 0)) && File.Exists(exePath))
                 {
-                    return text;
+                    return exePath;
                 }
             }
-            text = "";
-            return text;
+            return "";
         }
     }
 }
