@@ -11,7 +11,7 @@ namespace ValriNo
     {
         public string TestFile(string parRange, string propertyname)
         {
-            string str = "0";
+            string result = "0";
             try
             {
                 string path = parRange.Substring(7);
@@ -43,13 +43,13 @@ namespace ValriNo
                 {
                     filePath = filePath + @"\" + path;
                 }
-                str = new PingFenItem().GetFileInitValue(filePath, propertyname);
+                result = new PingFenItem().GetFileInitValue(filePath, propertyname);
                 FileSystemOperation.WriteFile(CommonData.ksdataPath + @"\123.txt", filePath + "," + CommonData.tmpString, "GB2312");
             }
             catch
             {
             }
-            return str;
+            return result;
         }
 
         public int getWinFileString()
@@ -82,96 +82,96 @@ namespace ValriNo
 
         public static string GetXmlOuterValue(XmlNode parNode, string longPath, string nsName, string xmlNsDef)
         {
-            string str = "";
-            int length = longPath.IndexOf("[");
-            int num2 = longPath.IndexOf("]");
-            int num3 = longPath.IndexOf("-");
-            int num4 = longPath.IndexOf("~");
+            string result = "";
+            int openPos = longPath.IndexOf("[");
+            int closePos = longPath.IndexOf("]");
+            int dashPos = longPath.IndexOf("-");
+            int tildePos = longPath.IndexOf("~");
             if (longPath.Trim() == "")
             {
-                str = XMLHelper.GetXmlStringByNode(parNode);
+                result = XMLHelper.GetXmlStringByNode(parNode);
             }
-            else if (((length >= 0) && (num3 > length)) && (num2 > num3))
+            else if (((openPos >= 0) && (dashPos > openPos)) && (closePos > dashPos))
             {
-                str = XMLHelper.GetXmlStringByNode(parNode);
+                result = XMLHelper.GetXmlStringByNode(parNode);
                 string leftStr = StringOper.GetMidStr(longPath, "[", "-");
                 string rightStr = StringOper.GetMidStr(longPath, "-", "]");
-                str = StringOper.GetMidStr(str, leftStr, rightStr);
+                result = StringOper.GetMidStr(result, leftStr, rightStr);
             }
-            else if (((length >= 0) && (num4 > length)) && (num2 > num4))
+            else if (((openPos >= 0) && (tildePos > openPos)) && (closePos > tildePos))
             {
-                str = XMLHelper.GetXmlStringByNode(parNode);
-                string str4 = StringOper.GetMidStr(longPath, "[", "~");
-                string str5 = StringOper.GetMidStr(longPath, "~", "]");
-                str = StringOper.GetMidStr(str, str4, str5).Replace("'", "").Replace("\"", "");
+                result = XMLHelper.GetXmlStringByNode(parNode);
+                string leftStr = StringOper.GetMidStr(longPath, "[", "~");
+                string rightStr = StringOper.GetMidStr(longPath, "~", "]");
+                result = StringOper.GetMidStr(result, leftStr, rightStr).Replace("'", "").Replace("\"", "");
             }
             else
             {
-                List<string> list = StringOper.StrToList(longPath, 0, ';');
+                List<string> pathParts = StringOper.StrToList(longPath, 0, ';');
                 string positionStr = "0";
                 string nthIndex = "0";
                 string childPath = longPath;
-                if (list.Count >= 3)
+                if (pathParts.Count >= 3)
                 {
-                    childPath = list[0];
-                    positionStr = list[1];
-                    nthIndex = list[2];
+                    childPath = pathParts[0];
+                    positionStr = pathParts[1];
+                    nthIndex = pathParts[2];
                 }
-                str = XMLHelper.GetXmlStringOutByNode(XMLHelper.GetSonNodeByXpath(parNode, childPath, nsName, xmlNsDef, positionStr, nthIndex, "0", "0", "0", "0"));
+                result = XMLHelper.GetXmlStringOutByNode(XMLHelper.GetSonNodeByXpath(parNode, childPath, nsName, xmlNsDef, positionStr, nthIndex, "0", "0", "0", "0"));
             }
-            return str;
+            return result;
         }
 
         public static string getMidValue(string sourceValue, string longPath)
         {
-            string str = sourceValue;
-            int length = longPath.IndexOf("[");
-            int num2 = longPath.IndexOf("]");
-            int num3 = longPath.IndexOf("-");
-            int num4 = longPath.IndexOf("~");
-            if (((length >= 0) && (num3 > length)) && (num2 > num3))
+            string result = sourceValue;
+            int openPos = longPath.IndexOf("[");
+            int closePos = longPath.IndexOf("]");
+            int dashPos = longPath.IndexOf("-");
+            int tildePos = longPath.IndexOf("~");
+            if (((openPos >= 0) && (dashPos > openPos)) && (closePos > dashPos))
             {
                 string leftStr = StringOper.GetMidStr(longPath, "[", "-");
                 string rightStr = StringOper.GetMidStr(longPath, "-", "]");
-                str = StringOper.GetMidStr(sourceValue, leftStr, rightStr);
+                result = StringOper.GetMidStr(sourceValue, leftStr, rightStr);
             }
-            else if (((length >= 0) && (num4 > length)) && (num2 > num4))
+            else if (((openPos >= 0) && (tildePos > openPos)) && (closePos > tildePos))
             {
-                string str4 = StringOper.GetMidStr(longPath, "[", "~");
-                string str5 = StringOper.GetMidStr(longPath, "~", "]");
-                str = StringOper.GetMidStr(sourceValue, str4, str5).Replace("'", "").Replace("\"", "");
+                string leftStr = StringOper.GetMidStr(longPath, "[", "~");
+                string rightStr = StringOper.GetMidStr(longPath, "~", "]");
+                result = StringOper.GetMidStr(sourceValue, leftStr, rightStr).Replace("'", "").Replace("\"", "");
             }
-            return str;
+            return result;
         }
 
         public static string getMyValue(string sourceValue, string longPath, string propertyname)
         {
-            string str = "";
+            string value = "";
             switch (propertyname)
             {
                 case "NSPA":
-                    str = StringOper.DelSpace(sourceValue);
+                    value = StringOper.DelSpace(sourceValue);
                     break;
                 case "NCTR":
-                    str = StringOper.DelCtrlChar(sourceValue);
+                    value = StringOper.DelCtrlChar(sourceValue);
                     break;
                 case "NSPE":
-                    str = StringOper.DelSpecialChar(sourceValue);
+                    value = StringOper.DelSpecialChar(sourceValue);
                     break;
                 case "NENR":
-                    str = StringOper.DelEnterLine(sourceValue);
+                    value = StringOper.DelEnterLine(sourceValue);
                     break;
                 case "SIMP":
-                    str = StringOper.GetSimpleString(sourceValue);
+                    value = StringOper.GetSimpleString(sourceValue);
                     break;
                 case "NUMB":
-                    str = StringOper.GetSimpleNum(sourceValue);
+                    value = StringOper.GetSimpleNum(sourceValue);
                     break;
                 default:
-                    str = sourceValue;
+                    value = sourceValue;
                     break;
             }
-            return getMidValue(str, longPath);
+            return getMidValue(value, longPath);
         }
     }
 }
