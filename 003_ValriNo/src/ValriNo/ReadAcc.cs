@@ -36,7 +36,7 @@ namespace ValriNo
             }
             for (int i = 0; (!File.Exists(this.accXmlFile) && (i < 20)); i++)
             {
-                Thread.Sleep(0x3e8);
+                Thread.Sleep(1000);
             }
             if (!File.Exists(this.accXmlFile))
             {
@@ -53,186 +53,182 @@ namespace ValriNo
 
         private string GetUserValue(string parRange, string propertyname0)
         {
-            string str = "NONE";
-            string input = StringOper.GetLeftStr(parRange.Trim(), "|");
-            string textStr = input.Substring(4);
-            string str3 = StringOper.GetRightStr(parRange.Trim(), "|");
-            string str4 = input.Substring(0, 4);
-            string str5 = propertyname0.Trim().Substring(0, 4).ToUpper();
+            string result = "NONE";
+            string rangeHead = StringOper.GetLeftStr(parRange.Trim(), "|");
+            string tableName = rangeHead.Substring(4);
+            string fieldName = StringOper.GetRightStr(parRange.Trim(), "|");
+            string rangeType = rangeHead.Substring(0, 4);
+            string property = propertyname0.Trim().Substring(0, 4).ToUpper();
             string xPath = "";
-            int count;
-            switch (str4)
+            switch (rangeType)
             {
                 case "BASE":
-                    switch (str5)
+                    switch (property)
                     {
                         case "TCUT":
                             xPath = "sydalin/table";
-                            count = XMLHelper.GetXmlNodeListByXpath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0").Count;
-                            str = count.ToString();
+                            result = XMLHelper.GetXmlNodeListByXpath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0").Count.ToString();
                             break;
                         case "PKEY":
-                            xPath = "sydalin/foreign_key[@pktbl='" + textStr + "']/@pkeyname";
-                            str = XMLHelper.GetXmlNodeTextByXPath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0");
+                            xPath = "sydalin/foreign_key[@pktbl='" + tableName + "']/@pkeyname";
+                            result = XMLHelper.GetXmlNodeTextByXPath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0");
                             break;
                         case "PCOL":
-                            xPath = "sydalin/foreign_key[@pktbl='" + textStr + "']/@pkcol";
-                            str = XMLHelper.GetXmlNodeTextByXPath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0");
+                            xPath = "sydalin/foreign_key[@pktbl='" + tableName + "']/@pkcol";
+                            result = XMLHelper.GetXmlNodeTextByXPath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0");
                             break;
                         case "FKEY":
-                            xPath = "sydalin/foreign_key[@fktbl='" + textStr + "']/@fkeyname";
-                            str = XMLHelper.GetXmlNodeTextByXPath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0");
+                            xPath = "sydalin/foreign_key[@fktbl='" + tableName + "']/@fkeyname";
+                            result = XMLHelper.GetXmlNodeTextByXPath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0");
                             break;
                         case "FCOL":
-                            xPath = "sydalin/foreign_key[@fktbl='" + textStr + "']/@fkcol";
-                            str = XMLHelper.GetXmlNodeTextByXPath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0");
+                            xPath = "sydalin/foreign_key[@fktbl='" + tableName + "']/@fkcol";
+                            result = XMLHelper.GetXmlNodeTextByXPath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0");
                             break;
                         case "PORD":
-                            xPath = "sydalin/foreign_key[@pktbl='" + textStr + "']/@ordinal";
-                            str = XMLHelper.GetXmlNodeTextByXPath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0");
+                            xPath = "sydalin/foreign_key[@pktbl='" + tableName + "']/@ordinal";
+                            result = XMLHelper.GetXmlNodeTextByXPath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0");
                             break;
                         case "PUPR":
-                            xPath = "sydalin/foreign_key[@pktbl='" + textStr + "']/@uprule";
-                            str = XMLHelper.GetXmlNodeTextByXPath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0");
+                            xPath = "sydalin/foreign_key[@pktbl='" + tableName + "']/@uprule";
+                            result = XMLHelper.GetXmlNodeTextByXPath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0");
                             break;
                         case "PDEL":
-                            xPath = "sydalin/foreign_key[@pktbl='" + textStr + "']/@delrule";
-                            str = XMLHelper.GetXmlNodeTextByXPath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0");
+                            xPath = "sydalin/foreign_key[@pktbl='" + tableName + "']/@delrule";
+                            result = XMLHelper.GetXmlNodeTextByXPath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0");
                             break;
                         case "QTYP":
-                            xPath = "sydalin/querys/query[@name='" + textStr + "']/@type";
-                            str = XMLHelper.GetXmlNodeTextByXPath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0");
+                            xPath = "sydalin/querys/query[@name='" + tableName + "']/@type";
+                            result = XMLHelper.GetXmlNodeTextByXPath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0");
                             break;
                         case "QDEF":
-                            xPath = "sydalin/querys/query[@name='" + textStr + "']/@def";
-                            str = XMLHelper.GetXmlNodeTextByXPath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0");
+                            xPath = "sydalin/querys/query[@name='" + tableName + "']/@def";
+                            result = XMLHelper.GetXmlNodeTextByXPath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0");
                             break;
                     }
                     break;
                 case "TABL":
-                    switch (str5)
+                    switch (property)
                     {
                         case "EXIS":
-                            xPath = "sydalin/table[@name='" + textStr + "']";
+                            xPath = "sydalin/table[@name='" + tableName + "']";
                             if (XMLHelper.GetXmlNodeByXpath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0") == null)
                             {
                                 return "NULLTABLE";
                             }
-                            str = "EXIST";
+                            result = "EXIST";
                             break;
                         case "FEXS":
-                            xPath = string.Concat(new object[] { "sydalin/table[@name='", textStr, "']/fields/field[@name='", str3, "']" });
+                            xPath = string.Concat(new object[] { "sydalin/table[@name='", tableName, "']/fields/field[@name='", fieldName, "']" });
                             if (XMLHelper.GetXmlNodeByXpath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0") == null)
                             {
                                 return "NULLFIELD";
                             }
-                            str = "EXIST";
+                            result = "EXIST";
                             break;
                         case "FTY0":
-                            xPath = string.Concat(new object[] { "sydalin/table[@name='", textStr, "']/fields/field[@name='", str3, "']/@datatype0" });
-                            str = XMLHelper.GetXmlNodeTextByXPath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0");
+                            xPath = string.Concat(new object[] { "sydalin/table[@name='", tableName, "']/fields/field[@name='", fieldName, "']/@datatype0" });
+                            result = XMLHelper.GetXmlNodeTextByXPath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0");
                             break;
                         case "FTYP":
-                            xPath = string.Concat(new object[] { "sydalin/table[@name='", textStr, "']/fields/field[@name='", str3, "']/@datatype" });
-                            str = XMLHelper.GetXmlNodeTextByXPath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0");
+                            xPath = string.Concat(new object[] { "sydalin/table[@name='", tableName, "']/fields/field[@name='", fieldName, "']/@datatype" });
+                            result = XMLHelper.GetXmlNodeTextByXPath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0");
                             break;
                         case "FPSN":
-                            xPath = string.Concat(new object[] { "sydalin/table[@name='", textStr, "']/fields/field[@name='", str3, "']/@position" });
-                            str = XMLHelper.GetXmlNodeTextByXPath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0");
+                            xPath = string.Concat(new object[] { "sydalin/table[@name='", tableName, "']/fields/field[@name='", fieldName, "']/@position" });
+                            result = XMLHelper.GetXmlNodeTextByXPath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0");
                             break;
                         case "FISN":
-                            xPath = string.Concat(new object[] { "sydalin/table[@name='", textStr, "']/fields/field[@name='", str3, "']/@isnull" });
-                            str = XMLHelper.GetXmlNodeTextByXPath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0");
+                            xPath = string.Concat(new object[] { "sydalin/table[@name='", tableName, "']/fields/field[@name='", fieldName, "']/@isnull" });
+                            result = XMLHelper.GetXmlNodeTextByXPath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0");
                             break;
                         case "FLEN":
-                            xPath = string.Concat(new object[] { "sydalin/table[@name='", textStr, "']/fields/field[@name='", str3, "']/@length" });
-                            str = XMLHelper.GetXmlNodeTextByXPath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0");
+                            xPath = string.Concat(new object[] { "sydalin/table[@name='", tableName, "']/fields/field[@name='", fieldName, "']/@length" });
+                            result = XMLHelper.GetXmlNodeTextByXPath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0");
                             break;
                         case "FNUM":
-                            xPath = string.Concat(new object[] { "sydalin/table[@name='", textStr, "']/fields/field[@name='", str3, "']/@numpre" });
-                            str = XMLHelper.GetXmlNodeTextByXPath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0");
+                            xPath = string.Concat(new object[] { "sydalin/table[@name='", tableName, "']/fields/field[@name='", fieldName, "']/@numpre" });
+                            result = XMLHelper.GetXmlNodeTextByXPath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0");
                             break;
                         case "FDFT":
-                            xPath = string.Concat(new object[] { "sydalin/table[@name='", textStr, "']/fields/field[@name='", str3, "']/@default" });
-                            str = XMLHelper.GetXmlNodeTextByXPath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0");
+                            xPath = string.Concat(new object[] { "sydalin/table[@name='", tableName, "']/fields/field[@name='", fieldName, "']/@default" });
+                            result = XMLHelper.GetXmlNodeTextByXPath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0");
                             break;
                         case "FDES":
-                            xPath = string.Concat(new object[] { "sydalin/table[@name='", textStr, "']/fields/field[@name='", str3, "']/@description" });
-                            str = XMLHelper.GetXmlNodeTextByXPath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0");
+                            xPath = string.Concat(new object[] { "sydalin/table[@name='", tableName, "']/fields/field[@name='", fieldName, "']/@description" });
+                            result = XMLHelper.GetXmlNodeTextByXPath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0");
                             break;
                         case "FKEY":
-                            xPath = "sydalin/table[@name='" + textStr + "']/keys/key[@primary='True']/@column";
-                            str = XMLHelper.GetXmlNodeTextByXPath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0");
+                            xPath = "sydalin/table[@name='" + tableName + "']/keys/key[@primary='True']/@column";
+                            result = XMLHelper.GetXmlNodeTextByXPath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0");
                             break;
                         case "KNAM":
-                            xPath = string.Concat(new object[] { "sydalin/table[@name='", textStr, "']/keys/key[@column='", str3, "']/@name" });
-                            str = XMLHelper.GetXmlNodeTextByXPath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0");
+                            xPath = string.Concat(new object[] { "sydalin/table[@name='", tableName, "']/keys/key[@column='", fieldName, "']/@name" });
+                            result = XMLHelper.GetXmlNodeTextByXPath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0");
                             break;
                         case "KPRI":
-                            xPath = string.Concat(new object[] { "sydalin/table[@name='", textStr, "']/keys/key[@column='", str3, "']/@primary" });
-                            str = XMLHelper.GetXmlNodeTextByXPath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0");
+                            xPath = string.Concat(new object[] { "sydalin/table[@name='", tableName, "']/keys/key[@column='", fieldName, "']/@primary" });
+                            result = XMLHelper.GetXmlNodeTextByXPath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0");
                             break;
                         case "KUNI":
-                            xPath = string.Concat(new object[] { "sydalin/table[@name='", textStr, "']/keys/key[@column='", str3, "']/@unique" });
-                            str = XMLHelper.GetXmlNodeTextByXPath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0");
+                            xPath = string.Concat(new object[] { "sydalin/table[@name='", tableName, "']/keys/key[@column='", fieldName, "']/@unique" });
+                            result = XMLHelper.GetXmlNodeTextByXPath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0");
                             break;
                         case "KNUL":
-                            xPath = string.Concat(new object[] { "sydalin/table[@name='", textStr, "']/keys/key[@column='", str3, "']/@nulls" });
-                            str = XMLHelper.GetXmlNodeTextByXPath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0");
+                            xPath = string.Concat(new object[] { "sydalin/table[@name='", tableName, "']/keys/key[@column='", fieldName, "']/@nulls" });
+                            result = XMLHelper.GetXmlNodeTextByXPath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0");
                             break;
                         case "KCLU":
-                            xPath = string.Concat(new object[] { "sydalin/table[@name='", textStr, "']/keys/key[@column='", str3, "']/@clustered" });
-                            str = XMLHelper.GetXmlNodeTextByXPath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0");
+                            xPath = string.Concat(new object[] { "sydalin/table[@name='", tableName, "']/keys/key[@column='", fieldName, "']/@clustered" });
+                            result = XMLHelper.GetXmlNodeTextByXPath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0");
                             break;
                         case "KSRT":
-                            xPath = string.Concat(new object[] { "sydalin/table[@name='", textStr, "']/keys/key[@column='", str3, "']/@sort" });
-                            str = XMLHelper.GetXmlNodeTextByXPath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0");
+                            xPath = string.Concat(new object[] { "sydalin/table[@name='", tableName, "']/keys/key[@column='", fieldName, "']/@sort" });
+                            result = XMLHelper.GetXmlNodeTextByXPath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0");
                             break;
                         case "FCNT":
-                            xPath = "sydalin/table[@name='" + textStr + "']/fields/field";
-                            count = XMLHelper.GetXmlNodeListByXpath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0").Count;
-                            str = count.ToString();
+                            xPath = "sydalin/table[@name='" + tableName + "']/fields/field";
+                            result = XMLHelper.GetXmlNodeListByXpath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0").Count.ToString();
                             break;
                         case "DCNT":
-                            xPath = "sydalin/table[@name='" + textStr + "']/datas/data";
-                            count = XMLHelper.GetXmlNodeListByXpath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0").Count;
-                            str = count.ToString();
+                            xPath = "sydalin/table[@name='" + tableName + "']/datas/data";
+                            result = XMLHelper.GetXmlNodeListByXpath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0").Count.ToString();
                             break;
                         case "DATA":
                         case "DROW":
                             {
-                                string str8 = propertyname0.Trim();
-                                if ((str8.Length < 5) || (str8.IndexOf("|") < 0))
+                                string rowFilter = propertyname0.Trim();
+                                if ((rowFilter.Length < 5) || (rowFilter.IndexOf("|") < 0))
                                 {
                                     return "NODATA";
                                 }
-                                str8 = str8.Substring(4);
-                                string attName = StringOper.GetLeftStr(str8, "|");
-                                string text3 = StringOper.GetRightStr(str8, "|");
-                                xPath = "sydalin/table[@name='" + textStr + "']/datas/data[@" + attName + "='" + text3 + "']";
+                                rowFilter = rowFilter.Substring(4);
+                                string attName = StringOper.GetLeftStr(rowFilter, "|");
+                                string attValue = StringOper.GetRightStr(rowFilter, "|");
+                                xPath = "sydalin/table[@name='" + tableName + "']/datas/data[@" + attName + "='" + attValue + "']";
                                 XmlNodeList list = XMLHelper.GetXmlNodeListByXpath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0");
-                                str = "";
+                                result = "";
                                 foreach (XmlNode node in list)
                                 {
-                                    if (str5 == "DATA")
+                                    if (property == "DATA")
                                     {
-                                        str = str + "|" + XMLHelper.GetTextAttrByNameAndNode(node, str3);
+                                        result = result + "|" + XMLHelper.GetTextAttrByNameAndNode(node, fieldName);
                                     }
                                     else
                                     {
-                                        str = str + "|" + XMLHelper.GetXmlStringOutByNode(node);
+                                        result = result + "|" + XMLHelper.GetXmlStringOutByNode(node);
                                     }
                                 }
-                                if (str.IndexOf("|") == 0)
+                                if (result.IndexOf("|") == 0)
                                 {
-                                    str = str.Substring(1);
+                                    result = result.Substring(1);
                                 }
                             }
                             break;
                     }
                     break;
             }
-            return str;
+            return result;
         }
 
         public string GetMemo(string path, string pRange, string pProperty)
@@ -264,8 +260,8 @@ namespace ValriNo
 
         public List<string> GetUserDataListByItemString(string path, string pingItemString, char split = '◎')
         {
-            List<PingFenItem> listpingItemList = PingFenItem.GetPingItemListByStr(pingItemString, split);
-            return this.GetUserDataList(listpingItemList, path);
+            List<PingFenItem> pingItemList = PingFenItem.GetPingItemListByStr(pingItemString, split);
+            return this.GetUserDataList(pingItemList, path);
         }
     }
 }
