@@ -119,7 +119,7 @@ namespace ValriNo
                             result = "EXIST";
                             break;
                         case "FEXS":
-                            xPath = string.Concat(new object[] { "sydalin/table[@name='", tableName, "']/fields/field[@name='", fieldName, "']" });
+                            xPath = "sydalin/table[@name='" + tableName + "']/fields/field[@name='" + fieldName + "']";
                             if (XMLHelper.GetXmlNodeByXpath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0") == null)
                             {
                                 return "NULLFIELD";
@@ -127,35 +127,35 @@ namespace ValriNo
                             result = "EXIST";
                             break;
                         case "FTY0":
-                            xPath = string.Concat(new object[] { "sydalin/table[@name='", tableName, "']/fields/field[@name='", fieldName, "']/@datatype0" });
+                            xPath = "sydalin/table[@name='" + tableName + "']/fields/field[@name='" + fieldName + "']/@datatype0";
                             result = XMLHelper.GetXmlNodeTextByXPath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0");
                             break;
                         case "FTYP":
-                            xPath = string.Concat(new object[] { "sydalin/table[@name='", tableName, "']/fields/field[@name='", fieldName, "']/@datatype" });
+                            xPath = "sydalin/table[@name='" + tableName + "']/fields/field[@name='" + fieldName + "']/@datatype";
                             result = XMLHelper.GetXmlNodeTextByXPath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0");
                             break;
                         case "FPSN":
-                            xPath = string.Concat(new object[] { "sydalin/table[@name='", tableName, "']/fields/field[@name='", fieldName, "']/@position" });
+                            xPath = "sydalin/table[@name='" + tableName + "']/fields/field[@name='" + fieldName + "']/@position";
                             result = XMLHelper.GetXmlNodeTextByXPath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0");
                             break;
                         case "FISN":
-                            xPath = string.Concat(new object[] { "sydalin/table[@name='", tableName, "']/fields/field[@name='", fieldName, "']/@isnull" });
+                            xPath = "sydalin/table[@name='" + tableName + "']/fields/field[@name='" + fieldName + "']/@isnull";
                             result = XMLHelper.GetXmlNodeTextByXPath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0");
                             break;
                         case "FLEN":
-                            xPath = string.Concat(new object[] { "sydalin/table[@name='", tableName, "']/fields/field[@name='", fieldName, "']/@length" });
+                            xPath = "sydalin/table[@name='" + tableName + "']/fields/field[@name='" + fieldName + "']/@length";
                             result = XMLHelper.GetXmlNodeTextByXPath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0");
                             break;
                         case "FNUM":
-                            xPath = string.Concat(new object[] { "sydalin/table[@name='", tableName, "']/fields/field[@name='", fieldName, "']/@numpre" });
+                            xPath = "sydalin/table[@name='" + tableName + "']/fields/field[@name='" + fieldName + "']/@numpre";
                             result = XMLHelper.GetXmlNodeTextByXPath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0");
                             break;
                         case "FDFT":
-                            xPath = string.Concat(new object[] { "sydalin/table[@name='", tableName, "']/fields/field[@name='", fieldName, "']/@default" });
+                            xPath = "sydalin/table[@name='" + tableName + "']/fields/field[@name='" + fieldName + "']/@default";
                             result = XMLHelper.GetXmlNodeTextByXPath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0");
                             break;
                         case "FDES":
-                            xPath = string.Concat(new object[] { "sydalin/table[@name='", tableName, "']/fields/field[@name='", fieldName, "']/@description" });
+                            xPath = "sydalin/table[@name='" + tableName + "']/fields/field[@name='" + fieldName + "']/@description";
                             result = XMLHelper.GetXmlNodeTextByXPath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0");
                             break;
                         case "FKEY":
@@ -163,27 +163,27 @@ namespace ValriNo
                             result = XMLHelper.GetXmlNodeTextByXPath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0");
                             break;
                         case "KNAM":
-                            xPath = string.Concat(new object[] { "sydalin/table[@name='", tableName, "']/keys/key[@column='", fieldName, "']/@name" });
+                            xPath = "sydalin/table[@name='" + tableName + "']/keys/key[@column='" + fieldName + "']/@name";
                             result = XMLHelper.GetXmlNodeTextByXPath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0");
                             break;
                         case "KPRI":
-                            xPath = string.Concat(new object[] { "sydalin/table[@name='", tableName, "']/keys/key[@column='", fieldName, "']/@primary" });
+                            xPath = "sydalin/table[@name='" + tableName + "']/keys/key[@column='" + fieldName + "']/@primary";
                             result = XMLHelper.GetXmlNodeTextByXPath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0");
                             break;
                         case "KUNI":
-                            xPath = string.Concat(new object[] { "sydalin/table[@name='", tableName, "']/keys/key[@column='", fieldName, "']/@unique" });
+                            xPath = "sydalin/table[@name='" + tableName + "']/keys/key[@column='" + fieldName + "']/@unique";
                             result = XMLHelper.GetXmlNodeTextByXPath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0");
                             break;
                         case "KNUL":
-                            xPath = string.Concat(new object[] { "sydalin/table[@name='", tableName, "']/keys/key[@column='", fieldName, "']/@nulls" });
+                            xPath = "sydalin/table[@name='" + tableName + "']/keys/key[@column='" + fieldName + "']/@nulls";
                             result = XMLHelper.GetXmlNodeTextByXPath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0");
                             break;
                         case "KCLU":
-                            xPath = string.Concat(new object[] { "sydalin/table[@name='", tableName, "']/keys/key[@column='", fieldName, "']/@clustered" });
+                            xPath = "sydalin/table[@name='" + tableName + "']/keys/key[@column='" + fieldName + "']/@clustered";
                             result = XMLHelper.GetXmlNodeTextByXPath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0");
                             break;
                         case "KSRT":
-                            xPath = string.Concat(new object[] { "sydalin/table[@name='", tableName, "']/keys/key[@column='", fieldName, "']/@sort" });
+                            xPath = "sydalin/table[@name='" + tableName + "']/keys/key[@column='" + fieldName + "']/@sort";
                             result = XMLHelper.GetXmlNodeTextByXPath(this.accXmlFile, xPath, "0", "0", "0", "0", "0", "0", "0", "0");
                             break;
                         case "FCNT":
