@@ -57,9 +57,9 @@ namespace ValriNo
                     while (!File.Exists(this.flashXmlFile) && (waitCount < 20))
                     {
                         waitCount++;
-                        System.Threading.Thread.Sleep(0x3e8);
+                        System.Threading.Thread.Sleep(1000);
                     }
-                    System.Threading.Thread.Sleep(0x3e8);
+                    System.Threading.Thread.Sleep(1000);
                 }
                 if (!File.Exists(this.flashXmlFile))
                 {
@@ -94,7 +94,7 @@ namespace ValriNo
             }
             catch (Exception exception)
             {
-                MessageBox.Show(exception.Message.ToString());
+                MessageBox.Show(exception.Message);
             }
         }
 
@@ -385,11 +385,9 @@ namespace ValriNo
                             break;
 
                         case "LYCT":
-                            {
-                                int layerCount = this.Layers.Length;
-                                result = layerCount.ToString();
-                                break;
-                            }
+                            result = this.Layers.Length.ToString();
+                            break;
+
                         case "LAYS":
                             {
                                 result = "";
@@ -416,11 +414,9 @@ namespace ValriNo
                             break;
 
                         case "LYNO":
-                            {
-                                int layerIndex = layer.layNo;
-                                result = layerIndex.ToString();
-                                break;
-                            }
+                            result = layer.layNo.ToString();
+                            break;
+
                         case "VISB":
                             result = XMLHelper.GetTextAttrByNameAndNode(layer.layNode, "visible");
                             if (XMLHelper.ResultIsNULL(result))
@@ -441,8 +437,7 @@ namespace ValriNo
                                     return "0";
                                 }
                                 Frame lastFrame = layerFrames[layerFrames.Length - 1];
-                                int frameCount = lastFrame.fmIndex + lastFrame.fmDuration;
-                                result = frameCount.ToString();
+                                result = (lastFrame.fmIndex + lastFrame.fmDuration).ToString();
                                 break;
                             }
                         case "COCT":
@@ -489,11 +484,9 @@ namespace ValriNo
                             break;
 
                         case "KCNT":
-                            {
-                                int keyframeCount = XMLHelper.GetSonNodeListByXpath(layer.layNode, "f:frames/f:DOMFrame", "f", "http://ns.adobe.com/xfl/2008/", "0", "0", "0", "0", "0", "0").Count;
-                                result = keyframeCount.ToString();
-                                break;
-                            }
+                            result = XMLHelper.GetSonNodeListByXpath(layer.layNode, "f:frames/f:DOMFrame", "f", "http://ns.adobe.com/xfl/2008/", "0", "0", "0", "0", "0", "0").Count.ToString();
+                            break;
+
                         case "TXML":
                             result = this.GetXmlOuterValue(layer.layNode, rangeTail);
                             break;
@@ -540,11 +533,9 @@ namespace ValriNo
                             break;
 
                         case "ARNO":
-                            {
-                                int arrayId = frameByNo.fmArrId;
-                                result = arrayId.ToString();
-                                break;
-                            }
+                            result = frameByNo.fmArrId.ToString();
+                            break;
+
                         case "SCPT":
                             result = XMLHelper.GetTextAttrByNameAndNode(frameByNo.fmNode, "actionScript");
                             break;
@@ -566,12 +557,10 @@ namespace ValriNo
                             break;
 
                         case "TWEA":
-                            {
-                                result = XMLHelper.GetTextAttrByNameAndNode(frameByNo.fmNode, "acceleration");
-                                int easing = 0 - StringOper.ObjectToInt(result);
-                                result = easing.ToString();
-                                break;
-                            }
+                            result = XMLHelper.GetTextAttrByNameAndNode(frameByNo.fmNode, "acceleration");
+                            result = (0 - StringOper.ObjectToInt(result)).ToString();
+                            break;
+
                         case "STBL":
                             result = XMLHelper.GetTextAttrByNameAndNode(frameByNo.fmNode, "shapeTweenBlend");
                             break;
@@ -605,17 +594,13 @@ namespace ValriNo
                             break;
 
                         case "ANST":
-                            {
-                                int startIndex = frameByNo.fmIndex;
-                                result = startIndex.ToString();
-                                break;
-                            }
+                            result = frameByNo.fmIndex.ToString();
+                            break;
+
                         case "ANDU":
-                            {
-                                int duration = frameByNo.fmDuration;
-                                result = duration.ToString();
-                                break;
-                            }
+                            result = frameByNo.fmDuration.ToString();
+                            break;
+
                         case "TSTR":
                             xpath = "f:motionObjectXML/f:AnimationCore/f:TimeMap/@strength";
                             result = XMLHelper.GetSonStringByXpath(frameByNo.fmNode, xpath, "f", "http://ns.adobe.com/xfl/2008/", "0", "0", "0", "0", "0", "0");
@@ -1032,8 +1017,8 @@ namespace ValriNo
                                         break;
                                     }
                                     int keyTime = StringOper.ObjectToInt(instanceKey.Substring(1));
-                                    int fromTime = (keyTime - 3) * 0x3e8;
-                                    int toTime = (keyTime + 3) * 0x3e8;
+                                    int fromTime = (keyTime - 3) * 1000;
+                                    int toTime = (keyTime + 3) * 1000;
                                     xpath = "f:motionObjectXML/f:AnimationCore/f:PropertyContainer/f:PropertyContainer[@id='Colors']/f:PropertyContainer[@id='Alpha_ColorXform']/f:Property[@id='Alpha_Amount']/f:Keyframe[@timevalue>='" + fromTime + "' and @timevalue<='" + toTime + "']";
                                     result = this.GetAnchorRight(frameByNo.fmNode, xpath);
                                     break;
@@ -1156,8 +1141,8 @@ namespace ValriNo
                                         break;
                                     }
                                     int keyTime = StringOper.ObjectToInt(instanceKey.Substring(1));
-                                    int fromTime = (keyTime - 3) * 0x3e8;
-                                    int toTime = (keyTime + 3) * 0x3e8;
+                                    int fromTime = (keyTime - 3) * 1000;
+                                    int toTime = (keyTime + 3) * 1000;
                                     xpath = "f:motionObjectXML/f:AnimationCore/f:PropertyContainer[@id='headContainer']/f:PropertyContainer[@id='Basic_Motion']/f:Property[@id='Motion_" + axis + "']/f:Keyframe[@timevalue>='" + fromTime + "' and @timevalue<='" + toTime + "']";
                                     tempValue = this.GetAnchorRight(frameByNo.fmNode, xpath);
                                     result = "NoNO";
@@ -1185,8 +1170,8 @@ namespace ValriNo
                                     if (instanceKey.Substring(0, 1) == "R")
                                     {
                                         int keyTime = StringOper.ObjectToInt(instanceKey.Substring(1));
-                                        int fromTime = (keyTime - 3) * 0x3e8;
-                                        int toTime = (keyTime + 3) * 0x3e8;
+                                        int fromTime = (keyTime - 3) * 1000;
+                                        int toTime = (keyTime + 3) * 1000;
                                         xpath = "f:motionObjectXML/f:AnimationCore/f:PropertyContainer[@id='headContainer']/f:PropertyContainer[@id='Transformation']/f:Property[@id='Scale_" + axis + "']/f:Keyframe[@timevalue>='" + fromTime + "' and @timevalue<='" + toTime + "']";
                                     }
                                     else
@@ -1215,8 +1200,8 @@ namespace ValriNo
                                         break;
                                     }
                                     int keyTime = StringOper.ObjectToInt(instanceKey.Substring(1));
-                                    int fromTime = (keyTime - 3) * 0x3e8;
-                                    int toTime = (keyTime + 3) * 0x3e8;
+                                    int fromTime = (keyTime - 3) * 1000;
+                                    int toTime = (keyTime + 3) * 1000;
                                     xpath = "f:motionObjectXML/f:AnimationCore/f:PropertyContainer[@id='headContainer']/f:PropertyContainer[@id='Basic_Motion']/f:Property[@id='Rotation_Z']/f:Keyframe[@timevalue>='" + fromTime + "' and @timevalue<='" + toTime + "']";
                                     result = this.GetAnchorRight(frameByNo.fmNode, xpath);
                                     break;
@@ -1436,8 +1421,8 @@ namespace ValriNo
 
         private string GetAnchorRight(XmlNode fmNode, string xPath)
         {
-            string textAttrByNameAndNode = XMLHelper.GetTextAttrByNameAndNode(XMLHelper.GetSonNodeByXpath(fmNode, xPath, "f", "http://ns.adobe.com/xfl/2008/", "0", "0", "0", "0", "0", "0"), "anchor");
-            return StringOper.GetRightStr(textAttrByNameAndNode, ",");
+            string anchor = XMLHelper.GetTextAttrByNameAndNode(XMLHelper.GetSonNodeByXpath(fmNode, xPath, "f", "http://ns.adobe.com/xfl/2008/", "0", "0", "0", "0", "0", "0"), "anchor");
+            return StringOper.GetRightStr(anchor, ",");
         }
 
         private string GetXmlOuterValue(XmlNode parNode, string longPath)
