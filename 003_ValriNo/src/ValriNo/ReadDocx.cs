@@ -664,7 +664,7 @@ namespace ValriNo {
             string propertyname = propertyname0.Trim().ToUpper();
             if (pRange.Length < 4) { return val; }
             string rangeType = pRange.Substring(0, 4).ToUpper();
-            int doc1, doc2, doc3;
+            int doc1, tblNo, tRow;
             doc1 = 1;
             if (pRange.Length >= 7) doc1 = StringOper.ObjectToInt(pRange.Substring(4, 3));
             string docXml = zipFilePath + @"word/document.xml";
@@ -916,35 +916,35 @@ namespace ValriNo {
                 case "CELL":
                 case "CEPF":
                 case "TABL":
-                    doc2 = doc1 / 100;
+                    tblNo = doc1 / 100;
                     string xpath1 = @"w:document/w:body/w:tbl";
                     var tblNodeList = XMLHelper.GetXmlNodeListByXpath(docXml, xpath1, "w", xmlNsDef, "0", "0", "0", "0", "0", "0");
-                    if (doc2 == 0) doc2 = 1;
-                    if (doc2 > tblNodeList.Count) { return "NTBL"; }
-                    doc3 = doc1 % 100;
-                    if (doc3 <= 0) doc3 = 1;
-                    string preXmlPath = "w:document/w:body/w:tbl[" + doc2 + "]";
+                    if (tblNo == 0) tblNo = 1;
+                    if (tblNo > tblNodeList.Count) { return "NTBL"; }
+                    tRow = doc1 % 100;
+                    if (tRow <= 0) tRow = 1;
+                    string preXmlPath = "w:document/w:body/w:tbl[" + tblNo + "]";
                     if (pRange.Length < 9) { return "NTBL"; }
-                    int doc5 = StringOper.ObjectToInt(pRange.Substring(7, 2));
-                    if (doc5 <= 0) doc5 = 1;
+                    int tCol = StringOper.ObjectToInt(pRange.Substring(7, 2));
+                    if (tCol <= 0) tCol = 1;
                     if (rangeType == "TABL")
                     {
-                         return getTableVlaue(propertyname,preXmlPath,tblNodeList.Count,doc3,doc5,pYuan);
+                         return getTableVlaue(propertyname,preXmlPath,tblNodeList.Count,tRow,tCol,pYuan);
                     }
 
-                    xpath1 = preXmlPath + "/w:tr[" + doc3 + "]/w:tc[" + doc5 + "]";
-                    XmlNode Node2 = XMLHelper.GetXmlNodeByXpath(docXml, xpath1, "w", xmlNsDef, "0", "0", "0", "0", "0", "0");
-                    if (Node2 == null) return "NoCellNode";
+                    xpath1 = preXmlPath + "/w:tr[" + tRow + "]/w:tc[" + tCol + "]";
+                    XmlNode cellNode = XMLHelper.GetXmlNodeByXpath(docXml, xpath1, "w", xmlNsDef, "0", "0", "0", "0", "0", "0");
+                    if (cellNode == null) return "NoCellNode";
                     if (rangeType == "CELL")
                     {
-                        var nodeCel = XMLHelper.GetChildNodeByName(Node2, "p");
+                        var nodeCel = XMLHelper.GetChildNodeByName(cellNode, "p");
                         if (propertyname == "TEXT")
                         {
                             return XMLHelper.ReadNodeText(nodeCel, "");
                         }
-                        val = GetCellValue(Node2, propertyname, pYuan, parYuanRange); break;
+                        val = GetCellValue(cellNode, propertyname, pYuan, parYuanRange); break;
                     }
-                    XmlNode Node1 = XMLHelper.GetChildNodeByName(Node2, "p");
+                    XmlNode Node1 = XMLHelper.GetChildNodeByName(cellNode, "p");
                     if (Node1 == null) return "NoPara";
                     if (propertyname == "TEXT")
                     {
