@@ -2255,16 +2255,16 @@ namespace ValriNo {
                 case "CETE":
                     val = XMLHelper.GetXmlStringOutByNode(XMLHelper.GetSonNodeByXpath(cellNode, "w:tcPr/w:shd", "w", xmlNsDef, "0", "0", "0", "0", "0", "0")); break;
                 case "CBSL": case "CBSR": case "CBST": case "CBSB": case "CBWL": case "CBWR": case "CBWT": case "CBWB": case "CBCL": case "CBCR": case "CBCT": case "CBCB":
-                    string cbsColor = "val";
-                    if (propertyname.Substring(2, 1) == "W") { cbsColor = "sz"; }
-                    if (propertyname.Substring(2, 1) == "C") { cbsColor = "color"; }
+                    string cbsAttr = "val";
+                    if (propertyname.Substring(2, 1) == "W") { cbsAttr = "sz"; }
+                    if (propertyname.Substring(2, 1) == "C") { cbsAttr = "color"; }
                     string cbsBorder = "left";
                     if (propertyname.Substring(3, 1) == "R") { cbsBorder = "right"; }
                     if (propertyname.Substring(3, 1) == "T") { cbsBorder = "top"; }
                     if (propertyname.Substring(3, 1) == "B") { cbsBorder = "bottom"; }
                     string sonXpathName = "w:tcPr/w:tcBorders/w:" + cbsBorder;
                     var bordNode = XMLHelper.GetSonNodeByXpath(cellNode, sonXpathName, "w", xmlNsDef, "0", "0", "0", "0", "0", "0");
-                    val = XMLHelper.GetTextAttrByNameAndNode(bordNode, "w:" + cbsColor);
+                    val = XMLHelper.GetTextAttrByNameAndNode(bordNode, "w:" + cbsAttr);
                     if (bordNode ==null || XMLHelper.ResultIsNULL(val))
                     {
                         string tmpYuan2 = parYuanRange.Replace("CELL", "TABL");
@@ -2337,14 +2337,14 @@ namespace ValriNo {
                     Node = XMLHelper.GetXmlNodeByXpath(docXml, sonXpathName, "w", xmlNsDef, "0", "0", "0", "0", "0", "0");
                     val = XMLHelper.GetXmlStringByNode(Node); break;
                 case "CBSL": case "CBSR": case "CBST": case "CBSB": case "CBWL": case "CBWR": case "CBWT": case "CBWB": case "CBCL": case "CBCR": case "CBCT": case "CBCB":
-                    string tblBordrk = "val";
-                    if (propertyname.Substring(2, 1) == "W") { tblBordrk = "sz"; }
-                    if (propertyname.Substring(2, 1) == "C") { tblBordrk = "color"; }
-                    string tblBuoder = "left";
-                    if (propertyname.Substring(3, 1) == "R") { tblBuoder = "right"; }
-                    if (propertyname.Substring(3, 1) == "T") { tblBuoder = "top"; }
-                    if (propertyname.Substring(3, 1) == "B") { tblBuoder = "bottom"; }
-                    sonXpathName = preXmlPath + "/w:tblPr/w:tblBorders/w:" + tblBuoder + "/@w:" + tblBordrk;
+                    string tblBorderAttr = "val";
+                    if (propertyname.Substring(2, 1) == "W") { tblBorderAttr = "sz"; }
+                    if (propertyname.Substring(2, 1) == "C") { tblBorderAttr = "color"; }
+                    string tblBorder = "left";
+                    if (propertyname.Substring(3, 1) == "R") { tblBorder = "right"; }
+                    if (propertyname.Substring(3, 1) == "T") { tblBorder = "top"; }
+                    if (propertyname.Substring(3, 1) == "B") { tblBorder = "bottom"; }
+                    sonXpathName = preXmlPath + "/w:tblPr/w:tblBorders/w:" + tblBorder + "/@w:" + tblBorderAttr;
                     Node = XMLHelper.GetXmlNodeByXpath(docXml, sonXpathName, "w", xmlNsDef, "0", "0", "0", "0", "0", "0");
                     val = XMLHelper.GetXmlStringByNode(Node);
                     break;
