@@ -50,15 +50,15 @@ namespace ValriNo
         #region 打开与关闭
         int regState = 0; //0 未查了 1 注册 2 未注册
 
-        private bool FileOpen(string xlsFileName)
+        private bool FileOpen(string pptFileName)
         {
             regState = new CheckFile().getWinFileString();
-            zipFilePath = Path.GetDirectoryName(xlsFileName);
+            zipFilePath = Path.GetDirectoryName(pptFileName);
             zipFilePath = zipFilePath.Replace("\\", "/") + "/PPTX" + 
                                 DateTime.Now.ToString("mmss") + 
                                 StringOper.InitRandNum(15) + "/";
             FileSystemOperation fso = new FileSystemOperation();
-            fso.UnZipFile(xlsFileName, zipFilePath);
+            fso.UnZipFile(pptFileName, zipFilePath);
             if (!File.Exists(zipFilePath + "ppt/presentation.xml"))
             {
                 errInfo = "presentation错误";
@@ -93,11 +93,11 @@ namespace ValriNo
                 sldArry[i].sldNo = i + 1;
                 sldArry[i].sldId = 
                     XMLHelper.GetTextAttrByNameAndNode(slides[i], "id");
-                string spId = 
+                string sldRId = 
                     XMLHelper.GetTextAttrByNameAndNode(slides[i], "r:id");
                 strXPath =
                     "r:Relationships/r:Relationship[@Id='" +
-                    spId +
+                    sldRId +
                     "']/@Target";
                 string targFile = XMLHelper.GetXmlNodeTextByXPath(
                     tmpFileName, strXPath,"r", xmlNS);
@@ -849,14 +849,14 @@ namespace ValriNo
                     FileInfo[] tmpFileInfos = TheFolder.GetFiles("theme*.xml",
                         SearchOption.TopDirectoryOnly);
                     string allThemes = "";
-                    int androNum = 0;
+                    int themeNum = 0;
                     foreach (FileInfo curInfo in tmpFileInfos)
                     {
                         string curTheme = GetPrenInfo("PTTP", curInfo.FullName);
                         if (allThemes.IndexOf(curTheme) < 0 && curTheme.IndexOf("Office 主题") < 0)
                         {
                             allThemes = allThemes + "-" + curTheme;
-                            androNum = androNum + 1;
+                            themeNum = themeNum + 1;
                         }
                     }
                     if (propertyname == "PTTS")
@@ -865,7 +865,7 @@ namespace ValriNo
                     }
                     else
                     {
-                        curResult = androNum.ToString();
+                        curResult = themeNum.ToString();
                     }
                     break;
                 case "FYTP":
