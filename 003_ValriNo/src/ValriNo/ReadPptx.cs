@@ -391,8 +391,7 @@ namespace ValriNo
                 timArry[i].start =
                     XMLHelper.GetTextAttrByNameAndNode(timNodes[i], "nodeType");
                 strXPath = "p:childTnLst/p:*/p:cBhvr/p:tgtEl/p:spTgt/@spid";
-                string spid = XMLHelper.GetSonStringByXpath(timNodes[i], strXPath, "p", xmlNsDef);
-                timArry[i].spid = spid;
+                timArry[i].spid = XMLHelper.GetSonStringByXpath(timNodes[i], strXPath, "p", xmlNsDef);
                 strXPath = "p:childTnLst/p:*[contains(name(),'anim')]/p:cBhvr/p:cTn/@dur";
                 timArry[i].dur = XMLHelper.GetSonStringByXpath(timNodes[i], strXPath, "p", xmlNsDef);
                 strXPath = "p:stCondLst/p:cond/@delay";
@@ -548,8 +547,7 @@ namespace ValriNo
                     else if (shapType == "G")
                     {
                         currentShap = GetShapeByType(shapWord, shapes);
-                        string range = propertyname;
-                        if (range == "LIST")
+                        if (propertyname == "LIST")
                         {
                             List<Shape> shapeLst = GetShapeListByType(
                                 shapWord, shapes);
@@ -645,8 +643,7 @@ namespace ValriNo
                     }
                     if (propertyname == "SQNS")
                     {
-                        string spid = currentTim.spid;
-                        Shape shap1 = GetShapeById(spid, shapes);
+                        Shape shap1 = GetShapeById(currentTim.spid, shapes);
                         if (shap1 == null)
                         {
                             return "NOSHAPETIM";
@@ -713,8 +710,7 @@ namespace ValriNo
             switch (propertyname)
             {
                 case "SCNT": //文稿-幻灯片数量
-                    int num = pptSlides.Length;
-                    curResult = num.ToString();
+                    curResult = pptSlides.Length.ToString();
                     break;
                 case "PIDS": //文稿-幻灯片ID串
                     curResult = "";
