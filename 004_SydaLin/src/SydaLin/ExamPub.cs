@@ -60,7 +60,7 @@ namespace SydaLin
                     string testFile = CommonData.dataPath + "img\\" + cFace.cPicture + ".jpg";
                     if ((!File.Exists(testFile)) && (CommonData.isSerTeacher))
                     { WebDown.downFileByFtp(CommonData.teacherFtpUrl + "zxrddata/img/" + cFace.cPicture + ".jpg", testFile); }
-                    oFrom.BackgroundImage = (Image)(CommonData.GetPic(cFace.cPicture, CommonData.dataPath + "img\\", ".jpg"));
+                    oFrom.BackgroundImage = CommonData.GetPic(cFace.cPicture, CommonData.dataPath + "img\\", ".jpg");
                 }
                 //首先保存tag值
                 if (cFace.cTag == null)
@@ -138,7 +138,7 @@ namespace SydaLin
                     string testFile = CommonData.dataPath + "img\\" + cFace.cPicture + ".jpg";
                     if ((!File.Exists(testFile)) && (CommonData.isSerTeacher))
                     { WebDown.downFileByFtp(CommonData.teacherFtpUrl + "zxrddata/img/" + cFace.cPicture + ".jpg", testFile); }
-                    paraCtrl.BackgroundImage = (Image)(CommonData.GetPic(cFace.cPicture, CommonData.dataPath + "img\\", ".jpg"));
+                    paraCtrl.BackgroundImage = CommonData.GetPic(cFace.cPicture, CommonData.dataPath + "img\\", ".jpg");
                 }
                 if (paraCtrl is Button)
                 {
@@ -287,7 +287,7 @@ namespace SydaLin
                 string blueImg = Application.StartupPath + "\\zxrddata\\img\\670020.jpg";
                 if (File.Exists(blueImg))
                 {
-                    btnQues.Image = (Image)new Bitmap(blueImg);
+                    btnQues.Image = new Bitmap(blueImg);
                 }
                 else
                 {
@@ -299,7 +299,7 @@ namespace SydaLin
                 string yellowImg = Application.StartupPath + "\\zxrddata\\img\\670010.jpg";
                 if (File.Exists(yellowImg))
                 {
-                    btnQues.Image = (Image)new Bitmap(yellowImg);
+                    btnQues.Image = new Bitmap(yellowImg);
                 }
                 else
                 {
@@ -359,7 +359,7 @@ namespace SydaLin
                         string testFile = CommonData.dataPath + "zxrditdata\\" + fileAdd + ".rar";
                         if ((!File.Exists(testFile)) && (CommonData.isSerTeacher))
                         { WebDown.downFileByFtp(CommonData.teacherFtpUrl + "zxrddata/zxrditdata/" + fileAdd + ".rar", testFile); }
-                        tu.Image = (Image)(CommonData.GetPic(fileAdd, CommonData.dataPath + "zxrditdata\\", ".rar"));
+                        tu.Image = CommonData.GetPic(fileAdd, CommonData.dataPath + "zxrditdata\\", ".rar");
                         if (tmpSub == "N") //前面接着文字
                         {
                             //不在最后位置则另起一行打印
@@ -430,20 +430,20 @@ namespace SydaLin
             string filePath = CommonData.curPaperList[CommonData.curQuesId].oFilePath; //不为空
             try
             {
-                string appexe = ((Question)(CommonData.curPaperList[CommonData.curQuesId])).oExeFile.Trim();
-                string filename = ((Question)(CommonData.curPaperList[CommonData.curQuesId])).oMainFileName;
+                string appexe = CommonData.curPaperList[CommonData.curQuesId].oExeFile.Trim();
+                string filename = CommonData.curPaperList[CommonData.curQuesId].oMainFileName;
                 FileSystemOperation.WriteLog(Application.StartupPath + "\\openfile.txt", "open0", appexe + "_" + filename, "", "");
                 if (appexe.Length > 3)
                 {
                     if (!File.Exists(appexe))
                     {
                         appexe = FileSystemOperation.ReadSingleFile(Application.StartupPath + "\\"
-                            + ((Question)(CommonData.curPaperList[CommonData.curQuesId])).qClass + "exepath.txt", "GB2312");
+                            + CommonData.curPaperList[CommonData.curQuesId].qClass + "exepath.txt", "GB2312");
                     }
                     if (filename.Length > 3)
                     {
-                        string filemain = ((Question)(CommonData.curPaperList[CommonData.curQuesId])).oFilePath
-                            + ((Question)(CommonData.curPaperList[CommonData.curQuesId])).oMainFileName;
+                        string filemain = CommonData.curPaperList[CommonData.curQuesId].oFilePath
+                            + CommonData.curPaperList[CommonData.curQuesId].oMainFileName;
                         if (File.Exists(filemain))
                         {
                             System.Diagnostics.Process.Start(appexe, filemain);
@@ -471,10 +471,10 @@ namespace SydaLin
             {
                 FileSystemOperation.WriteLog(Application.StartupPath + "\\openfile.txt", "open1", ex.Message, "", "");
                 QuesClass curQsc = QuesClassManager.GetQuesClassInfoByClass(
-                    ((Question)(CommonData.curPaperList[CommonData.curQuesId])).qClass);
+                    CommonData.curPaperList[CommonData.curQuesId].qClass);
                 string frmExeNameNew = curQsc.qExeName;
                 string exeNameNew = new QuesClassManager().GetExeNameByQuesClassReg(
-                    ((Question)(CommonData.curPaperList[CommonData.curQuesId])).qClass);
+                    CommonData.curPaperList[CommonData.curQuesId].qClass);
                 if (exeNameNew != "")
                 { frmExeNameNew = exeNameNew; }
                 try
@@ -566,7 +566,7 @@ namespace SydaLin
             {   //一般自动交卷前加考号与试卷号
                 string kaoshiAdd = "Exam";
                 if (CommonData.examType == examType.单元)
-                { kaoshiAdd = "Unit" + StringOper.GetLeftStr(((Question)(CommonData.curPaperList[0])).qClass, 1)
+                { kaoshiAdd = "Unit" + StringOper.GetLeftStr(CommonData.curPaperList[0].qClass, 1)
                     + "-" + (CommonData.curExamNo + 1) % 1000; }
                 else if (CommonData.examType == examType.模拟)
                 { kaoshiAdd = "Moni" + (CommonData.curExamNo + 1); }
@@ -597,10 +597,10 @@ namespace SydaLin
         {
             System.Text.StringBuilder scrSb = new System.Text.StringBuilder();
             double scoreCount = 0; //单类型总成绩
-            string typeName = ((Question)(CommonData.curPaperList[0])).qClass; //知识点名称
+            string typeName = CommonData.curPaperList[0].qClass; //知识点名称
             for (int j = 0; j < CommonData.curPaperList.Count; j = j + 1)
             {
-                if (((Question)(CommonData.curPaperList[j])).qClass == typeName)
+                if (CommonData.curPaperList[j].qClass == typeName)
                 {
                     scoreCount = scoreCount + CommonData.curPaperList[j].uScore;
                 }
@@ -612,7 +612,7 @@ namespace SydaLin
                     scrSb.Append(",");
                     //重新设置此次类型
                     scoreCount = CommonData.curPaperList[j].uScore;
-                    typeName = ((Question)(CommonData.curPaperList[j])).qClass;
+                    typeName = CommonData.curPaperList[j].qClass;
                 }
             }
             //处理最后一个类型成绩
