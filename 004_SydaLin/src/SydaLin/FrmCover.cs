@@ -223,12 +223,12 @@ namespace SydaLin
             lblgrade.Location = new Point(100, 0);
             lblarea.Location = new Point(20, 0);
 
-            int hhh = 3;
-            lblIsReg.Location = new Point(15, hhh);
-            lblDataVer.Location = new Point(100, hhh);
-            lblPhone2.Location = new Point((int)(this.Width * (0.47)), hhh);
-            lblQQ2.Location = new Point((int)(this.Width * (0.68)), hhh);
-            lblWeiXin2.Location = new Point((int)(this.Width * (0.83)), hhh);
+            int bottomTop = 3;
+            lblIsReg.Location = new Point(15, bottomTop);
+            lblDataVer.Location = new Point(100, bottomTop);
+            lblPhone2.Location = new Point((int)(this.Width * (0.47)), bottomTop);
+            lblQQ2.Location = new Point((int)(this.Width * (0.68)), bottomTop);
+            lblWeiXin2.Location = new Point((int)(this.Width * (0.83)), bottomTop);
 
             split8HelpMore.SplitterDistance = (int)(split8HelpMore.Width * (0.75));
             btnHelpMore.Size = btnHelp.Size;
