@@ -626,8 +626,8 @@ namespace SydaLin
 
         private void checkExamExe()
         {
-            string httpPath = new OpertionRegedit().GetRegistry("HKEY_CURRENT_USER", "Software\\Microsoft", "gallaroInstallPath");
-            if (File.Exists(httpPath + "\\zxrdexam.exe"))
+            string installPath = new OpertionRegedit().GetRegistry("HKEY_CURRENT_USER", "Software\\Microsoft", "gallaroInstallPath");
+            if (File.Exists(installPath + "\\zxrdexam.exe"))
             {
                 btnOpenExam.Visible = true;
             }
@@ -635,10 +635,10 @@ namespace SydaLin
 
         private void btnOpenExam_Click(object sender, EventArgs e)
         {
-            string httpPath = new OpertionRegedit().GetRegistry("HKEY_CURRENT_USER", "Software\\Microsoft", "gallaroInstallPath");
-            if (File.Exists(httpPath + "\\zxrdexam.exe"))
+            string installPath = new OpertionRegedit().GetRegistry("HKEY_CURRENT_USER", "Software\\Microsoft", "gallaroInstallPath");
+            if (File.Exists(installPath + "\\zxrdexam.exe"))
             {
-                System.Diagnostics.Process.Start(httpPath + "\\zxrdexam.exe");
+                System.Diagnostics.Process.Start(installPath + "\\zxrdexam.exe");
                 this.Close();
             }
         }
@@ -693,13 +693,13 @@ namespace SydaLin
                 lblSoft.MouseDoubleClick += new MouseEventHandler(softLbl_MouseDoubleClick);
                 split7Help.Panel2.Controls.Add(lblSoft);
 
-                Label lblXX = new Label();
-                lblXX.Location = new Point(0, index * itemH + 32);
-                lblXX.Text = "";
-                lblXX.BackColor = Color.Gray;
-                lblXX.AutoSize = false;
-                lblXX.Size = new Size(700, 1);
-                split7Help.Panel2.Controls.Add(lblXX);
+                Label lblLine = new Label();
+                lblLine.Location = new Point(0, index * itemH + 32);
+                lblLine.Text = "";
+                lblLine.BackColor = Color.Gray;
+                lblLine.AutoSize = false;
+                lblLine.Size = new Size(700, 1);
+                split7Help.Panel2.Controls.Add(lblLine);
 
                 //下载文件
                 if (!CommonData.isSerTeacher)
@@ -745,15 +745,15 @@ namespace SydaLin
                 split7Help.Panel2.Controls.Add(btnUseVideo);
 
                 //离线下载
-                Button btnNo = new Button();
-                btnNo.Location = new Point(540, index * itemH);
-                btnNo.Size = new Size(120, 28);
-                btnNo.BackColor = btnSetConnStrTest.BackColor;
-                btnNo.UseVisualStyleBackColor = btnSetConnStrTest.UseVisualStyleBackColor;
-                btnNo.Text = "手动下载地址";
-                btnNo.Tag = "else[" + soft.qClass + "]";
-                btnNo.MouseDown += new MouseEventHandler(softAddrButton_Click);
-                split7Help.Panel2.Controls.Add(btnNo);
+                Button btnAddr = new Button();
+                btnAddr.Location = new Point(540, index * itemH);
+                btnAddr.Size = new Size(120, 28);
+                btnAddr.BackColor = btnSetConnStrTest.BackColor;
+                btnAddr.UseVisualStyleBackColor = btnSetConnStrTest.UseVisualStyleBackColor;
+                btnAddr.Text = "手动下载地址";
+                btnAddr.Tag = "else[" + soft.qClass + "]";
+                btnAddr.MouseDown += new MouseEventHandler(softAddrButton_Click);
+                split7Help.Panel2.Controls.Add(btnAddr);
 
                 index++;
             }
