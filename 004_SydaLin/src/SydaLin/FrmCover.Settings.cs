@@ -689,18 +689,18 @@ namespace SydaLin
 
         private void contanUs()
         {
-            StringBuilder emailTile = new StringBuilder();
-            emailTile.Append("您好！电话一般不能解决您的问题。\r\n\r\n");
-            emailTile.Append("如果您有什么不明白或者不会操作的地方，请用QQ或者微信联系。\r\n");
-            emailTile.Append("因为QQ或者微信可以发图片说明问题，用电话说不清楚。\r\n");
-            emailTile.Append("\r\n");
-            emailTile.Append("微信：请扫二维码\r\n");
-            emailTile.Append("QQ：");
-            emailTile.Append(CommonData.curSubject.mainQQ);
-            emailTile.Append("\r\n");
-            emailTile.Append("QQ不用加好友也可以直接联系。\r\n\r\n");
-            emailTile.Append("希望能够帮助到您！");
-            MessageBox.Show(emailTile.ToString(), "欢迎咨询", MessageBoxButtons.OK, MessageBoxIcon.Information);
+            StringBuilder contactMsg = new StringBuilder();
+            contactMsg.Append("您好！电话一般不能解决您的问题。\r\n\r\n");
+            contactMsg.Append("如果您有什么不明白或者不会操作的地方，请用QQ或者微信联系。\r\n");
+            contactMsg.Append("因为QQ或者微信可以发图片说明问题，用电话说不清楚。\r\n");
+            contactMsg.Append("\r\n");
+            contactMsg.Append("微信：请扫二维码\r\n");
+            contactMsg.Append("QQ：");
+            contactMsg.Append(CommonData.curSubject.mainQQ);
+            contactMsg.Append("\r\n");
+            contactMsg.Append("QQ不用加好友也可以直接联系。\r\n\r\n");
+            contactMsg.Append("希望能够帮助到您！");
+            MessageBox.Show(contactMsg.ToString(), "欢迎咨询", MessageBoxButtons.OK, MessageBoxIcon.Information);
         }
 
         private void btnClose_Click(object sender, EventArgs e)
